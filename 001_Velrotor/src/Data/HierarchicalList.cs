@@ -435,8 +435,8 @@ namespace Velrotor.Data
         }
 
         /// <summary>
-        /// Walks from the row next to current in the given direction and stops at a shallower row.
-        /// A same-level row also stops the walk unless Sibling is set.
+        /// Walks from the row next to current in the given direction and stops at a shallower row
+        /// unless AncestorSibling is set. A same-level row also stops the walk unless Sibling is set.
         /// </summary>
         private void Find(IHierarchicalItem current, HierarchicalSearchFlag flags, HierarchicalSearchType type, int increment, ref ArrayList result)
         {
@@ -451,7 +451,7 @@ namespace Velrotor.Data
                 i = i + increment;
 
                 // High level or sibling not requested!
-                if(temp.Level < level || (temp.Level == level && (flags & HierarchicalSearchFlag.Sibling) == 0))
+                if((temp.Level < level && (flags & HierarchicalSearchFlag.AncestorSibling) == 0) || (temp.Level == level && (flags & HierarchicalSearchFlag.Sibling) == 0))
                     break;
 
                 // Child or descendant!

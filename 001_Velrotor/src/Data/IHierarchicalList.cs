@@ -141,7 +141,12 @@ namespace Velrotor.Data
         /// are skipped but do not stop the search.
         /// </summary>
         AnyPreviousSibling = Sibling | AllowEmpty | Previous,
-        AnyNextSibling = Sibling | AllowEmpty | Next
+        AnyNextSibling = Sibling | AllowEmpty | Next,
+        /// <summary>
+        /// A shallower row matches instead of ending the search. With Sibling | Next it finds the
+        /// next row at the item's level or shallower, the row after the item's subtree.
+        /// </summary>
+        AncestorSibling = 64
     }
     #endregion
 }

@@ -116,9 +116,8 @@ namespace Velrotor.PM.Model
 			{
 				if (units != value)
 				{
-					// Checks the current units, not the new value, so the range 0 to 100 is not
-					// enforced on what is stored.
-					if (units < 0 || units > 100)
+					// The new value must lie in the range 0 to 100.
+					if (value < 0 || value > 100)
 					{
 						throw new ArgumentException(); // invalid units value
 					}
@@ -180,7 +179,7 @@ namespace Velrotor.PM.Model
 				// Per-use cost scales with units: units 2 and per-use 10 give 20.
 				estimatedCost = units * resource.PerUseCost;
 
-				if (Resource.ResourceType == ResourceType.Work)
+				if (Resource.ResourceType == ResourceType.Human)
 				{
 					Work work = EstimatedWork;
 					switch (Resource.StandardRate.Unit)  // Hour or Day per de ResourceRate SandardRate
@@ -207,11 +206,11 @@ namespace Velrotor.PM.Model
 					switch (Resource.StandardRate.Unit)
 					{
 						case RateUnit.PerDay:
-							length = task.Length.ConvertTo(LengthUnit.Day, task.Calendar);
+							length = task.Length.ConvertTo(task.Length.IsAbsolute ? LengthUnit.AbsoluteDay : LengthUnit.Day, task.Calendar);
 							break;
 
 						case RateUnit.PerHour:
-							length = task.Length.ConvertTo(LengthUnit.Hour, task.Calendar);
+							length = task.Length.ConvertTo(task.Length.IsAbsolute ? LengthUnit.AbsoluteHour : LengthUnit.Hour, task.Calendar);
 							break;
 
 						default:
@@ -291,29 +290,13 @@ namespace Velrotor.PM.Model
 
 		public Work GetEstimatedWork(Length length)
 		{
-			if (Resource != null && Resource.ResourceType == ResourceType.Work)
+			if (Resource != null && Resource.ResourceType == ResourceType.Human)
 			{
-				WorkUnit unit;
-				Work estimatedWork;
+				// The length is taken in hours (elapsed hours for an absolute length), so units 0.5
+				// over 4 days of 8 hours gives 16 hours of work; the result is always in hours.
+				Length hours = length.ConvertTo(length.IsAbsolute ? LengthUnit.AbsoluteHour : LengthUnit.Hour, task.Calendar);
 
-				// The unit comes from the task's own length but the amount from the length
-				// argument; the result is always in hours.
-				switch (task.Length.Unit)
-				{
-					case LengthUnit.Day:
-					case LengthUnit.AbsoluteDay:
-						unit = WorkUnit.Day;
-						break;
-
-					default:
-						unit = WorkUnit.Hour;
-						break;
-				}
-
-				// Units 0.5 over 4 days gives 2 days of work before conversion to hours.
-				estimatedWork = new Work(unit, length.Value * units);
-
-				return estimatedWork.ConvertTo(WorkUnit.Hour, length.IsAbsolute, task.Calendar);
+				return new Work(WorkUnit.Hour, hours.Value * units);
 			}
 
 			return new Work(0);

@@ -67,8 +67,9 @@ namespace Velrotor.PM.Model
 			}
 			else
 			{
-				// A resource given directly must already belong to the owning project.
-				if (task != null && !task.OwnerProject.Resources.Contains(item.Resource))
+				// A resource given directly must already belong to the owning project, if the
+				// task is in one.
+				if (task != null && task.OwnerProject != null && !task.OwnerProject.Resources.Contains(item.Resource))
 					throw new InvalidOperationException();
 			}
 

@@ -289,10 +289,9 @@ namespace Velrotor.PM.Model
 				{
 					if (!task.IsEmpty)
 					{
-						// The day gap is converted to each task's own length unit before it is
-						// added. A 2-day shift in an hour-based task is added as the matching
-						// hours.
-						task.BaseStart = Calendar.AddLength(task.BaseStart, length.ConvertTo(task.Length.Unit, Calendar));
+						// The gap is added in working days whatever the task's own length unit,
+						// since an absolute unit cannot be converted from a working one.
+						task.BaseStart = Calendar.AddLength(task.BaseStart, length);
 					}
 				}
 				UpdateFinish();
@@ -302,7 +301,7 @@ namespace Velrotor.PM.Model
 		/// <summary>
 		/// Builds a new list on each call. Later changes to assignments are not reflected in it.
 		/// </summary>
-		public System.ComponentModel.IBindingList GetResourceAssignments(Resource resource)
+		public DynamicList<Assignment> GetResourceAssignments(Resource resource)
 		{
 			DynamicList<Assignment> list = new DynamicList<Assignment>();
 			foreach (Task task in tasks)

@@ -1,19 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Velrotor.PM.Controls.Timeline;
 
 namespace Velrotor.PM.Controls.GanttChart
 {
-	public interface IGanttTheme
-	{
-		GanttStyle GanttStyle { get; }
-
-		TimelineStyle TimelineStyle { get; }
-
-		GanttTimelineRenderer Renderer { get; }
-	}
-
 	public interface ILinkShape
 	{
 		ITaskShape Predecessor { get; }

@@ -133,7 +133,7 @@ namespace Velrotor.ProjectManager.Forms.Controls
 				{
 					serious = string.Format(Velrotor.ProjectManager.Properties.Resources.Text_TaskIsDelayed, task.Finish.ToShortDateString());
 				}
-				else if (task.Status == TaskStatus.Late)
+				else if (task.Status == TaskStatus.BehindSchedule)
 				{
 					serious = Velrotor.ProjectManager.Properties.Resources.Text_TaskIsBehindSchedule;
 				}

@@ -137,8 +137,9 @@ namespace Velrotor.Forms.Printing
 
 			// Bounds are five times the default page margins on each side. MaximumMargins is
 			// assigned before Margins so every editor already has its upper bound when its value
-			// is set.
-			Margins pageMargins = new PageSettings().Margins;
+			// is set. The default margins are those of new Margins(); reading them from a new
+			// PageSettings needs an installed printer under Mono.
+			Margins pageMargins = new Margins();
 			MaximumMargins = new Margins(pageMargins.Left * 5, pageMargins.Right * 5, 
 				pageMargins.Top * 5, pageMargins.Bottom * 5);
 			Margins = pageMargins;

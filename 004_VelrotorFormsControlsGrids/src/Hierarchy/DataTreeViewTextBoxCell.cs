@@ -474,8 +474,8 @@ namespace Velrotor.Forms.Controls.Grids.Hierarchy
 
                 // Get the next item.
                 IHierarchicalItem next = list.Find(item, (item.Level == 0)
-                    ? HierarchicalSearchFlag.NextSibling
-                    : (HierarchicalSearchFlag.NextSiblingOrAncestorSibling | HierarchicalSearchFlag.FindFirst));
+                    ? (HierarchicalSearchFlag.Sibling | HierarchicalSearchFlag.Next)
+                    : (HierarchicalSearchFlag.Sibling | HierarchicalSearchFlag.AncestorSibling | HierarchicalSearchFlag.Next));
 
                 // Draw bottom line if not the last item in that level.
                 if (next != null)
@@ -494,7 +494,7 @@ namespace Velrotor.Forms.Controls.Grids.Hierarchy
                     // from the previous ancestor, not from the starting row.
                     row = row.GetParentRow(row.Index);
 
-                    next = list.Find(row.DataBoundItem, HierarchicalSearchFlag.NextSibling);
+                    next = list.Find(row.DataBoundItem, HierarchicalSearchFlag.Sibling | HierarchicalSearchFlag.Next);
                     if (next != null && !next.IsEmpty)
                     {
 

@@ -63,7 +63,7 @@ namespace Velrotor.Forms.Controls.Grids.Hierarchy
 		void AddChilds(DGVRowsClip clip, IHierarchicalItem item)
 		{
 			IHierarchicalList list = dataGridView.DataSource;
-			IHierarchicalItem [] childs = list.FindAll(item, HierarchicalSearchFlag.Child | HierarchicalSearchFlag.Tree);
+			IHierarchicalItem [] childs = list.FindAll(item, HierarchicalSearchFlag.Descendant | HierarchicalSearchFlag.Next);
 			foreach(IHierarchicalItem child in childs)
 			{
 				// Checking first keeps each item in the clip once, even when it was also copied as
@@ -71,8 +71,8 @@ namespace Velrotor.Forms.Controls.Grids.Hierarchy
 				if(!clip.Rows.Contains(child))
 					clip.Rows.Add(child);
 
-				// The recursion adds every descendant, and each parent is added before its
-				// children.
+				// FindAll already returns every descendant in list order, so each parent is added
+				// before its children and the recursion adds nothing new.
 				AddChilds(clip, child);
 			}
 		}

@@ -5,13 +5,6 @@ using System.Globalization;
 using System.Windows.Forms;
 using Velrotor.Collections;
 using Velrotor.Forms;
-using Velrotor.Forms.Controls.Grids.Model;
-using Velrotor.Forms.Controls.Grids.DisplayStyles;
-using Velrotor.Forms.Controls.Grids.ControlStyles;
-using Velrotor.Forms.Controls.Grids.ControlStyles.ToolTips;
-using Velrotor.Forms.Controls.Grids.ControlStyles.BackgroundPainters;
-using Velrotor.Forms.Controls.Grids.ControlStyles.CellBorders;
-using Velrotor.Forms.Controls.Grids.DisplayStyles.FillPainters;
 
 namespace Velrotor.PM.Controls
 {

@@ -118,8 +118,9 @@ namespace Velrotor.PM.Controls.ResourceUsage
 
 		public override void Draw(Graphics g, Rectangle clientRect, Rectangle clipRect, DateTime startDate, double cellWidth, TimelineStyle timelineStyle, ResourceUsageChartStyle chartStyle, RendererAction action)
 		{
-			// Every action other than Draw shifts the shapes by one pixel up and left.
-			offset = (action == RendererAction.Draw) ? (0.0f) : (-1.0f);
+			// Every action other than Print shifts the shapes by one pixel up and left, so on screen
+			// they meet the timeline's column lines, which are drawn one pixel left there too.
+			offset = (action == RendererAction.Print) ? (0.0f) : (-1.0f);
 			base.Draw(g, clientRect, clipRect, startDate, cellWidth, timelineStyle, chartStyle, action);
 		}
 	}

@@ -140,7 +140,7 @@ namespace Velrotor.PM.Controls.Timeline
                 headerRect.Width, newTierBottom - headerRect.Top);
             this.Graphics.FillRectangle(this.Style.HeaderColor, headerBackgroundRect);
 
-            Pen pen = this.Style.Gridlines[(int)TimelineGridline.Default];
+            Pen pen = this.Style.Gridlines[(int)TimelineGridline.TitleHorizontal];
             if (pen != null)
             {
                 newTierBottom = headerRect.Bottom;
@@ -181,7 +181,7 @@ namespace Velrotor.PM.Controls.Timeline
             tierGridX = (int)this.math.GetGridXFromDate(tierDate);
             int cellX = this.math.GetClientXFromGrid(tierGridX);
 
-            Pen pen = this.Style.Gridlines[(int)TimelineGridline.CellLine];
+            Pen pen = this.Style.Gridlines[(int)TimelineGridline.TitleVertical];
 
             // Cells are laid out until one starts past the right edge, so the last partial cell is
             // still drawn; the clip set by the header cuts it off.
@@ -241,7 +241,7 @@ namespace Velrotor.PM.Controls.Timeline
             {
                 Pen pen;
                 // The today line is drawn only when the style has a pen for it.
-                if (Style.Gridlines.TryGetValue((int)TimelineGridline.CurrentDateLine,
+                if (Style.Gridlines.TryGetValue((int)TimelineGridline.CurrentDate,
                     out pen))
                 {
                     int x = this.math.GetClientXFromDate(this.Timeline.CurrentDate);
@@ -255,7 +255,7 @@ namespace Velrotor.PM.Controls.Timeline
                 Pen pen;
                 // MinValue marks an unset project date, so no line is drawn for it.
                 if (this.Timeline.ProjectStart != DateTime.MinValue &&
-                    Style.Gridlines.TryGetValue((int)TimelineGridline.ProjectStartLine,
+                    Style.Gridlines.TryGetValue((int)TimelineGridline.ProjectStart,
                         out pen))
                 {
                     int x = this.math.GetClientXFromDate(
@@ -265,7 +265,7 @@ namespace Velrotor.PM.Controls.Timeline
                 }
 
                 if (this.Timeline.ProjectFinish != DateTime.MinValue &&
-                    Style.Gridlines.TryGetValue((int)TimelineGridline.ProjectFinishLine,
+                    Style.Gridlines.TryGetValue((int)TimelineGridline.ProjectFinish,
                         out pen))
                 {
                     // A finish that falls inside a day is drawn at the next midnight, so the line
@@ -309,10 +309,10 @@ namespace Velrotor.PM.Controls.Timeline
             }
 
             int bottomY = this.GetBottomY();
-            // Lines start at the tier unit start on or before the timeline StartDate, and go right
-            // until one passes the grid's right edge.
+            // Lines start at the tier unit start on or before the start date of this pass, and go
+            // right until one passes the grid's right edge.
             DateTime tierDate = this.Timeline.Calendar.GetStart(
-                this.Timeline.StartDate, tier.Unit, tier.Count);
+                this.math.StartDate, tier.Unit, tier.Count);
             // This loop ends only through the return; it relies on Calendar.AddTime moving the
             // date forward.
             while (true)
@@ -453,14 +453,14 @@ namespace Velrotor.PM.Controls.Timeline
                 sheetRect.X, sheetRect.Y,
                 sheetRect.Width, headerRect.Height);
             this.Graphics.FillRectangle(
-                this.Style.DefaultSheetColumnHeaderCell.BackColor, headerRect);
+                this.Style.DefaultSheetColumnHeaderCell.BackColor, columnHeaderRect);
 
             var sheetBackgroundRect = new Rectangle(
                 columnHeaderRect.X, columnHeaderRect.Bottom,
                 columnHeaderRect.Width, bottomY - columnHeaderRect.Bottom);
             this.Graphics.FillRectangle(this.Style.DefaultSheetCell.BackColor, sheetBackgroundRect);
 
-            Pen rowLinePen = this.Style.Gridlines[(int)TimelineGridline.RowLine];
+            Pen rowLinePen = this.Style.Gridlines[(int)TimelineGridline.SheetRows];
 
             int rowIndex = this.StartRowIndex;
             int rowY = sheetBackgroundRect.Top;
@@ -507,7 +507,7 @@ namespace Velrotor.PM.Controls.Timeline
                 this.DrawCell(column.HeaderCell.Text, cellRectT, column.HeaderCell.InheritedStyle);
                 cellXT += column.Width;
 
-                Pen columnLinePen = this.Style.Gridlines[(int)TimelineGridline.ColumnLine];
+                Pen columnLinePen = this.Style.Gridlines[(int)TimelineGridline.SheetColumns];
                 this.Graphics.DrawLine(
                     columnLinePen,
                     cellXT + this.offset, sheetRect.Top,
@@ -578,9 +578,9 @@ namespace Velrotor.PM.Controls.Timeline
             this.Graphics.SetClip(bounds);
 
             ////Draw Header Sheet And Grid Border
-            Pen headerLinePen = this.Style.Gridlines[(int)TimelineGridline.Default];
-            Pen grayLinePen = this.Style.Gridlines[(int)TimelineGridline.CellLine];
-            Pen halfLinePen = this.Style.Gridlines[(int)TimelineGridline.HalfLine];
+            Pen headerLinePen = this.Style.Gridlines[(int)TimelineGridline.TitleHorizontal];
+            Pen grayLinePen = this.Style.Gridlines[(int)TimelineGridline.TitleVertical];
+            Pen halfLinePen = this.Style.Gridlines[(int)TimelineGridline.Border];
 
             Rectangle headerRect = this.math.HeaderRectangle;
             Rectangle gridRect = this.math.GridRectangle;

@@ -6,7 +6,6 @@ using Velrotor.Forms.Controls.Grids.Printing;
 using Velrotor.Forms.Printing;
 using Velrotor.PM.Model.Time;
 using Velrotor.PM.Properties;
-using Velrotor.PM.ServiceProviders.Timeline;
 
 namespace Velrotor.PM.Controls.Timeline.Printing
 {
@@ -276,7 +275,7 @@ namespace Velrotor.PM.Controls.Timeline.Printing
 			this.chart.Timeline.Renderer.Draw(e.Graphics,
 				e.Page.TimelineRectangle, e.Page.TimelineRectangle, e.Page.StartRowIndex,
 				e.Page.StartDate, e.Page.CellWidth, this.style.TimelineStyle,
-				this.printAction == PrintAction.PrintToPreview ? RendererAction.PrintPreview : RendererAction.Printing);
+				this.printAction == PrintAction.PrintToPreview ? RendererAction.Preview : RendererAction.Print);
 		}
 	}
 }

@@ -35,7 +35,7 @@ namespace Velrotor.PM.Controls.Timeline.Printing
             {
                 // The documented range is 0.1 to 5 inclusive, and a failed range check throws
                 // ArgumentException before anything is stored.
-                if (scale < 0.1f || scale > 5.0f)
+                if (value < 0.1f || value > 5.0f)
                 {
                     throw new ArgumentException();
                 }

@@ -147,7 +147,7 @@ namespace Velrotor.PM.Controls.GanttChart
                 this.GetBarX(task, style.AnchorTo));
 
             //adjust x1 and x2 with anchor's shape
-            if (style.Start.Shape != BarEndShape.None)
+            if (style.Start.Shape != GanttBarEndShape.None)
             {
                 //let startLeft be the minimum of startLeft and endLeft
 
@@ -156,7 +156,7 @@ namespace Velrotor.PM.Controls.GanttChart
                 int startLeft = x1 + (int)rect.Left;
 
                 //the second one is the length of shape
-                if (style.End.Shape != BarEndShape.None)
+                if (style.End.Shape != GanttBarEndShape.None)
                 {
                     RectangleF rect2 = GanttBarDraw.MeasureBarEndRect(
                         style.End.Shape, this.timeline.GanttStyle.BarHeight);
@@ -170,7 +170,7 @@ namespace Velrotor.PM.Controls.GanttChart
                 x2 = Math.Max(x2, x1 + (int)Math.Round(rect.Right + 0.001f));
                 x1 = Math.Min(startLeft, x2 + (int)rect.Left);
             }
-            else if (style.End.Shape != BarEndShape.None)
+            else if (style.End.Shape != GanttBarEndShape.None)
             {
                 RectangleF rect = GanttBarDraw.MeasureBarEndRect(
                     style.End.Shape, this.timeline.GanttStyle.BarHeight);

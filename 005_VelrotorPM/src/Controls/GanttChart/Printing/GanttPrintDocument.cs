@@ -188,7 +188,7 @@ namespace Velrotor.PM.Controls.GanttChart.Printing
                 Style.TimelineStyle,
                 Style.GanttStyle,
                 this.PrintAction == PrintAction.PrintToPreview ?
-                RendererAction.PrintPreview :
+                RendererAction.Preview :
                 RendererAction.Print);
         }
     }

@@ -129,7 +129,7 @@ namespace Velrotor.ProjectManager.Documents {
         return System.Xml.XmlConvert.ToString(this.start, System.Xml.XmlDateTimeSerializationMode.Unspecified);
       }
       set {
-        this.start = System.DateTimeOffset.Parse(value).DateTime;
+        this.start = System.Xml.XmlConvert.ToDateTime(value, System.Xml.XmlDateTimeSerializationMode.Unspecified);
       }
     }
     
@@ -222,7 +222,7 @@ namespace Velrotor.ProjectManager.Documents {
         return System.Xml.XmlConvert.ToString(this.timescaleStartDate, System.Xml.XmlDateTimeSerializationMode.Unspecified);
       }
       set {
-        this.timescaleStartDate = System.DateTimeOffset.Parse(value).DateTime;
+        this.timescaleStartDate = System.Xml.XmlConvert.ToDateTime(value, System.Xml.XmlDateTimeSerializationMode.Unspecified);
       }
     }
     
@@ -519,7 +519,7 @@ namespace Velrotor.ProjectManager.Documents {
         return System.Xml.XmlConvert.ToString(this.start, System.Xml.XmlDateTimeSerializationMode.Unspecified);
       }
       set {
-        this.start = System.DateTimeOffset.Parse(value).DateTime;
+        this.start = System.Xml.XmlConvert.ToDateTime(value, System.Xml.XmlDateTimeSerializationMode.Unspecified);
       }
     }
     
@@ -541,7 +541,7 @@ namespace Velrotor.ProjectManager.Documents {
         return System.Xml.XmlConvert.ToString(this.finish, System.Xml.XmlDateTimeSerializationMode.Unspecified);
       }
       set {
-        this.finish = System.DateTimeOffset.Parse(value).DateTime;
+        this.finish = System.Xml.XmlConvert.ToDateTime(value, System.Xml.XmlDateTimeSerializationMode.Unspecified);
       }
     }
     

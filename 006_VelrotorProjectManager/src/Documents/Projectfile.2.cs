@@ -223,7 +223,7 @@ namespace Velrotor.ProjectManager.Documents
             }
             set
             {
-                this.baseStart = System.DateTimeOffset.Parse(value).DateTime;
+                this.baseStart = System.Xml.XmlConvert.ToDateTime(value, System.Xml.XmlDateTimeSerializationMode.Unspecified);
             }
         }
         
@@ -447,7 +447,7 @@ namespace Velrotor.ProjectManager.Documents
             }
             set
             {
-                this.day = System.DateTimeOffset.Parse(value).DateTime;
+                this.day = System.Xml.XmlConvert.ToDateTime(value, System.Xml.XmlDateTimeSerializationMode.Unspecified);
             }
         }
         

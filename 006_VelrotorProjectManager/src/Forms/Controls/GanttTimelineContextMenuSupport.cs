@@ -9,7 +9,6 @@ using Velrotor.PM.Controls;
 using Velrotor.PM.Controls.Timeline;
 using Velrotor.PM.Model;
 using Velrotor.ProjectManager.Properties;
-using Velrotor.PM.Scheduling;
 using Velrotor.Forms;
 using Velrotor.Globalization;
 using Velrotor.PM;

@@ -4,17 +4,13 @@ namespace Velrotor.ProjectManager.Forms.Controls
     using System.ComponentModel;
     using System.Windows.Forms;
     using Velrotor.Data;
-    using Velrotor.Diagnostics;
     using Velrotor.Excel;
     using Velrotor.Forms.Controls.Grids;
     using Velrotor.Forms.Controls.Grids.Hierarchy;
     using Velrotor.Globalization;
     using Velrotor.PM.Controls;
-    using Velrotor.PM.Errors;
     using Velrotor.PM.Model;
     using Velrotor.ProjectManager.Properties;
-    using Velrotor.PM.Scheduling;
-    using Velrotor.Threading;
     using Velrotor.PM.Controls.GanttChart;
 
     /// <summary>

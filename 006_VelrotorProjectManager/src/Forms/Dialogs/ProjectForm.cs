@@ -7,7 +7,7 @@ using Velrotor.Globalization;
 using Velrotor.Forms.Controls;
 using Velrotor.ProjectManager.Forms.Controls;
 using Velrotor.PM;
-using Velrotor.PM.Util;
+using Velrotor.PM.Utils;
 using Velrotor.PM.Model;
 using Velrotor.PM.Model.Time;
 using System.Globalization;

@@ -12,7 +12,6 @@ using Velrotor.PM.Controls;
 using Velrotor.PM.Model;
 using Velrotor.PM.Model.Resources;
 using Velrotor.ProjectManager.Forms.Controls;
-using Velrotor.ProjectManager.Forms.Models;
 using Velrotor.ProjectManager.Forms.Services;
 using Velrotor.ProjectManager.Properties;
 
@@ -73,6 +72,7 @@ namespace Velrotor.ProjectManager.Forms.Views
         private Velrotor.Forms.Controls.Grids.DGVNumberColumn columnProgress;
 
         private ListChangedEventHandler resourceChanged;
+        private ResourceList shownResources;
         private Velrotor.ProjectManager.Documents.IDocument document;
         private IUndoService undoService;
         private DGVSupport support;
@@ -707,8 +707,10 @@ namespace Velrotor.ProjectManager.Forms.Views
         {
             base.OnViewShow(e);
             // This subscription is paired with the removal in OnViewHide, so resource changes
-            // update icons only while the view is shown.
-            ClientContext.Project.Resources.ListChanged += this.resourceChanged;
+            // update icons only while the view is shown. The list is kept, because a new or
+            // opened document replaces it while the view is shown.
+            this.shownResources = ClientContext.Project.Resources;
+            this.shownResources.ListChanged += this.resourceChanged;
 
             this.support.Enabled = true;
 
@@ -727,7 +729,8 @@ namespace Velrotor.ProjectManager.Forms.Views
 
         protected override void OnViewHide(System.EventArgs e)
         {
-            ClientContext.Project.Resources.ListChanged -= this.resourceChanged;
+            this.shownResources.ListChanged -= this.resourceChanged;
+            this.shownResources = null;
             this.support.Enabled = false;
             base.OnViewHide(e);
         }
@@ -737,6 +740,12 @@ namespace Velrotor.ProjectManager.Forms.Views
             // A new document replaces ClientContext.Resources, so the grid must be rebound to the
             // current list.
             this.resourcesGrid.DataSource = ClientContext.Resources;
+            // While shown, the view moves its subscription and chart to the new project.
+            if (this.shownResources != null)
+            {
+                this.OnViewHide(e);
+                this.OnViewShow(e);
+            }
         }
 
         private void document_Load(object sender, System.EventArgs e)
@@ -744,6 +753,11 @@ namespace Velrotor.ProjectManager.Forms.Views
             // A loaded document replaces ClientContext.Resources, so the grid is rebound here just
             // as for a new document.
             this.resourcesGrid.DataSource = ClientContext.Resources;
+            if (this.shownResources != null)
+            {
+                this.OnViewHide(e);
+                this.OnViewShow(e);
+            }
         }
 
         #region Action Event Handling
@@ -779,9 +793,16 @@ namespace Velrotor.ProjectManager.Forms.Views
 
         #region Setting Changed Event Handling
 
+        /// <summary>
+        /// The setting still holds its old value while it is changing, so the new one is taken
+        /// from the event.
+        /// </summary>
         void Default_SettingChanging(object sender, SettingChangingEventArgs e)
         {
-            this.resourcesGrid.EnableHeadersVisualStyles = Velrotor.ProjectManager.Properties.Settings.Default.EnableSheetVisualStyles;
+            if (e.SettingName == "EnableSheetVisualStyles")
+            {
+                this.resourcesGrid.EnableHeadersVisualStyles = (bool)e.NewValue;
+            }
         }
 
         #endregion

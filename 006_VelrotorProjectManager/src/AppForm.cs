@@ -1,0 +1,180 @@
+using System;
+using System.Windows.Forms;
+using Velrotor.ProjectManager.Documents;
+using Velrotor.ProjectManager.Forms;
+using Velrotor.ProjectManager.Forms.Services;
+using Velrotor.ProjectManager.Forms.Views;
+using Velrotor.ProjectManager.Properties;
+
+namespace Velrotor.ProjectManager
+{
+	/// <summary>
+	/// The main window. It registers the document, desktop and undo services, builds the views
+	/// over its menu strip, tool strip container and content panel, and starts with a new, empty
+	/// project.
+	/// </summary>
+	public partial class AppForm : Form
+	{
+		#region Fields
+
+		private DocumentImpl document;
+		private DesktopImpl desktop;
+		private UndoServiceImpl undoService;
+
+		#endregion
+
+		#region Constructors
+
+		public AppForm()
+		{
+			InitializeComponent();
+
+			this.Text = Application.ProductName;
+			this.Icon = Resources.Icon_Chart;
+
+			// The views subscribe to the document in their constructors and read the desktop and
+			// undo service in their Init, so all three are registered before any view exists.
+			this.document = new DocumentImpl();
+			ClientServices.RegisterService(typeof(IDocument), this.document);
+
+			this.undoService = new UndoServiceImpl();
+			ClientServices.RegisterService(typeof(IUndoService), this.undoService);
+
+			this.desktop = new DesktopImpl(this.toolStripContainer.ContentPanel, this.toolStripContainer, this.menuStrip);
+			ClientServices.RegisterService(typeof(IDesktop), this.desktop);
+
+			InitializeActions();
+
+			this.desktop.ViewManager.Register(ViewNames.Tasks, Resources.Text_Tasks, typeof(TasksView));
+			this.desktop.ViewManager.Register(ViewNames.Resources, Resources.Text_Resources, typeof(ResourcesView));
+
+			// The Resources view reads the project when it is shown, so the project exists first.
+			this.document.New();
+			this.desktop.ViewManager.Show(ViewNames.Tasks);
+		}
+
+		#endregion
+
+		/// <summary>
+		/// Hooks the desktop actions that no view handles.
+		/// </summary>
+		private void InitializeActions()
+		{
+			this.desktop.Actions[ActionNames.New].Execute += new EventHandler(newAction_Execute);
+			this.desktop.Actions[ActionNames.Open].Execute += new EventHandler(openAction_Execute);
+			this.desktop.Actions[ActionNames.Save].Execute += new EventHandler(saveAction_Execute);
+			this.desktop.Actions[ActionNames.SaveAs].Execute += new EventHandler(saveAsAction_Execute);
+			this.desktop.Actions[ActionNames.Close].Execute += new EventHandler(closeAction_Execute);
+			this.desktop.Actions[ActionNames.Exit].Execute += new EventHandler(exitAction_Execute);
+			this.desktop.Actions[ActionNames.ProjectProperties].Execute += new EventHandler(projectPropertiesAction_Execute);
+			this.desktop.Actions[ActionNames.MoveProject].Execute += new EventHandler(moveProjectAction_Execute);
+			this.desktop.Actions[ActionNames.Options].Execute += new EventHandler(optionsAction_Execute);
+			this.desktop.Actions[ActionNames.HelpContents].Execute += new EventHandler(helpContentsAction_Execute);
+			this.desktop.Actions[ActionNames.HelpAbout].Execute += new EventHandler(helpAboutAction_Execute);
+			this.desktop.Actions[ActionNames.Tasks].Execute += new EventHandler(tasksAction_Execute);
+			this.desktop.Actions[ActionNames.Resources].Execute += new EventHandler(resourcesAction_Execute);
+		}
+
+		/// <summary>
+		/// Mono places the tool strips added before the window was shown where they were created
+		/// and lays out a row only when a strip joins it, so the strips join their panel again
+		/// once the window has settled.
+		/// </summary>
+		protected override void OnShown(EventArgs e)
+		{
+			base.OnShown(e);
+
+			Application.Idle += new EventHandler(Application_Idle);
+		}
+
+		private void Application_Idle(object sender, EventArgs e)
+		{
+			Application.Idle -= new EventHandler(Application_Idle);
+
+			ToolStripPanel panel = this.toolStripContainer.TopToolStripPanel;
+			Control[] toolStrips = new Control[panel.Controls.Count];
+			panel.Controls.CopyTo(toolStrips, 0);
+			foreach (Control toolStrip in toolStrips)
+			{
+				panel.Controls.Remove(toolStrip);
+			}
+			foreach (Control toolStrip in toolStrips)
+			{
+				panel.Join((ToolStrip)toolStrip);
+			}
+		}
+
+		/// <summary>
+		/// The theme chosen in this session is the one the next start reads.
+		/// </summary>
+		protected override void OnFormClosed(FormClosedEventArgs e)
+		{
+			base.OnFormClosed(e);
+
+			Settings.Default.Theme = this.desktop.ThemeManager.CurrentTheme.Name;
+			Settings.Default.Save();
+		}
+
+		#region Action handlers
+
+		private void newAction_Execute(object sender, EventArgs e)
+		{
+			this.document.New();
+		}
+
+		private void openAction_Execute(object sender, EventArgs e)
+		{
+		}
+
+		private void saveAction_Execute(object sender, EventArgs e)
+		{
+		}
+
+		private void saveAsAction_Execute(object sender, EventArgs e)
+		{
+		}
+
+		private void closeAction_Execute(object sender, EventArgs e)
+		{
+		}
+
+		private void exitAction_Execute(object sender, EventArgs e)
+		{
+			this.Close();
+		}
+
+		private void projectPropertiesAction_Execute(object sender, EventArgs e)
+		{
+			ClientForms.ShowProject(ClientContext.Project);
+		}
+
+		private void moveProjectAction_Execute(object sender, EventArgs e)
+		{
+		}
+
+		private void optionsAction_Execute(object sender, EventArgs e)
+		{
+		}
+
+		private void helpContentsAction_Execute(object sender, EventArgs e)
+		{
+			ClientForms.ShowHelp(this, null);
+		}
+
+		private void helpAboutAction_Execute(object sender, EventArgs e)
+		{
+		}
+
+		private void tasksAction_Execute(object sender, EventArgs e)
+		{
+			this.desktop.ViewManager.Show(ViewNames.Tasks);
+		}
+
+		private void resourcesAction_Execute(object sender, EventArgs e)
+		{
+			this.desktop.ViewManager.Show(ViewNames.Resources);
+		}
+
+		#endregion
+	}
+}

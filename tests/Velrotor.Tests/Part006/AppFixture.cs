@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+using System.Windows.Forms;
+using Velrotor.ProjectManager;
+using Xunit;
+
+namespace Velrotor.Tests.Part006
+{
+	/// <summary>
+	/// The main window as Program creates it, shown (no Application.Run) on a thread of its own
+	/// that pumps messages between the steps the tests hand it. The services it registers are
+	/// static, so one window serves the whole collection.
+	/// </summary>
+	public sealed class AppFixture : IDisposable
+	{
+		private readonly BlockingCollection<Action> steps = new BlockingCollection<Action>();
+		private readonly Thread thread;
+
+		public AppFixture()
+		{
+			thread = new Thread(Pump);
+			thread.SetApartmentState(ApartmentState.STA);
+			thread.IsBackground = true;
+			thread.Start();
+			Run(() =>
+			{
+				Form = new AppForm();
+				Form.Show();
+			});
+		}
+
+		public AppForm Form { get; private set; }
+
+		private void Pump()
+		{
+			while (true)
+			{
+				Action step;
+				if (steps.TryTake(out step, 10))
+				{
+					if (step == null)
+					{
+						return;
+					}
+					step();
+				}
+				Application.DoEvents();
+				// As the message loop of Application.Run does once the queue is empty.
+				if (steps.Count == 0)
+				{
+					Application.RaiseIdle(EventArgs.Empty);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Runs the step on the window's thread, lets it handle the messages that follow and
+		/// rethrows what the step threw.
+		/// </summary>
+		public T Run<T>(Func<T> step)
+		{
+			T result = default(T);
+			Exception error = null;
+			using (ManualResetEventSlim done = new ManualResetEventSlim())
+			{
+				steps.Add(() =>
+				{
+					try
+					{
+						result = step();
+						Application.DoEvents();
+					}
+					catch (Exception e)
+					{
+						error = e;
+					}
+					done.Set();
+				});
+				Assert.True(done.Wait(TimeSpan.FromMinutes(1)), "the window's thread did not answer");
+			}
+			if (error != null)
+			{
+				throw new InvalidOperationException(error.Message, error);
+			}
+			return result;
+		}
+
+		public void Run(Action step)
+		{
+			Run<object>(() => { step(); return null; });
+		}
+
+		public void Dispose()
+		{
+			Run(() => Form.Dispose());
+			steps.Add(null);
+		}
+	}
+
+	[CollectionDefinition("AppForm")]
+	public class AppFormCollection : ICollectionFixture<AppFixture>
+	{
+	}
+}

@@ -1,0 +1,338 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Resources;
+using System.Windows.Forms;
+using Velrotor.PM.Controls;
+using Velrotor.PM.Controls.GanttChart;
+using Velrotor.PM.Model;
+using Velrotor.ProjectManager;
+using Velrotor.ProjectManager.Forms.Controls;
+using Velrotor.ProjectManager.Forms.Views;
+using Xunit;
+
+namespace Velrotor.Tests.Part006
+{
+	/// <summary>
+	/// The program's jobs, driven through its main window as the user reaches them: menu items,
+	/// toolbar buttons, the task sheet and the theme combo.
+	/// </summary>
+	[Collection("AppForm")]
+	public class AppFormTests
+	{
+		private static readonly ResourceManager Texts = new ResourceManager("Velrotor.ProjectManager.Properties.Resources", typeof(AppForm).Assembly);
+
+		private readonly AppFixture app;
+
+		public AppFormTests(AppFixture app)
+		{
+			this.app = app;
+		}
+
+		#region Helpers
+
+		private static T Find<T>(Control root) where T : Control
+		{
+			foreach (Control child in root.Controls)
+			{
+				T found = child as T ?? Find<T>(child);
+				if (found != null)
+				{
+					return found;
+				}
+			}
+			return null;
+		}
+
+		private ToolStripPanel Toolbars
+		{
+			get { return Find<ToolStripContainer>(app.Form).TopToolStripPanel; }
+		}
+
+		private ToolStrip Toolbar(string name)
+		{
+			return (ToolStrip)Toolbars.Controls[name];
+		}
+
+		private ToolStripItem Button(string toolbar, string textName)
+		{
+			return Toolbar(toolbar).Items.Cast<ToolStripItem>().Single(i => i.Text == Texts.GetString(textName));
+		}
+
+		private ToolStripMenuItem Menu(params string[] path)
+		{
+			ToolStripMenuItem item = (ToolStripMenuItem)app.Form.MainMenuStrip.Items[path[0]];
+			foreach (string name in path.Skip(1))
+			{
+				item = (ToolStripMenuItem)item.DropDownItems[name];
+			}
+			return item;
+		}
+
+		/// <summary>
+		/// The registered document (its type is internal to the program).
+		/// </summary>
+		private static object Document
+		{
+			get { return ClientServices.GetService(typeof(AppForm).Assembly.GetType("Velrotor.ProjectManager.Documents.IDocument")); }
+		}
+
+		private static T Get<T>(object target, string property)
+		{
+			return (T)target.GetType().GetProperty(property, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target, null);
+		}
+
+		private static object Settings
+		{
+			get { return typeof(AppForm).Assembly.GetType("Velrotor.ProjectManager.Properties.Settings").GetProperty("Default").GetValue(null, null); }
+		}
+
+		private static Project DocumentProject
+		{
+			get { return Get<Project>(Document, "Project"); }
+		}
+
+		private void NewProject()
+		{
+			// Mono's grid stays "adding a row" after a row was typed in its new row, and then shows
+			// no new row for the next list it is bound to; this clears it as a fresh start would.
+			FieldInfo addingRow = typeof(DataGridView).GetField("new_row_editing", BindingFlags.Instance | BindingFlags.NonPublic);
+			if (addingRow != null)
+			{
+				addingRow.SetValue(Find<PGanttChart>(app.Form).Sheet, false);
+			}
+			Menu("File", "New").PerformClick();
+			Application.DoEvents();
+		}
+
+		/// <summary>
+		/// Types a value into a cell of the sheet as the user does: make it current, edit, commit.
+		/// </summary>
+		private static void Type(DataGridView sheet, int row, string column, string text)
+		{
+			sheet.CurrentCell = sheet.Rows[row].Cells[column];
+			// Entering the new row adds an item for it, and Mono's grid leaves the cell while it does.
+			sheet.CurrentCell = sheet.Rows[row].Cells[column];
+			Assert.True(sheet.BeginEdit(true));
+			sheet.EditingControl.Text = text;
+			sheet.NotifyCurrentCellDirty(true);
+			Assert.True(sheet.EndEdit());
+			Application.DoEvents();
+		}
+
+		private static Bitmap Paint(Control control)
+		{
+			Bitmap bitmap = new Bitmap(control.Width, control.Height);
+			using (Graphics g = Graphics.FromImage(bitmap))
+			{
+				typeof(Control).GetMethod("OnPaint", BindingFlags.Instance | BindingFlags.NonPublic)
+					.Invoke(control, new object[] { new PaintEventArgs(g, control.ClientRectangle) });
+			}
+			return bitmap;
+		}
+
+		#endregion
+
+		[Fact]
+		public void MainWindowHasItsMenusToolbarsAndActions()
+		{
+			app.Run(() =>
+			{
+				string[] menus = app.Form.MainMenuStrip.Items.Cast<ToolStripItem>().Select(i => i.Name).ToArray();
+				Assert.Equal(new[] { "File", "Edit", "View", "Project", "Tools", "Help" }, menus);
+				foreach (string name in new[] { "New", "Open", "Save", "SaveAs", "Close", "PageSetup", "PrintPreview", "Print", "Exit" })
+				{
+					Assert.NotNull(Menu("File", name));
+				}
+				Assert.NotNull(Menu("Project", "ProjectProperties"));
+				Assert.NotNull(Menu("Tools", "Options"));
+				Assert.NotNull(Menu("Help", "HelpAbout"));
+
+				// both toolbars shown, the Gantt one beside or below the standard one
+				ToolStrip standard = Toolbar("Standard");
+				ToolStrip gantt = Toolbar("GanttChart");
+				Assert.True(standard.Visible && gantt.Visible);
+				Assert.True(Toolbars.ClientRectangle.Contains(gantt.Bounds), "Gantt Chart toolbar outside its panel: " + gantt.Bounds);
+				Assert.False(standard.Bounds.IntersectsWith(gantt.Bounds));
+
+				// the shown Tasks view has enabled the shared and the Gantt actions
+				Assert.True(Menu("File", "Print").Enabled);
+				Assert.True(Menu("Edit", "Copy").Enabled);
+				Assert.True(Button("GanttChart", "Text_IndentTask").Enabled);
+
+				// View > Toolbars hides and shows a toolbar
+				ToolStripMenuItem toolbarsMenu = Menu("View").DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == Texts.GetString("Text_Toolbars"));
+				ToolStripMenuItem standardEntry = (ToolStripMenuItem)toolbarsMenu.DropDownItems["Standard"];
+				standardEntry.PerformClick();
+				Assert.False(standard.Visible);
+				standardEntry.PerformClick();
+				Assert.True(standard.Visible && standardEntry.Checked);
+			});
+		}
+
+		[Fact]
+		public void NewBindsTheTasksSheetToTheDocumentsProject()
+		{
+			app.Run(() =>
+			{
+				PGanttChart chart = Find<PGanttChart>(app.Form);
+				Project before = DocumentProject;
+				Assert.Same(before, chart.Project);
+
+				NewProject();
+
+				Project project = DocumentProject;
+				Assert.NotSame(before, project);
+				Assert.Same(project, chart.Project);
+				Assert.Same(project.Resources, Get<ResourceList>(Document, "Resources"));
+
+				Assert.IsType<PGanttSheet>(chart.Sheet);
+				string[] columns = chart.Sheet.Columns.Cast<DataGridViewColumn>().Select(c => c.Name).ToArray();
+				Assert.Equal(new[] { "Info", "Name", "Length", "Start", "Finish", "Work", "Cost", "Progress", "ActualWork", "ActualCost", "ResourceNames", "Notes" }, columns);
+				Assert.Same(project.Tasks, chart.Sheet.DataSource);
+			});
+		}
+
+		[Fact]
+		public void TaskTypedIntoTheSheetGetsABarAndAFinish()
+		{
+			app.Run(() =>
+			{
+				NewProject();
+				PGanttChart chart = Find<PGanttChart>(app.Form);
+				Project project = DocumentProject;
+
+				Type(chart.Sheet, 0, "Name", "Design");
+				// Mono's text box cell puts its own editor in place of the length editor, so the
+				// length goes in as the value the editor would commit.
+				chart.Sheet.Rows[0].Cells["Length"].Value = new Length(LengthUnit.Day, 3);
+
+				Task task = project.Tasks[0];
+				Assert.Equal("Design", task.Name);
+				Assert.Equal(3m, task.Length.Value);
+				Assert.Equal(project.Calendar.AddLength(task.Start, task.Length), task.Finish);
+				Assert.True(task.Finish > task.Start);
+
+				// the bar: the middle of the task's first row differs from an empty row below it
+				chart.Timeline.StartDate = task.Start.Date.AddDays(-1);
+				using (Bitmap bitmap = Paint(chart.Timeline))
+				{
+					var math = chart.Timeline.TimelineMath;
+					int x = math.GetClientXFromDate(task.Start.AddTicks((task.Finish - task.Start).Ticks / 2));
+					int rowHeight = math.GetRowHeight(0);
+					int y = math.GridRectangle.Top + rowHeight / 2;
+					Assert.NotEqual(bitmap.GetPixel(x, y + 3 * rowHeight), bitmap.GetPixel(x, y));
+				}
+			});
+		}
+
+		[Fact]
+		public void IndentMakesTheRowAboveASummary()
+		{
+			app.Run(() =>
+			{
+				NewProject();
+				PGanttChart chart = Find<PGanttChart>(app.Form);
+				Type(chart.Sheet, 0, "Name", "Phase");
+				Type(chart.Sheet, 1, "Name", "Step");
+				// an empty row takes no children, so both tasks get a length
+				chart.Sheet.Rows[0].Cells["Length"].Value = new Length(LengthUnit.Day, 1);
+				chart.Sheet.Rows[1].Cells["Length"].Value = new Length(LengthUnit.Day, 2);
+				chart.Sheet.CurrentCell = chart.Sheet.Rows[1].Cells["Name"];
+
+				Button("GanttChart", "Text_IndentTask").PerformClick();
+
+				Task phase = DocumentProject.Tasks[0];
+				Task step = DocumentProject.Tasks[1];
+				Assert.Same(phase, step.Parent);
+				Assert.Equal(GanttTaskCategory.Summary, phase.Category);
+			});
+		}
+
+		[Fact]
+		public void SwitchingToResourcesAndBackSwapsTheViewAndItsActions()
+		{
+			app.Run(() =>
+			{
+				TasksView tasks = Find<TasksView>(app.Form);
+				ResourcesView resources = Find<ResourcesView>(app.Form);
+
+				Button("Standard", "Text_Resources").PerformClick();
+				Assert.True(resources.Visible);
+				Assert.False(tasks.Visible);
+				Assert.False(Toolbar("GanttChart").Enabled);
+				Assert.True(Menu("Edit", "Paste").Enabled);
+
+				Button("Standard", "Text_Tasks").PerformClick();
+				Assert.True(tasks.Visible);
+				Assert.False(resources.Visible);
+				Assert.True(Toolbar("GanttChart").Enabled);
+				Assert.True(Menu("Edit", "Paste").Enabled);
+			});
+		}
+
+		[Fact]
+		public void ChoosingAThemeChangesTheChartsTheme()
+		{
+			app.Run(() =>
+			{
+				PGanttChart chart = Find<PGanttChart>(app.Form);
+				ToolStripComboBox combo = (ToolStripComboBox)Toolbar("GanttChart").Items["Theme"];
+				Assert.Equal(new object[] { "Blue1", "Blue2", "Green", "System" }, combo.Items.Cast<object>().ToArray());
+
+				combo.SelectedItem = "Green";
+				Assert.IsType<Green1GanttStyle>(chart.Timeline.GanttStyle);
+				GanttStyle green = chart.Timeline.GanttStyle;
+				Assert.Equal("Green", Get<object>(Get<object>(Document, "ChartSettings"), "ThemeName"));
+
+				// the System theme's own edit of its style reaches the chart
+				combo.SelectedItem = "System";
+				Assert.Equal("{ResourceNames}", chart.Timeline.GanttStyle.Bars["Task"].Texts.Right);
+
+				// a theme hands the chart the same style each time it is chosen
+				combo.SelectedItem = "Green";
+				Assert.Same(green, chart.Timeline.GanttStyle);
+
+				combo.SelectedItem = "Blue1";
+				Assert.IsType<DefaultGanttStyle>(chart.Timeline.GanttStyle);
+			});
+		}
+	
+		/// <summary>
+		/// The two faults mended in the Resources view: the grid took the old value of a changing
+		/// setting, and after New while the view was shown it stayed subscribed to the previous
+		/// project's resources (and unsubscribed from the new list on hiding).
+		/// </summary>
+		[Fact]
+		public void ResourcesViewFollowsItsSettingAndANewProjectWhileShown()
+		{
+			app.Run(() =>
+			{
+				DataGridView grid = (DataGridView)Find<ResourcesView>(app.Form).Controls.Find("resourcesGrid", true)[0];
+				ResourceList previous = DocumentProject.Resources;
+				Button("Standard", "Text_Resources").PerformClick();
+				try
+				{
+					PropertyInfo visualStyles = Settings.GetType().GetProperty("EnableSheetVisualStyles");
+					bool old = (bool)visualStyles.GetValue(Settings, null);
+					visualStyles.SetValue(Settings, !old, null);
+					Assert.Equal(!old, grid.EnableHeadersVisualStyles);
+					visualStyles.SetValue(Settings, old, null);
+					Assert.Equal(old, grid.EnableHeadersVisualStyles);
+
+					NewProject();
+					Assert.Same(DocumentProject.Resources, grid.DataSource);
+				}
+				finally
+				{
+					Button("Standard", "Text_Tasks").PerformClick();
+				}
+
+				// the previous project's list no longer reaches the view: its rows are not the grid's
+				previous.Add(new Resource());
+				previous.Add(new Resource());
+			});
+		}
+	}
+}

@@ -211,11 +211,11 @@ namespace Velrotor.PM.Model
 		}
 
 		/// <summary>
-		/// A task without parts has no schedule.
+		/// A task without parts and without subtasks has no schedule.
 		/// </summary>
 		public override bool IsEmpty
 		{
-			get { return parts.Count == 0; }
+			get { return parts.Count == 0 && Childs.Count == 0; }
 		}
 
 		#endregion
@@ -223,12 +223,13 @@ namespace Velrotor.PM.Model
 		#region Dates and length
 
 		/// <summary>
-		/// Start of the first part, DateTime.MinValue while the task has no parts. Setting it moves
+		/// Start of the first part or of the earliest subtask, DateTime.MinValue while the task has
+		/// neither parts nor scheduled subtasks. Setting it moves
 		/// the whole task, the parts keeping their gaps; on an empty task it creates a first part.
 		/// </summary>
 		public DateTime Start
 		{
-			get { return parts.Count == 0 ? DateTime.MinValue : parts[0].Start; }
+			get { return GetSpan(true); }
 			set
 			{
 				if (parts.Count == 0)
@@ -243,13 +244,32 @@ namespace Velrotor.PM.Model
 		}
 
 		/// <summary>
-		/// Finish of the last part, DateTime.MinValue while the task has no parts. Setting it keeps
+		/// Finish of the last part or of the latest subtask, DateTime.MinValue while the task has
+		/// neither parts nor scheduled subtasks. Setting it keeps
 		/// the start and changes the length of the last part.
 		/// </summary>
 		public DateTime Finish
 		{
-			get { return parts.Count == 0 ? DateTime.MinValue : parts[parts.Count - 1].Finish; }
+			get { return GetSpan(false); }
 			set { Resize(value); }
+		}
+
+		/// <summary>
+		/// The earliest start (or latest finish) of the parts and of the subtasks that are not
+		/// empty: a summary spans its subtasks.
+		/// </summary>
+		private DateTime GetSpan(bool start)
+		{
+			DateTime value = parts.Count == 0 ? DateTime.MinValue : start ? parts[0].Start : parts[parts.Count - 1].Finish;
+			foreach (Task child in Childs)
+			{
+				DateTime date = start ? child.Start : child.Finish;
+				if (date != DateTime.MinValue && (value == DateTime.MinValue || (start ? date < value : date > value)))
+				{
+					value = date;
+				}
+			}
+			return value;
 		}
 
 		/// <summary>
@@ -269,7 +289,8 @@ namespace Velrotor.PM.Model
 		}
 
 		/// <summary>
-		/// The sum of the part lengths, in the unit all parts share; null for an empty task.
+		/// The sum of the part lengths, in the unit all parts share; for a summary the working time
+		/// from its start to its finish; null for an empty task.
 		/// Setting it keeps the start: the parts are taken in order until the new length is used
 		/// up, the last one kept ends where the length does, and the rest are removed. On an empty
 		/// task it creates a first part.
@@ -278,6 +299,10 @@ namespace Velrotor.PM.Model
 		{
 			get
 			{
+				if (Childs.Count > 0)
+				{
+					return Calendar.GetLength(Start, Finish, LengthUnit);
+				}
 				if (parts.Count == 0)
 				{
 					return null;
@@ -471,10 +496,11 @@ namespace Velrotor.PM.Model
 			}
 
 			LayoutParts(start);
-			if (minFinish > Finish)
+			DateTime finish = parts[parts.Count - 1].Finish;
+			if (minFinish > finish)
 			{
 				// moved later by the time between its finish and the predecessor's finish
-				LayoutParts(Calendar.AddLength(parts[0].Start, Calendar.GetLength(Finish, minFinish, LengthUnit)));
+				LayoutParts(Calendar.AddLength(parts[0].Start, Calendar.GetLength(finish, minFinish, LengthUnit)));
 			}
 		}
 
@@ -986,15 +1012,18 @@ namespace Velrotor.PM.Model
 		#region Change reports
 
 		/// <summary>
-		/// The values that are reported when a change of the schedule alters them.
+		/// The values that are reported when a change of the schedule alters them, with those of
+		/// the parent, whose span follows its subtasks.
 		/// </summary>
-		internal struct Snapshot
+		internal class Snapshot
 		{
 			public DateTime Start;
 			public DateTime Finish;
 			public Length Length;
 			public bool IsEmpty;
 			public TaskStatus Status;
+			public Task Parent;
+			public Snapshot ParentSnapshot;
 		}
 
 		internal Snapshot TakeSnapshot()
@@ -1005,6 +1034,11 @@ namespace Velrotor.PM.Model
 			s.Length = Length;
 			s.IsEmpty = IsEmpty;
 			s.Status = Status;
+			s.Parent = Parent as Task;
+			if (s.Parent != null)
+			{
+				s.ParentSnapshot = s.Parent.TakeSnapshot();
+			}
 			return s;
 		}
 
@@ -1035,6 +1069,31 @@ namespace Velrotor.PM.Model
 			if (old.Status != Status)
 			{
 				OnPropertyChanged("Status");
+			}
+			if (old.Parent != null)
+			{
+				old.Parent.RaiseScheduleChanged(old.ParentSnapshot);
+			}
+		}
+
+		/// <summary>
+		/// A subtask added, indented or outdented changes the span of its old and new parent and
+		/// of their ancestors. Called by TaskList once the list has moved the subtask.
+		/// </summary>
+		internal void InternalParentChanged(Task oldParent)
+		{
+			RaiseSpanChanged(oldParent);
+			RaiseSpanChanged(Parent as Task);
+		}
+
+		private static void RaiseSpanChanged(Task task)
+		{
+			for (; task != null; task = task.Parent as Task)
+			{
+				task.OnPropertyChanged("Start");
+				task.OnPropertyChanged("Finish");
+				task.OnPropertyChanged("Length");
+				task.OnPropertyChanged("IsEmpty");
 			}
 		}
 
@@ -1085,7 +1144,7 @@ namespace Velrotor.PM.Model
 		{
 			get
 			{
-				if (parts.Count == 0 || ownerProject == null || ownerProject.TimelineSupport == null)
+				if (Start == DateTime.MinValue || ownerProject == null || ownerProject.TimelineSupport == null)
 				{
 					return Start;
 				}
@@ -1097,7 +1156,7 @@ namespace Velrotor.PM.Model
 		{
 			get
 			{
-				if (parts.Count == 0 || ownerProject == null || ownerProject.TimelineSupport == null)
+				if (Finish == DateTime.MinValue || ownerProject == null || ownerProject.TimelineSupport == null)
 				{
 					return Finish;
 				}

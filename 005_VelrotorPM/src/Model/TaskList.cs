@@ -59,6 +59,15 @@ namespace Velrotor.PM.Model
 			}
 		}
 
+		/// <summary>
+		/// A summary spans its subtasks, so the old and new parent report their span again.
+		/// </summary>
+		protected override void OnItemParentChanged(HierarchicalItemParentChangedEventArgs e)
+		{
+			base.OnItemParentChanged(e);
+			((Task)e.Item).InternalParentChanged(e.OldParent as Task);
+		}
+
 		protected override void InsertItem(int index, Task item)
 		{
 			// A task must arrive unlinked; links are added only after it is in the list, so the

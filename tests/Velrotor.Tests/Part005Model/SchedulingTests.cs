@@ -114,6 +114,31 @@ namespace Velrotor.Tests.Part005Model
 		}
 
 		[Fact]
+		public void SummarySpansItsSubtasksAndMovesItsSuccessors()
+		{
+			Project project = NewProject();
+			Task parent = AddTask(project, Day(4, 8), new Length(1));
+			Task child = AddTask(project, Day(4, 8), new Length(2));
+			Task successor = AddTask(project, Day(4, 8), new Length(1));
+			successor.Predecessors.Add(new Link(parent));
+			Assert.Equal(Day(5, 8), successor.Start);
+
+			project.Tasks.Indent(child);
+			Assert.Equal(Day(5, 17), parent.Finish);
+			Assert.Equal(new Length(2), parent.Length);
+			Assert.Equal(Day(6, 8), successor.Start);
+
+			child.Length = new Length(3);
+			Assert.Equal(Day(6, 17), parent.Finish);
+			Assert.Equal(Day(7, 8), successor.Start);
+			Assert.Equal(Day(7, 17), project.Finish);
+
+			project.Tasks.Outdent(child);
+			Assert.Equal(Day(4, 17), parent.Finish);
+			Assert.Equal(Day(5, 8), successor.Start);
+		}
+
+		[Fact]
 		public void ProjectMoveShiftsEveryTaskByWorkingDays()
 		{
 			Project project = NewProject();

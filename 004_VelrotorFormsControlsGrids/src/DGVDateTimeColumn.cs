@@ -56,7 +56,9 @@ namespace Velrotor.Forms.Controls.Grids
 
 		public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
 		{
-			base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+			// Mono's text box cell puts its own text box in place of the EditType editor.
+			if (Type.GetType("Mono.Runtime") == null)
+				base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
 			DGVDateTimeEditingControl picker = (DGVDateTimeEditingControl)DataGridView.EditingControl;
 			object value = GetValue(rowIndex);
 			picker.Value = value is DateTime ? (DateTime)value : DateTime.Today;

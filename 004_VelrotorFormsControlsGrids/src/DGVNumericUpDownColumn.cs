@@ -70,7 +70,9 @@ namespace Velrotor.Forms.Controls.Grids
 
 		public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
 		{
-			base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+			// Mono's text box cell puts its own text box in place of the EditType editor.
+			if (Type.GetType("Mono.Runtime") == null)
+				base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
 
 			DGVNumericUpDownColumn column = (DGVNumericUpDownColumn)OwningColumn;
 			DGVNumericUpDownEditingControl upDown = (DGVNumericUpDownEditingControl)DataGridView.EditingControl;

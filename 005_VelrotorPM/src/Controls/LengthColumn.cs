@@ -101,7 +101,9 @@ namespace Velrotor.PM.Controls
 		/// </summary>
 		public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
 		{
-			base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+			// Mono's text box cell puts its own text box in place of the EditType editor.
+			if (Type.GetType("Mono.Runtime") == null)
+				base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
 			LengthUpDown upDown = DataGridView.EditingControl as LengthUpDown;
 			upDown.Value = (Length)this.Value;
 		}

@@ -88,7 +88,9 @@ namespace Velrotor.PM.Controls
 		/// </summary>
 		public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
 		{
-			base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+			// Mono's text box cell puts its own text box in place of the EditType editor.
+			if (Type.GetType("Mono.Runtime") == null)
+				base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
 			WorkUpDown upDown = DataGridView.EditingControl as WorkUpDown;
 			// The cast throws if the cell value is neither null nor a Work.
 			upDown.Value = (Work)this.Value;

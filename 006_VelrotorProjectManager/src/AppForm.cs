@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using Velrotor.ProjectManager.Documents;
 using Velrotor.ProjectManager.Forms;
+using Velrotor.ProjectManager.Forms.Dialogs;
 using Velrotor.ProjectManager.Forms.Services;
 using Velrotor.ProjectManager.Forms.Views;
 using Velrotor.ProjectManager.Properties;
@@ -105,6 +106,19 @@ namespace Velrotor.ProjectManager
 		}
 
 		/// <summary>
+		/// Closing the window asks to save a modified project, as Exit does.
+		/// </summary>
+		protected override void OnFormClosing(FormClosingEventArgs e)
+		{
+			base.OnFormClosing(e);
+
+			if (!e.Cancel && !AskToSave())
+			{
+				e.Cancel = true;
+			}
+		}
+
+		/// <summary>
 		/// The theme chosen in this session is the one the next start reads.
 		/// </summary>
 		protected override void OnFormClosed(FormClosedEventArgs e)
@@ -119,23 +133,53 @@ namespace Velrotor.ProjectManager
 
 		private void newAction_Execute(object sender, EventArgs e)
 		{
-			this.document.New();
+			if (AskToSave())
+			{
+				this.document.New();
+			}
 		}
 
+		/// <summary>
+		/// A file that cannot be read is reported, and the open project stays.
+		/// </summary>
 		private void openAction_Execute(object sender, EventArgs e)
 		{
+			if (!AskToSave())
+			{
+				return;
+			}
+			using (OpenFileDialog dialog = new OpenFileDialog())
+			{
+				if (dialog.ShowDialog(this) == DialogResult.OK)
+				{
+					try
+					{
+						this.document.Open(dialog.FileName);
+					}
+					catch (Exception ex)
+					{
+						FormMessages.Error(ex.Message);
+					}
+				}
+			}
 		}
 
 		private void saveAction_Execute(object sender, EventArgs e)
 		{
+			SaveDocument();
 		}
 
 		private void saveAsAction_Execute(object sender, EventArgs e)
 		{
+			SaveDocumentAs();
 		}
 
 		private void closeAction_Execute(object sender, EventArgs e)
 		{
+			if (AskToSave())
+			{
+				this.document.Close();
+			}
 		}
 
 		private void exitAction_Execute(object sender, EventArgs e)
@@ -150,10 +194,19 @@ namespace Velrotor.ProjectManager
 
 		private void moveProjectAction_Execute(object sender, EventArgs e)
 		{
+			using (MoveProjectForm form = new MoveProjectForm())
+			{
+				form.Project = ClientContext.Project;
+				form.ShowDialog(this);
+			}
 		}
 
 		private void optionsAction_Execute(object sender, EventArgs e)
 		{
+			using (OptionsForm form = new OptionsForm())
+			{
+				form.ShowDialog(this);
+			}
 		}
 
 		private void helpContentsAction_Execute(object sender, EventArgs e)
@@ -163,6 +216,10 @@ namespace Velrotor.ProjectManager
 
 		private void helpAboutAction_Execute(object sender, EventArgs e)
 		{
+			using (AboutForm form = new AboutForm())
+			{
+				form.ShowDialog(this);
+			}
 		}
 
 		private void tasksAction_Execute(object sender, EventArgs e)
@@ -176,5 +233,52 @@ namespace Velrotor.ProjectManager
 		}
 
 		#endregion
+
+		/// <summary>
+		/// Asks whether a modified project is saved first. False when the user cancels, or
+		/// cancels the file dialog of a project not saved before.
+		/// </summary>
+		private bool AskToSave()
+		{
+			if (!this.document.IsModified)
+			{
+				return true;
+			}
+			switch (FormMessages.Question(Resources.Text_SaveChangesQuestion, MessageBoxButtons.YesNoCancel))
+			{
+				case DialogResult.Yes:
+					return SaveDocument();
+				case DialogResult.No:
+					return true;
+				default:
+					return false;
+			}
+		}
+
+		/// <summary>
+		/// A project without a file name is saved as a new file.
+		/// </summary>
+		private bool SaveDocument()
+		{
+			if (this.document.FileName == null)
+			{
+				return SaveDocumentAs();
+			}
+			this.document.Save();
+			return true;
+		}
+
+		private bool SaveDocumentAs()
+		{
+			using (SaveFileDialog dialog = new SaveFileDialog())
+			{
+				if (dialog.ShowDialog(this) != DialogResult.OK)
+				{
+					return false;
+				}
+				this.document.SaveAs(dialog.FileName);
+				return true;
+			}
+		}
 	}
 }

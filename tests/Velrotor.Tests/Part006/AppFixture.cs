@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Velrotor.ProjectManager;
@@ -89,6 +90,34 @@ namespace Velrotor.Tests.Part006
 		public void Run(Action step)
 		{
 			Run<object>(() => { step(); return null; });
+		}
+
+		/// <summary>
+		/// Acts on the next modal dialog of the type from a timer, so that a step can open the
+		/// dialog and have it answered while it runs.
+		/// </summary>
+		public static void WhenShown<T>(Action<T> act) where T : Form
+		{
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 20;
+			timer.Tick += delegate
+			{
+				T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Modal && f.Visible);
+				if (form != null)
+				{
+					timer.Dispose();
+					act(form);
+				}
+			};
+			timer.Start();
+		}
+
+		/// <summary>
+		/// Presses the button of the given text in the next message box.
+		/// </summary>
+		public static void Answer(string button)
+		{
+			WhenShown<Form>(form => form.Controls.OfType<Button>().First(b => b.Text == button).PerformClick());
 		}
 
 		public void Dispose()

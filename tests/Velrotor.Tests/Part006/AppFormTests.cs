@@ -95,12 +95,10 @@ namespace Velrotor.Tests.Part006
 
 		private void NewProject()
 		{
-			// Mono's grid stays "adding a row" after a row was typed in its new row, and then shows
-			// no new row for the next list it is bound to; this clears it as a fresh start would.
-			FieldInfo addingRow = typeof(DataGridView).GetField("new_row_editing", BindingFlags.Instance | BindingFlags.NonPublic);
-			if (addingRow != null)
+			// the project typed in before is not saved
+			if (Get<bool>(Document, "IsModified"))
 			{
-				addingRow.SetValue(Find<PGanttChart>(app.Form).Sheet, false);
+				AppFixture.Answer("No");
 			}
 			Menu("File", "New").PerformClick();
 			Application.DoEvents();
@@ -112,9 +110,11 @@ namespace Velrotor.Tests.Part006
 		private static void Type(DataGridView sheet, int row, string column, string text)
 		{
 			sheet.CurrentCell = sheet.Rows[row].Cells[column];
-			// Entering the new row adds an item for it, and Mono's grid leaves the cell while it does.
-			sheet.CurrentCell = sheet.Rows[row].Cells[column];
+			// entering the new row adds the item and stays in its cell
+			Assert.Equal(new Point(sheet.Columns[column].Index, row), sheet.CurrentCellAddress);
 			Assert.True(sheet.BeginEdit(true));
+			// the column's own editor, as its cell's EditType names it
+			Assert.IsType(sheet.CurrentCell.EditType, sheet.EditingControl);
 			sheet.EditingControl.Text = text;
 			sheet.NotifyCurrentCellDirty(true);
 			Assert.True(sheet.EndEdit());
@@ -204,9 +204,7 @@ namespace Velrotor.Tests.Part006
 				Project project = DocumentProject;
 
 				Type(chart.Sheet, 0, "Name", "Design");
-				// Mono's text box cell puts its own editor in place of the length editor, so the
-				// length goes in as the value the editor would commit.
-				chart.Sheet.Rows[0].Cells["Length"].Value = new Length(LengthUnit.Day, 3);
+				Type(chart.Sheet, 0, "Length", "3d");
 
 				Task task = project.Tasks[0];
 				Assert.Equal("Design", task.Name);
@@ -224,6 +222,32 @@ namespace Velrotor.Tests.Part006
 					int y = math.GridRectangle.Top + rowHeight / 2;
 					Assert.NotEqual(bitmap.GetPixel(x, y + 3 * rowHeight), bitmap.GetPixel(x, y));
 				}
+			});
+		}
+
+		/// <summary>
+		/// A typed row copied and pasted into a new project: File › New still offers the new row
+		/// (Mono's grid stayed "adding" the row left behind and showed none), and the paste into
+		/// the empty sheet adds the task.
+		/// </summary>
+		[Fact]
+		public void RowTypedCopiedAndPastedIntoANewProject()
+		{
+			app.Run(() =>
+			{
+				NewProject();
+				DataGridView sheet = Find<PGanttChart>(app.Form).Sheet;
+				Type(sheet, 0, "Name", "Design");
+				sheet.Rows[0].Selected = true;
+				Menu("Edit", "Copy").PerformClick();
+
+				NewProject();
+				Assert.Equal(1, sheet.Rows.Count);
+				Assert.True(sheet.Rows[0].IsNewRow);
+
+				Menu("Edit", "Paste").PerformClick();
+				Assert.Equal("Design", DocumentProject.Tasks[0].Name);
+				Assert.Equal(DocumentProject.Tasks.Count + 1, sheet.Rows.Count);
 			});
 		}
 

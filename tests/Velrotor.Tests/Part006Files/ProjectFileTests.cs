@@ -1,0 +1,433 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Resources;
+using System.Windows.Forms;
+using Velrotor.PM.Controls.GanttChart;
+using Velrotor.PM.Model;
+using Velrotor.PM.Model.Time;
+using Velrotor.ProjectManager;
+using Velrotor.ProjectManager.Forms.Controls;
+using Velrotor.ProjectManager.Forms.Dialogs;
+using Velrotor.Tests.Part006;
+using Xunit;
+
+namespace Velrotor.Tests.Part006Files
+{
+	/// <summary>
+	/// Project files and the dialogs, through the main window's document, menus and dialogs as
+	/// the program joins them. Dialogs are answered from a timer while they run modally.
+	/// </summary>
+	[Collection("AppForm")]
+	public class ProjectFileTests : IDisposable
+	{
+		private static readonly DateTime Monday = new DateTime(2024, 3, 4);
+		private static readonly Assembly Program = typeof(AppForm).Assembly;
+		private static readonly ResourceManager Texts = new ResourceManager("Velrotor.ProjectManager.Properties.Resources", Program);
+		private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+		private readonly AppFixture app;
+		private readonly string path = Path.Combine(Path.GetTempPath(), "h9-" + Guid.NewGuid().ToString("N") + ".xml");
+
+		public ProjectFileTests(AppFixture app)
+		{
+			this.app = app;
+		}
+
+		public void Dispose()
+		{
+			File.Delete(path);
+		}
+
+		#region Helpers
+
+		private static object Document
+		{
+			get { return ClientServices.GetService(Program.GetType("Velrotor.ProjectManager.Documents.IDocument")); }
+		}
+
+		private static object Call(object target, string name, params object[] args)
+		{
+			Type type = target as Type ?? target.GetType();
+			try
+			{
+				return type.GetMethod(name, Any).Invoke(target is Type ? null : target, args);
+			}
+			catch (TargetInvocationException e)
+			{
+				throw e.InnerException;
+			}
+		}
+
+		private static object Get(object target, string name)
+		{
+			return target.GetType().GetProperty(name, Any).GetValue(target, null);
+		}
+
+		private static Project Project
+		{
+			get { return (Project)Get(Document, "Project"); }
+		}
+
+		private static bool IsModified
+		{
+			get { return (bool)Get(Document, "IsModified"); }
+		}
+
+		private ToolStripMenuItem Menu(string menu, string item)
+		{
+			return (ToolStripMenuItem)((ToolStripMenuItem)app.Form.MainMenuStrip.Items[menu]).DropDownItems[item];
+		}
+
+		private static T Find<T>(Control root) where T : Control
+		{
+			foreach (Control child in root.Controls)
+			{
+				T found = child as T ?? Find<T>(child);
+				if (found != null)
+				{
+					return found;
+				}
+			}
+			return null;
+		}
+
+		private static T Field<T>(Form form, string name) where T : Control
+		{
+			return (T)form.Controls.Find(name, true).Single();
+		}
+
+		private static void PressOK(Form form)
+		{
+			((Button)form.AcceptButton).PerformClick();
+		}
+
+		/// <summary>
+		/// Builds a project in a document of its own and opens its file in the window's document:
+		/// Mono's grid fails on the first task added in code to the list it shows.
+		/// </summary>
+		private Project OpenBuilt(Action<Project, object> build)
+		{
+			object writer = Activator.CreateInstance(Program.GetType("Velrotor.ProjectManager.Documents.DocumentImpl"), true);
+			Call(writer, "New");
+			Project project = (Project)Get(writer, "Project");
+			project.Start = Monday;
+			build(project, writer);
+			Call(writer, "SaveAs", path);
+			Call(Document, "Open", path);
+			return project;
+		}
+
+		private static Task AddTask(Project project, string name, Task parent, DateTime start, decimal days)
+		{
+			Task task = new Task();
+			task.Name = name;
+			project.Tasks.Add(task, parent);
+			task.Parts.Add(new TaskPart(start, new Length(LengthUnit.Day, days)));
+			return task;
+		}
+
+		#endregion
+
+		[Fact]
+		public void SavedProjectOpensBackEqual()
+		{
+			app.Run(() =>
+			{
+				Project project = OpenBuilt((built, writer) =>
+				{
+					built.Name = "Bridge";
+					ISchedulingCalendar calendar = (ISchedulingCalendar)built.Calendar.Clone();
+					calendar.Days.Add(Monday.AddDays(8), new WorkingTime());
+					calendar.HoursInDay = 7;
+					built.Calendar = calendar;
+
+					Resource ann = new Resource();
+					ann.Name = "Ann";
+					ann.StandardRate = new Rate(RateUnit.PerHour, 20);
+					Resource crane = new Resource();
+					crane.Name = "Crane";
+					crane.ResourceType = ResourceType.Material;
+					crane.PerUseCost = 100;
+					crane.StandardRate = new Rate(RateUnit.PerDay, 50);
+					built.Resources.Add(ann);
+					built.Resources.Add(crane);
+
+					Task phase = AddTask(built, "Phase", null, Monday, 1);
+					Task design = AddTask(built, "Design", phase, Monday, 2);
+					design.Parts.Add(new TaskPart(Monday.AddDays(3), new Length(LengthUnit.Day, 1)));
+					design.Notes = "sketch first";
+					design.Text1 = "A";
+					design.Work = new Work(WorkUnit.Hour, 12);
+					design.Cost = 120;
+					design.ActualCost = 30;
+					Task build = AddTask(built, "Build", phase, Monday, 3);
+					build.Predecessors.Add(new Link(LinkType.FinishToStart, design));
+					build.Assignments.Add(new Assignment(ann, 1));
+					build.Assignments.Add(new Assignment(crane, 0.5m));
+					build.Progress = 0.25m;
+					build.IsCritical = true;
+					build.ActualWork = new Work(WorkUnit.Hour, 6);
+					Task review = AddTask(built, "Review", null, Monday, 0);
+					review.IsMilestone = true;
+					review.Predecessors.Add(new Link(LinkType.StartToStart, build));
+					built.Tasks.Add(new Task());
+
+					object settings = Activator.CreateInstance(Program.GetType("Velrotor.ProjectManager.Documents.NationalSettings"));
+					settings.GetType().GetProperty("CurrencySymbol", Any).SetValue(settings, "Kč", null);
+					settings.GetType().GetProperty("CurrencyPositivePattern", Any).SetValue(settings, 3, null);
+					writer.GetType().GetProperty("NationalSettings").SetValue(writer, settings, null);
+				});
+
+				// saved again by the window's document, whose views store their state first
+				Find<PGanttChart>(app.Form).Timeline.TimescaleZoom = 4;
+				Call(Document, "SaveAs", path);
+				Call(Document, "Open", path);
+
+				Project loaded = Project;
+				Assert.Same(loaded, Find<PGanttChart>(app.Form).Project);
+				Assert.Equal(4, Find<PGanttChart>(app.Form).Timeline.TimescaleZoom);
+				Assert.Equal("Bridge", loaded.Name);
+				Assert.Equal(Monday, loaded.Start);
+				Assert.Equal(project.Finish, loaded.Finish);
+				Assert.Equal(7m, loaded.Calendar.HoursInDay);
+				Assert.Equal(0, loaded.Calendar.Days[Monday.AddDays(8)].TotalHours);
+				Assert.Equal(project.Calendar.DaysOfWeek.Count, loaded.Calendar.DaysOfWeek.Count);
+				Assert.True(WorkingTime.Equals(project.Calendar.DaysOfWeek[DayOfWeek.Monday], loaded.Calendar.DaysOfWeek[DayOfWeek.Monday]));
+
+				Assert.Equal(project.Tasks.Select(t => t.Id), loaded.Tasks.Select(t => t.Id));
+				for (int i = 0; i < project.Tasks.Count; i++)
+				{
+					Task a = project.Tasks[i];
+					Task b = loaded.Tasks[i];
+					Assert.Equal(a.Name, b.Name);
+					Assert.Equal(a.Parent == null ? 0 : ((Task)a.Parent).Id, b.Parent == null ? 0 : ((Task)b.Parent).Id);
+					Assert.Equal(a.Parts.Cast<TaskPart>().Select(p => p.Start), b.Parts.Cast<TaskPart>().Select(p => p.Start));
+					Assert.Equal(a.Parts.Cast<TaskPart>().Select(p => p.Finish), b.Parts.Cast<TaskPart>().Select(p => p.Finish));
+					Assert.Equal(a.Length, b.Length);
+					Assert.Equal(a.BaseStart, b.BaseStart);
+					Assert.Equal(a.Work, b.Work);
+					Assert.Equal(a.ActualWork, b.ActualWork);
+					Assert.Equal(a.Cost, b.Cost);
+					Assert.Equal(a.ActualCost, b.ActualCost);
+					Assert.Equal(a.Progress, b.Progress);
+					Assert.Equal(a.Category, b.Category);
+					Assert.Equal(a.Notes, b.Notes);
+					Assert.Equal(a.Text1, b.Text1);
+					Assert.Equal(a.Predecessors.Cast<Link>().Select(l => l.Predecessor.Id + ":" + l.Type), b.Predecessors.Cast<Link>().Select(l => l.Predecessor.Id + ":" + l.Type));
+					Assert.Equal(a.ResourceNames, b.ResourceNames);
+					Assert.Equal(a.Assignments.Select(x => x.Units), b.Assignments.Select(x => x.Units));
+				}
+				Assert.Equal(GanttTaskCategory.Summary, loaded.Tasks[0].Category);
+				Assert.Equal(2, loaded.Tasks[1].Parts.Count);
+				Assert.True(loaded.Tasks[4].IsEmpty);
+
+				Assert.Same(loaded.Resources, Get(Document, "Resources"));
+				Assert.Equal(new[] { "Ann:Human:PerHour:20", "Crane:Material:PerDay:50" },
+					loaded.Resources.Select(r => r.Name + ":" + r.ResourceType + ":" + r.StandardRate.Unit + ":" + r.StandardRate.Value));
+				Assert.Equal(100m, loaded.Resources[1].PerUseCost);
+				Assert.Same(loaded.Resources[0], loaded.Tasks[2].Assignments[0].Resource);
+
+				object loadedSettings = Get(Document, "NationalSettings");
+				Assert.Equal("Kč", Get(loadedSettings, "CurrencySymbol"));
+				Assert.Equal(3, Get(loadedSettings, "CurrencyPositivePattern"));
+				Assert.Equal(path, Get(Document, "FileName"));
+				Assert.False(IsModified);
+			});
+		}
+
+		[Fact]
+		public void FileNamedOnTheCommandLineShowsItsTasksInTheSheet()
+		{
+			File.WriteAllText(path,
+				"<?xml version=\"1.0\"?>\n" +
+				"<projectChartDocument xmlns=\"http://tempuri.org/ProjectFile.xsd\">\n" +
+				"  <project name=\"Survey\" start=\"2024-03-04T00:00:00\">\n" +
+				"    <tasks>\n" +
+				"      <task id=\"1\" name=\"Measure\" lengthUnit=\"2\" baseStart=\"2024-03-04T08:00:00\">\n" +
+				"        <parts><part start=\"2024-03-04T08:00:00\" finish=\"2024-03-05T17:00:00\"><length>2</length></part></parts>\n" +
+				"      </task>\n" +
+				"      <task id=\"2\" name=\"Draw\" lengthUnit=\"2\" baseStart=\"2024-03-04T08:00:00\">\n" +
+				"        <parts><part start=\"2024-03-04T08:00:00\" finish=\"2024-03-04T17:00:00\"><length>1</length></part></parts>\n" +
+				"      </task>\n" +
+				"    </tasks>\n" +
+				"    <links><link><predecessorId>1</predecessorId><successorId>2</successorId><type>0</type></link></links>\n" +
+				"  </project>\n" +
+				"</projectChartDocument>\n");
+
+			app.Run(() =>
+			{
+				Type program = Program.GetType("Velrotor.ProjectManager.Program");
+				program.GetField("args", Any).SetValue(null, new[] { path });
+				Call(program, "appForm_Load", app.Form, EventArgs.Empty);
+
+				DataGridView sheet = Find<PGanttChart>(app.Form).Sheet;
+				Assert.Equal("Survey", Project.Name);
+				Assert.Equal("Measure", sheet.Rows[0].Cells["Name"].FormattedValue);
+				Assert.Equal("Draw", sheet.Rows[1].Cells["Name"].FormattedValue);
+				Assert.Equal(new DateTime(2024, 3, 6, 8, 0, 0), Project.Tasks[1].Start);
+			});
+		}
+
+		[Fact]
+		public void EditsMarkTheDocumentModifiedUntilSaved()
+		{
+			app.Run(() =>
+			{
+				OpenBuilt((built, writer) =>
+				{
+					AddTask(built, "Plan", null, Monday, 1);
+					built.Resources.Add(new Resource());
+				});
+				Assert.False(IsModified);
+
+				Project.Tasks[0].Name = "Plan again";
+				Assert.True(IsModified);
+				Menu("File", "Save").PerformClick();
+				Assert.False(IsModified);
+				Assert.Contains("Plan again", File.ReadAllText(path));
+
+				// the resources, which the project's own flag does not cover
+				Project.Resources[0].Name = "Eve";
+				Assert.True(IsModified);
+				Menu("File", "Save").PerformClick();
+				Assert.False(IsModified);
+
+				Call(Document, "New");
+				Assert.False(IsModified);
+				Assert.Null(Get(Document, "FileName"));
+			});
+		}
+
+		[Fact]
+		public void ClosingAModifiedProjectAsksToSaveIt()
+		{
+			app.Run(() =>
+			{
+				OpenBuilt((built, writer) => AddTask(built, "Plan", null, Monday, 1));
+				Project project = Project;
+				project.Tasks[0].Name = "Plan again";
+
+				AppFixture.Answer("Cancel");
+				Menu("File", "Close").PerformClick();
+				Assert.Same(project, Project);
+				Assert.True(IsModified);
+
+				AppFixture.Answer("Yes");
+				Menu("File", "Close").PerformClick();
+				Assert.NotSame(project, Project);
+				Assert.Empty(Project.Tasks);
+				Assert.Contains("Plan again", File.ReadAllText(path));
+			});
+		}
+
+		[Fact]
+		public void MoveProjectShiftsTheTasks()
+		{
+			app.Run(() =>
+			{
+				OpenBuilt((built, writer) => AddTask(built, "Pour", null, Monday.AddDays(1), 2));
+				Task task = Project.Tasks[0];
+				DateTime start = task.Start;
+
+				AppFixture.WhenShown<MoveProjectForm>(form =>
+				{
+					Field<DateTimePicker>(form, "editStart").Value = Monday.AddDays(7);
+					PressOK(form);
+				});
+				Menu("Project", "MoveProject").PerformClick();
+
+				Assert.Equal(Monday.AddDays(7), Project.Start);
+				Assert.Equal(start.AddDays(7), task.Start);
+			});
+		}
+
+		[Fact]
+		public void LinkTypeChangedInLinkFormMovesTheSuccessor()
+		{
+			app.Run(() =>
+			{
+				OpenBuilt((built, writer) =>
+				{
+					Task dig = AddTask(built, "Dig", null, Monday, 2);
+					AddTask(built, "Fill", null, Monday, 1).Predecessors.Add(new Link(LinkType.FinishToStart, dig));
+				});
+				Task first = Project.Tasks[0];
+				Task second = Project.Tasks[1];
+				Link link = second.Predecessors[0];
+				Assert.Equal(first.Finish.AddHours(15), second.Start);
+
+				AppFixture.WhenShown<LinkForm>(form =>
+				{
+					Field<ComboBox>(form, "editType").SelectedItem = Texts.GetString("Text_LinkType_StartToStart");
+					PressOK(form);
+				});
+				Call(Program.GetType("Velrotor.ProjectManager.Forms.ClientForms"), "ShowLink", link);
+
+				Assert.Equal(LinkType.StartToStart, link.Type);
+				Assert.Equal(first.Start, second.Start);
+			});
+		}
+
+		[Fact]
+		public void SavedOptionsChangeTheSheetsTreeLinesAndLengthFormat()
+		{
+			app.Run(() =>
+			{
+				OpenBuilt((built, writer) => AddTask(built, "Plan", null, Monday, 2));
+				PGanttChart chart = Find<PGanttChart>(app.Form);
+				Assert.True(chart.Sheet.ShowLines);
+				try
+				{
+					AppFixture.WhenShown<OptionsForm>(form =>
+					{
+						Field<CheckBox>(form, "editShowTreeLines").Checked = false;
+						Field<ComboBox>(form, "editLengthFormat").SelectedIndex = 2;
+						PressOK(form);
+					});
+					Menu("Tools", "Options").PerformClick();
+
+					Assert.False(chart.Sheet.ShowLines);
+					Assert.Equal(new Length(LengthUnit.Day, 2).ToString("l"), chart.Sheet.Rows[0].Cells["Length"].FormattedValue);
+				}
+				finally
+				{
+					AppFixture.WhenShown<OptionsForm>(form =>
+					{
+						Field<CheckBox>(form, "editShowTreeLines").Checked = true;
+						Field<ComboBox>(form, "editLengthFormat").SelectedIndex = 0;
+						PressOK(form);
+					});
+					Menu("Tools", "Options").PerformClick();
+				}
+				Assert.True(chart.Sheet.ShowLines);
+			});
+		}
+
+		[Fact]
+		public void DamagedFileFailsToOpenAndKeepsTheOpenProject()
+		{
+			app.Run(() =>
+			{
+				OpenBuilt((built, writer) => AddTask(built, "Keep", null, Monday, 1));
+				Project project = Project;
+				Task task = project.Tasks[0];
+
+				File.WriteAllText(path, "<projectChartDocument xmlns=\"http://tempuri.org/ProjectFile.xsd\"><project name=");
+				Assert.ThrowsAny<Exception>(() => Call(Document, "Open", path));
+				Assert.Same(project, Project);
+
+				// well-formed, but its link names tasks the file does not have
+				File.WriteAllText(path,
+					"<projectChartDocument xmlns=\"http://tempuri.org/ProjectFile.xsd\"><project name=\"Other\" start=\"2024-03-04T00:00:00\">" +
+					"<links><link><predecessorId>7</predecessorId><successorId>8</successorId><type>0</type></link></links>" +
+					"</project></projectChartDocument>");
+				Assert.ThrowsAny<Exception>(() => Call(Document, "Open", path));
+				Assert.Same(project, Project);
+				Assert.Same(project, Find<PGanttChart>(app.Form).Project);
+				Assert.Same(task, Project.Tasks[0]);
+			});
+		}
+	}
+}

@@ -32,6 +32,7 @@ namespace Velrotor.Forms.Printing
 
 		private PrintDialog printDialog;
 		private PageSetupDialog pageSetupDialog;
+		private PrintController printController;
 
 		#endregion
 
@@ -175,6 +176,8 @@ namespace Velrotor.Forms.Printing
 			set
 			{
 				previewControl.Document = value;
+				// Mono's preview control keeps the pages it drew until told.
+				previewControl.InvalidatePreview();
 				printDialog.Document = value;
 				if (pageSetupDialog != null)
 					pageSetupDialog.Document = value;
@@ -259,8 +262,31 @@ namespace Velrotor.Forms.Printing
 		{
 			if (Document != null && printDialog.ShowDialog(this) == DialogResult.OK)
 			{
+				Document.PrintController = printController;
 				Document.Print();
+				Document.PrintController = new StandardPrintController();
 			}
+		}
+
+		/// <summary>
+		/// Mono's preview control draws into its own controller only when the document's is not
+		/// one with a status dialog, which Mono's print dialog leaves on it; it would print to
+		/// the printer instead. So while shown the document has a plain controller, and it gets
+		/// its own back to print with and when hidden.
+		/// </summary>
+		protected override void OnVisibleChanged(EventArgs e)
+		{
+			if (Document != null && Visible)
+			{
+				printController = Document.PrintController;
+				Document.PrintController = new StandardPrintController();
+			}
+			else if (Document != null)
+			{
+				Document.PrintController = printController;
+			}
+
+			base.OnVisibleChanged(e);
 		}
 
 		private void pageSetupButton_Click(object sender, EventArgs e)

@@ -132,12 +132,35 @@ namespace Velrotor.Forms.Printing
 		}
 
 		/// <summary>
+		/// Mono's preview sizes each page image by the paper alone, so a landscape page is
+		/// previewed as an upright page of the turned paper.
+		/// </summary>
+		protected override void OnQueryPageSettings(QueryPageSettingsEventArgs e)
+		{
+			if (PrintController.IsPreview && e.PageSettings.Landscape)
+			{
+				Rectangle page = GetPageBounds(e.PageSettings);
+				e.PageSettings.PaperSize = new PaperSize(e.PageSettings.PaperSize.PaperName, page.Width, page.Height);
+				e.PageSettings.Landscape = false;
+			}
+
+			base.OnQueryPageSettings(e);
+		}
+
+		/// <summary>
 		/// Scales the Graphics, draws the footer, clips to the body and raises PrintPage; then
 		/// the page index advances. Overrides draw the page body after calling this, and find
 		/// the scale and the body clip still set.
 		/// </summary>
 		protected override void OnPrintPage(PrintPageEventArgs e)
 		{
+			// Mono's printer graphics put text at 100/72 of where lines go in hundredths of an
+			// inch; in points scaled to hundredths, both land where they should.
+			if (!PrintController.IsPreview)
+			{
+				e.Graphics.PageUnit = GraphicsUnit.Point;
+				e.Graphics.ScaleTransform(0.72f, 0.72f);
+			}
 			e.Graphics.ScaleTransform(scale, scale);
 
 			OnPrintPageFooter(e);

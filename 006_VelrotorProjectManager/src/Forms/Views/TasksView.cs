@@ -458,6 +458,7 @@ namespace Velrotor.ProjectManager.Forms.Views {
         {
             // The preview form is given the document so its print dialog edits this document's
             // printer settings before printing.
+            printDocument.ProjectName = project.Name;
             previewForm.Document = printDocument;
             System.Windows.Forms.DialogResult dlgResult = previewForm.PrintDialog.ShowDialog();
             if (dlgResult == System.Windows.Forms.DialogResult.OK)

@@ -1,0 +1,383 @@
+using System;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Resources;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Velrotor.PM.Controls.GanttChart.Printing;
+using Velrotor.PM.Model;
+using Velrotor.ProjectManager;
+using Velrotor.ProjectManager.Forms.Controls;
+using Velrotor.ProjectManager.Forms.Views;
+using Velrotor.Tests.Part006;
+using Xunit;
+
+namespace Velrotor.Tests.Part006Print
+{
+	/// <summary>
+	/// Page setup, preview, print and the exports, from the main window's File menu with
+	/// TasksView's print document, the dialogs answered from a timer while they run modally.
+	/// Printing goes to the CUPS stand-in, a cups-pdf queue that writes PDF files into ~/PDF.
+	/// </summary>
+	[Collection("AppForm")]
+	public class PrintTests
+	{
+		private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+		private const int TaskCount = 60;
+		private static readonly ResourceManager Texts = new ResourceManager("Velrotor.ProjectManager.Properties.Resources", typeof(AppForm).Assembly);
+
+		private readonly AppFixture app;
+
+		public PrintTests(AppFixture app)
+		{
+			this.app = app;
+		}
+
+		#region Helpers
+
+		private static T Find<T>(Control root) where T : Control
+		{
+			foreach (Control child in root.Controls)
+			{
+				T found = child as T ?? Find<T>(child);
+				if (found != null)
+				{
+					return found;
+				}
+			}
+			return null;
+		}
+
+		private static object Get(object target, string name)
+		{
+			Type type = target.GetType();
+			while (type.GetField(name, Any) == null && type.GetProperty(name, Any) == null)
+			{
+				type = type.BaseType;
+			}
+			FieldInfo field = type.GetField(name, Any);
+			return field != null ? field.GetValue(target) : type.GetProperty(name, Any).GetValue(target, null);
+		}
+
+		private void Click(params string[] path)
+		{
+			ToolStripItem item = app.Form.MainMenuStrip.Items[path[0]];
+			foreach (string name in path.Skip(1))
+			{
+				item = ((ToolStripMenuItem)item).DropDownItems[name];
+			}
+			item.PerformClick();
+		}
+
+		private GanttPrintDocument PrintDocument
+		{
+			get { return (GanttPrintDocument)Get(Find<TasksView>(app.Form), "printDocument"); }
+		}
+
+		private int TotalPages
+		{
+			get { return (int)Get(PrintDocument, "TotalPages"); }
+		}
+
+		/// <summary>
+		/// A new project of more tasks than fit one page, all within three weeks so that the
+		/// pages split by rows only. The tasks go in as the file loader puts them, with the
+		/// chart unbound meanwhile.
+		/// </summary>
+		private void NewProject()
+		{
+			if ((bool)Get(ClientServices.GetService(typeof(AppForm).Assembly.GetType("Velrotor.ProjectManager.Documents.IDocument")), "IsModified"))
+			{
+				AppFixture.Answer("No");
+			}
+			Click("File", "New");
+			PGanttChart chart = Find<PGanttChart>(app.Form);
+			Project project = chart.Project;
+			DateTime monday = new DateTime(2024, 3, 4);
+			chart.Project = null;
+			project.Name = "Plan";
+			project.Start = monday;
+			for (int i = 0; i < TaskCount; i++)
+			{
+				Task task = new Task();
+				project.Tasks.Add(task);
+				task.Name = "Task " + i;
+				task.Parts.Add(new TaskPart(monday.AddDays(i % 10), new Length(2)));
+			}
+			chart.Project = project;
+		}
+
+		/// <summary>
+		/// File › Page Setup with the scale and orientation given, confirmed with OK.
+		/// </summary>
+		private void PageSetup(decimal scale, bool landscape)
+		{
+			AppFixture.WhenShown<GanttPageSetupForm>(form =>
+			{
+				((Velrotor.Forms.Controls.GNumericUpDown)form.Controls.Find("editScale", true)[0]).Value = scale;
+				((Velrotor.Forms.Printing.PaperOrientationControl)form.Controls.Find("paperOrientation", true)[0]).Landscape = landscape;
+				((Button)form.Controls.Find("buttonOK", true)[0]).PerformClick();
+			});
+			Click("File", "PageSetup");
+		}
+
+		/// <summary>
+		/// File › Print Preview: the pages the preview window shows (Mono's preview control keeps
+		/// them in page_infos once it has drawn them), and the page shown after Next Page.
+		/// </summary>
+		private PreviewPageInfo[] Preview(out int nextPage)
+		{
+			PreviewPageInfo[] pages = null;
+			int next = -1;
+			AppFixture.WhenShown<GanttPrintPreviewForm>(form =>
+			{
+				try
+				{
+					PrintPreviewControl control = Find<PrintPreviewControl>(form);
+					control.Refresh();
+					pages = (PreviewPageInfo[])Get(control, "page_infos");
+					form.StartPage = 0;
+					Find<ToolStrip>(form).Items["nextPageButton"].PerformClick();
+					next = form.StartPage;
+				}
+				finally
+				{
+					form.Close();
+				}
+			});
+			Click("File", "PrintPreview");
+			Assert.NotNull(pages);
+			nextPage = next;
+			return pages;
+		}
+
+		private PreviewPageInfo[] Preview()
+		{
+			int nextPage;
+			return Preview(out nextPage);
+		}
+
+		/// <summary>
+		/// Answers the next file dialog (Mono's own) with the path.
+		/// </summary>
+		private static void SaveAs(string path)
+		{
+			AppFixture.WhenShown<Form>(form =>
+			{
+				form.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+				form.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+			});
+		}
+
+		private static int Count(Rectangle area, Func<int, int, bool> match)
+		{
+			int count = 0;
+			for (int x = area.Left; x < area.Right; x++)
+			{
+				for (int y = area.Top; y < area.Bottom; y++)
+				{
+					if (match(x, y))
+					{
+						count++;
+					}
+				}
+			}
+			return count;
+		}
+
+		private static int Saturation(Color c)
+		{
+			return Math.Max(c.R, Math.Max(c.G, c.B)) - Math.Min(c.R, Math.Min(c.G, c.B));
+		}
+
+		#endregion
+
+		[Fact]
+		public void PreviewShowsPagesWithBarsAndThePageCount()
+		{
+			app.Run(() =>
+			{
+				NewProject();
+				int nextPage;
+				PreviewPageInfo[] pages = Preview(out nextPage);
+
+				Assert.True(pages.Length > 1, pages.Length + " pages");
+				Assert.Equal(TotalPages, pages.Length);
+				Assert.Equal(1, nextPage);
+
+				Rectangle margins = PrintDocument.ScaledMarginBounds;
+				Rectangle timeline = new Rectangle(margins.X + margins.Width / 2, margins.Y, margins.Width / 2, margins.Height - PrintDocument.PageFooterHeight);
+				Rectangle pageCount = new Rectangle(margins.Right - 150, margins.Bottom - 25, 145, 25);
+				foreach (PreviewPageInfo page in pages)
+				{
+					Bitmap image = (Bitmap)page.Image;
+					// bars are coloured, the grid and the weekends grey
+					Assert.True(Count(timeline, (x, y) => Saturation(image.GetPixel(x, y)) > 100) > 200);
+					Assert.True(Count(pageCount, (x, y) => image.GetPixel(x, y).GetBrightness() < 0.5) > 20);
+				}
+				// "Page 1 of 3" and "Page 2 of 3" differ
+				Bitmap first = (Bitmap)pages[0].Image;
+				Bitmap second = (Bitmap)pages[1].Image;
+				Assert.True(Count(pageCount, (x, y) => first.GetPixel(x, y) != second.GetPixel(x, y)) > 0);
+			});
+		}
+
+		[Fact]
+		public void HalfScaleGivesFewerPages()
+		{
+			app.Run(() =>
+			{
+				NewProject();
+				try
+				{
+					PageSetup(1m, true);
+					int full = Preview().Length;
+					PageSetup(0.5m, true);
+					Assert.Equal(0.5, PrintDocument.Style.Scale, 3);
+					int half = Preview().Length;
+					Assert.True(half < full, half + " pages at 50 %, " + full + " at 100 %");
+				}
+				finally
+				{
+					PageSetup(1m, true);
+				}
+			});
+		}
+
+		[Fact]
+		public void LandscapeChangesThePageSize()
+		{
+			app.Run(() =>
+			{
+				NewProject();
+				try
+				{
+					PageSetup(1m, true);
+					Size landscape = Preview()[0].Image.Size;
+					PageSetup(1m, false);
+					Assert.False(PrintDocument.DefaultPageSettings.Landscape);
+					Size portrait = Preview()[0].Image.Size;
+
+					Assert.True(landscape.Width > landscape.Height, "landscape " + landscape);
+					Assert.Equal(new Size(landscape.Height, landscape.Width), portrait);
+				}
+				finally
+				{
+					PageSetup(1m, true);
+				}
+			});
+		}
+
+		[Fact]
+		public void PrintWritesAPdfFromTheQueue()
+		{
+			string folder = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
+			string[] before = Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0];
+			int pages = app.Run(() =>
+			{
+				NewProject();
+				// printing after a preview goes to the printer, not to the preview
+				Preview();
+				AppFixture.Answer("OK");
+				Click("File", "Print");
+				return TotalPages;
+			});
+
+			string pdf = null;
+			for (DateTime end = DateTime.Now.AddSeconds(60); pdf == null && DateTime.Now < end; System.Threading.Thread.Sleep(250))
+			{
+				pdf = (Directory.Exists(folder) ? Directory.GetFiles(folder, "*.pdf") : new string[0]).Except(before)
+					.FirstOrDefault(f => File.ReadAllText(f).TrimEnd().EndsWith("%%EOF"));
+			}
+			Assert.True(pdf != null, "no PDF in " + folder);
+			try
+			{
+				Assert.Equal(pages, Regex.Matches(File.ReadAllText(pdf), @"/Type\s*/Page\b").Count);
+			}
+			finally
+			{
+				File.Delete(pdf);
+			}
+			// a preview after the print dialog draws the pages again
+			Assert.Equal(pages, app.Run(() => Preview().Length));
+
+			// Export › PDF looks for a printer that a CUPS queue cannot be named as
+			string alert = app.Run(() =>
+			{
+				string text = null;
+				AppFixture.WhenShown<Form>(form =>
+				{
+					text = (string)Get(form, "msgbox_text");
+					form.Controls.OfType<Button>().Single().PerformClick();
+				});
+				Click("File", "Export", "ExportToPDF");
+				return text;
+			});
+			Assert.Equal(Texts.GetString("Text_ExportToPDF_PrinterNotInstalled"), alert);
+		}
+
+		[Fact]
+		public void ExportToWordWritesOnePictureAPage()
+		{
+			string path = Path.Combine(Path.GetTempPath(), "h12-" + Guid.NewGuid().ToString("N") + ".doc");
+			try
+			{
+				int pages = app.Run(() =>
+				{
+					NewProject();
+					SaveAs(path);
+					Click("File", "Export", "ExportToWord");
+					// the export's own margins are undone
+					Assert.Equal(new Margins(50, 50, 50, 50), PrintDocument.DefaultPageSettings.Margins);
+					return TotalPages;
+				});
+
+				XNamespace w = "http://schemas.microsoft.com/office/word/2003/wordml";
+				XElement[] pictures = XDocument.Load(path).Descendants(w + "pict").ToArray();
+				Assert.True(pages > 1);
+				Assert.Equal(pages, pictures.Length);
+				foreach (XElement picture in pictures)
+				{
+					using (Image image = Image.FromStream(new MemoryStream(Convert.FromBase64String(picture.Element(w + "binData").Value))))
+					{
+						Assert.True(image.Width > image.Height);
+					}
+				}
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
+
+		[Fact]
+		public void ExportToExcelWritesTheTaskNames()
+		{
+			string path = Path.Combine(Path.GetTempPath(), "h12-" + Guid.NewGuid().ToString("N") + ".xls");
+			try
+			{
+				app.Run(() =>
+				{
+					NewProject();
+					SaveAs(path);
+					Click("File", "Export", "ExportToExcel");
+				});
+
+				XNamespace ss = "urn:schemas-microsoft-com:office:spreadsheet";
+				string[][] rows = XDocument.Load(path).Descendants(ss + "Row")
+					.Select(r => r.Elements(ss + "Cell").Select(c => (string)c.Element(ss + "Data")).ToArray()).ToArray();
+				int name = Array.IndexOf(rows[0], "Name");
+				Assert.True(name >= 0);
+				Assert.Equal(Enumerable.Range(0, TaskCount).Select(i => "Task " + i), rows.Skip(1).Take(TaskCount).Select(r => r[name]));
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
+	}
+}

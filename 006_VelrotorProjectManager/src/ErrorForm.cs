@@ -53,7 +53,7 @@ namespace Velrotor.ProjectManager
             // Replaces the designer caption with the product name at load.
             this.Text = Application.ProductName;
             
-            editMessage.Text = Resources.Text_ApplicationErrorMessage;
+            editMessage.Text = string.Format(Resources.Text_ApplicationErrorMessage, exception != null ? exception.Message : string.Empty);
             iconError.Image = Resources.Icon_Error.ToBitmap();
 
             buttonDetails.Text = StandardCommandTexts.Details + "...";

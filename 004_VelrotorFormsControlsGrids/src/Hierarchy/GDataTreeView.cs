@@ -10,7 +10,7 @@ namespace Velrotor.Forms.Controls.Grids.Hierarchy
 	/// A DataGridView bound to an IHierarchicalList that shows the list as a tree. Row i is always
 	/// list item i: collapsing a row hides the rows of its descendants instead of removing them.
 	/// </summary>
-	public class GDataTreeView : DataGridView
+	public class GDataTreeView : GDataGridView
 	{
 		#region Fields
 
@@ -194,28 +194,6 @@ namespace Velrotor.Forms.Controls.Grids.Hierarchy
 		{
 			base.OnRowsRemoved(e);
 			UpdateRowsVisible();
-		}
-
-		/// <summary>
-		/// Mono's grid adds the new row's list item here (.NET only raises the event), but first
-		/// takes the new row away under the current cell: the cell leaves, the add is cancelled and
-		/// made again a row further down, and the grid stays "adding", so that the next list bound
-		/// shows no new row. Under Mono the item is added as .NET does: the new row stays below it
-		/// and the cell moves onto it. A list's first item made current before it has its row (the
-		/// rows short of the list) adds nothing, as the add would throw.
-		/// </summary>
-		protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
-		{
-			if (Type.GetType("Mono.Runtime") == null || DataSource == null)
-			{
-				base.OnUserAddedRow(e);
-			}
-			else if (Rows.Count - 1 == DataSource.Count)
-			{
-				int column = CurrentCell.ColumnIndex;
-				BindingContext[DataSource].AddNew();
-				CurrentCell = Rows[DataSource.Count - 1].Cells[column];
-			}
 		}
 
 		#endregion

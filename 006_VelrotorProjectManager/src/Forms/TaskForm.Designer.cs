@@ -60,7 +60,7 @@ namespace Velrotor.ProjectManager.Forms
             this.labelWork = new System.Windows.Forms.Label();
             this.editIsMilestone = new Velrotor.Forms.Controls.GCheckBox();
             this.editLength = new Velrotor.PM.Controls.LengthUpDown();
-            this.editAssignments = new System.Windows.Forms.DataGridView();
+            this.editAssignments = new Velrotor.Forms.Controls.Grids.GDataGridView();
             this.columnResource = new Velrotor.Forms.Controls.Grids.DGVComboBoxItemColumn();
             this.columnUnits = new Velrotor.Forms.Controls.Grids.DGVNumericUpDownColumn();
             this.columnEstimatedCost = new Velrotor.Forms.Controls.Grids.DGVNumberColumn();

@@ -296,6 +296,32 @@ namespace Velrotor.Tests.Part006
 			});
 		}
 
+		/// <summary>
+		/// Each name typed into the Resources grid's new row adds one resource (Mono's grid added
+		/// two and stayed "adding").
+		/// </summary>
+		[Fact]
+		public void ResourceTypedIntoTheResourcesGridIsAddedOnce()
+		{
+			app.Run(() =>
+			{
+				NewProject();
+				DataGridView grid = (DataGridView)Find<ResourcesView>(app.Form).Controls.Find("resourcesGrid", true)[0];
+				Button("Standard", "Text_Resources").PerformClick();
+				try
+				{
+					Type(grid, 0, "columnName", "Ann");
+					Type(grid, 1, "columnName", "Bob");
+					Assert.Equal(new[] { "Ann", "Bob" }, DocumentProject.Resources.Select(r => r.Name).ToArray());
+					Assert.Equal(3, grid.Rows.Count);
+				}
+				finally
+				{
+					Button("Standard", "Text_Tasks").PerformClick();
+				}
+			});
+		}
+
 		[Fact]
 		public void ChoosingAThemeChangesTheChartsTheme()
 		{

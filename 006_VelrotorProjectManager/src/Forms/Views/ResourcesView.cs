@@ -102,7 +102,7 @@ namespace Velrotor.ProjectManager.Forms.Views
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle5 = new System.Windows.Forms.DataGridViewCellStyle();
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle6 = new System.Windows.Forms.DataGridViewCellStyle();
             this.capacityChart = new Velrotor.PM.Controls.ResourceUsage.GResourceUsageChart();
-            this.resourcesGrid = new System.Windows.Forms.DataGridView();
+            this.resourcesGrid = new Velrotor.Forms.Controls.Grids.GDataGridView();
             this.columnResourceInfo = new Velrotor.PM.Controls.InfoColumn();
             this.columnName = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.columnResourceType = new System.Windows.Forms.DataGridViewComboBoxColumn();

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
+using System.Reflection;
+using System.Resources;
 using System.Threading;
 using System.Windows.Forms;
 using Velrotor.ProjectManager;
@@ -90,6 +92,60 @@ namespace Velrotor.Tests.Part006
 		public void Run(Action step)
 		{
 			Run<object>(() => { step(); return null; });
+		}
+
+		/// <summary>
+		/// The program's own texts, to find menu items and buttons by what they show.
+		/// </summary>
+		public static readonly ResourceManager Texts = new ResourceManager("Velrotor.ProjectManager.Properties.Resources", typeof(AppForm).Assembly);
+
+		/// <summary>
+		/// The registered document (its type is internal to the program).
+		/// </summary>
+		public static object Document
+		{
+			get { return ClientServices.GetService(typeof(AppForm).Assembly.GetType("Velrotor.ProjectManager.Documents.IDocument")); }
+		}
+
+		public static T Find<T>(Control root) where T : Control
+		{
+			foreach (Control child in root.Controls)
+			{
+				T found = child as T ?? Find<T>(child);
+				if (found != null)
+				{
+					return found;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// A field or property of any access, declared by the object's type or a base type.
+		/// </summary>
+		public static object Get(object target, string name)
+		{
+			const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+			Type type = target.GetType();
+			while (type.GetField(name, Any) == null && type.GetProperty(name, Any) == null)
+			{
+				type = type.BaseType;
+			}
+			FieldInfo field = type.GetField(name, Any);
+			return field != null ? field.GetValue(target) : type.GetProperty(name, Any).GetValue(target, null);
+		}
+
+		/// <summary>
+		/// The main menu item at the path of item names, such as "File", "New".
+		/// </summary>
+		public ToolStripMenuItem Menu(params string[] path)
+		{
+			ToolStripMenuItem item = (ToolStripMenuItem)Form.MainMenuStrip.Items[path[0]];
+			foreach (string name in path.Skip(1))
+			{
+				item = (ToolStripMenuItem)item.DropDownItems[name];
+			}
+			return item;
 		}
 
 		/// <summary>

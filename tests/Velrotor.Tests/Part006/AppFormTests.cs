@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
-using System.Resources;
 using System.Windows.Forms;
 using Velrotor.PM.Controls;
 using Velrotor.PM.Controls.GanttChart;
@@ -11,6 +10,7 @@ using Velrotor.ProjectManager;
 using Velrotor.ProjectManager.Forms.Controls;
 using Velrotor.ProjectManager.Forms.Views;
 using Xunit;
+using static Velrotor.Tests.Part006.AppFixture;
 
 namespace Velrotor.Tests.Part006
 {
@@ -21,8 +21,6 @@ namespace Velrotor.Tests.Part006
 	[Collection("AppForm")]
 	public class AppFormTests
 	{
-		private static readonly ResourceManager Texts = new ResourceManager("Velrotor.ProjectManager.Properties.Resources", typeof(AppForm).Assembly);
-
 		private readonly AppFixture app;
 
 		public AppFormTests(AppFixture app)
@@ -31,19 +29,6 @@ namespace Velrotor.Tests.Part006
 		}
 
 		#region Helpers
-
-		private static T Find<T>(Control root) where T : Control
-		{
-			foreach (Control child in root.Controls)
-			{
-				T found = child as T ?? Find<T>(child);
-				if (found != null)
-				{
-					return found;
-				}
-			}
-			return null;
-		}
 
 		private ToolStripPanel Toolbars
 		{
@@ -60,29 +45,6 @@ namespace Velrotor.Tests.Part006
 			return Toolbar(toolbar).Items.Cast<ToolStripItem>().Single(i => i.Text == Texts.GetString(textName));
 		}
 
-		private ToolStripMenuItem Menu(params string[] path)
-		{
-			ToolStripMenuItem item = (ToolStripMenuItem)app.Form.MainMenuStrip.Items[path[0]];
-			foreach (string name in path.Skip(1))
-			{
-				item = (ToolStripMenuItem)item.DropDownItems[name];
-			}
-			return item;
-		}
-
-		/// <summary>
-		/// The registered document (its type is internal to the program).
-		/// </summary>
-		private static object Document
-		{
-			get { return ClientServices.GetService(typeof(AppForm).Assembly.GetType("Velrotor.ProjectManager.Documents.IDocument")); }
-		}
-
-		private static T Get<T>(object target, string property)
-		{
-			return (T)target.GetType().GetProperty(property, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target, null);
-		}
-
 		private static object Settings
 		{
 			get { return typeof(AppForm).Assembly.GetType("Velrotor.ProjectManager.Properties.Settings").GetProperty("Default").GetValue(null, null); }
@@ -90,17 +52,17 @@ namespace Velrotor.Tests.Part006
 
 		private static Project DocumentProject
 		{
-			get { return Get<Project>(Document, "Project"); }
+			get { return (Project)Get(Document, "Project"); }
 		}
 
 		private void NewProject()
 		{
 			// the project typed in before is not saved
-			if (Get<bool>(Document, "IsModified"))
+			if ((bool)Get(Document, "IsModified"))
 			{
 				AppFixture.Answer("No");
 			}
-			Menu("File", "New").PerformClick();
+			app.Menu("File", "New").PerformClick();
 			Application.DoEvents();
 		}
 
@@ -143,11 +105,11 @@ namespace Velrotor.Tests.Part006
 				Assert.Equal(new[] { "File", "Edit", "View", "Project", "Tools", "Help" }, menus);
 				foreach (string name in new[] { "New", "Open", "Save", "SaveAs", "Close", "PageSetup", "PrintPreview", "Print", "Exit" })
 				{
-					Assert.NotNull(Menu("File", name));
+					Assert.NotNull(app.Menu("File", name));
 				}
-				Assert.NotNull(Menu("Project", "ProjectProperties"));
-				Assert.NotNull(Menu("Tools", "Options"));
-				Assert.NotNull(Menu("Help", "HelpAbout"));
+				Assert.NotNull(app.Menu("Project", "ProjectProperties"));
+				Assert.NotNull(app.Menu("Tools", "Options"));
+				Assert.NotNull(app.Menu("Help", "HelpAbout"));
 
 				// both toolbars shown, the Gantt one beside or below the standard one
 				ToolStrip standard = Toolbar("Standard");
@@ -157,12 +119,12 @@ namespace Velrotor.Tests.Part006
 				Assert.False(standard.Bounds.IntersectsWith(gantt.Bounds));
 
 				// the shown Tasks view has enabled the shared and the Gantt actions
-				Assert.True(Menu("File", "Print").Enabled);
-				Assert.True(Menu("Edit", "Copy").Enabled);
+				Assert.True(app.Menu("File", "Print").Enabled);
+				Assert.True(app.Menu("Edit", "Copy").Enabled);
 				Assert.True(Button("GanttChart", "Text_IndentTask").Enabled);
 
 				// View > Toolbars hides and shows a toolbar
-				ToolStripMenuItem toolbarsMenu = Menu("View").DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == Texts.GetString("Text_Toolbars"));
+				ToolStripMenuItem toolbarsMenu = app.Menu("View").DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == Texts.GetString("Text_Toolbars"));
 				ToolStripMenuItem standardEntry = (ToolStripMenuItem)toolbarsMenu.DropDownItems["Standard"];
 				standardEntry.PerformClick();
 				Assert.False(standard.Visible);
@@ -185,7 +147,7 @@ namespace Velrotor.Tests.Part006
 				Project project = DocumentProject;
 				Assert.NotSame(before, project);
 				Assert.Same(project, chart.Project);
-				Assert.Same(project.Resources, Get<ResourceList>(Document, "Resources"));
+				Assert.Same(project.Resources, (ResourceList)Get(Document, "Resources"));
 
 				Assert.IsType<PGanttSheet>(chart.Sheet);
 				string[] columns = chart.Sheet.Columns.Cast<DataGridViewColumn>().Select(c => c.Name).ToArray();
@@ -239,13 +201,13 @@ namespace Velrotor.Tests.Part006
 				DataGridView sheet = Find<PGanttChart>(app.Form).Sheet;
 				Type(sheet, 0, "Name", "Design");
 				sheet.Rows[0].Selected = true;
-				Menu("Edit", "Copy").PerformClick();
+				app.Menu("Edit", "Copy").PerformClick();
 
 				NewProject();
 				Assert.Equal(1, sheet.Rows.Count);
 				Assert.True(sheet.Rows[0].IsNewRow);
 
-				Menu("Edit", "Paste").PerformClick();
+				app.Menu("Edit", "Paste").PerformClick();
 				Assert.Equal("Design", DocumentProject.Tasks[0].Name);
 				Assert.Equal(DocumentProject.Tasks.Count + 1, sheet.Rows.Count);
 			});
@@ -286,13 +248,13 @@ namespace Velrotor.Tests.Part006
 				Assert.True(resources.Visible);
 				Assert.False(tasks.Visible);
 				Assert.False(Toolbar("GanttChart").Enabled);
-				Assert.True(Menu("Edit", "Paste").Enabled);
+				Assert.True(app.Menu("Edit", "Paste").Enabled);
 
 				Button("Standard", "Text_Tasks").PerformClick();
 				Assert.True(tasks.Visible);
 				Assert.False(resources.Visible);
 				Assert.True(Toolbar("GanttChart").Enabled);
-				Assert.True(Menu("Edit", "Paste").Enabled);
+				Assert.True(app.Menu("Edit", "Paste").Enabled);
 			});
 		}
 
@@ -334,7 +296,7 @@ namespace Velrotor.Tests.Part006
 				combo.SelectedItem = "Green";
 				Assert.IsType<Green1GanttStyle>(chart.Timeline.GanttStyle);
 				GanttStyle green = chart.Timeline.GanttStyle;
-				Assert.Equal("Green", Get<object>(Get<object>(Document, "ChartSettings"), "ThemeName"));
+				Assert.Equal("Green", Get(Get(Document, "ChartSettings"), "ThemeName"));
 
 				// the System theme's own edit of its style reaches the chart
 				combo.SelectedItem = "System";

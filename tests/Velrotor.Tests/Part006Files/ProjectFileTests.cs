@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Resources;
 using System.Windows.Forms;
 using Velrotor.PM.Controls.GanttChart;
 using Velrotor.PM.Model;
@@ -12,6 +11,7 @@ using Velrotor.ProjectManager.Forms.Controls;
 using Velrotor.ProjectManager.Forms.Dialogs;
 using Velrotor.Tests.Part006;
 using Xunit;
+using static Velrotor.Tests.Part006.AppFixture;
 
 namespace Velrotor.Tests.Part006Files
 {
@@ -24,7 +24,6 @@ namespace Velrotor.Tests.Part006Files
 	{
 		private static readonly DateTime Monday = new DateTime(2024, 3, 4);
 		private static readonly Assembly Program = typeof(AppForm).Assembly;
-		private static readonly ResourceManager Texts = new ResourceManager("Velrotor.ProjectManager.Properties.Resources", Program);
 		private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
 		private readonly AppFixture app;
@@ -42,11 +41,6 @@ namespace Velrotor.Tests.Part006Files
 
 		#region Helpers
 
-		private static object Document
-		{
-			get { return ClientServices.GetService(Program.GetType("Velrotor.ProjectManager.Documents.IDocument")); }
-		}
-
 		private static object Call(object target, string name, params object[] args)
 		{
 			Type type = target as Type ?? target.GetType();
@@ -60,11 +54,6 @@ namespace Velrotor.Tests.Part006Files
 			}
 		}
 
-		private static object Get(object target, string name)
-		{
-			return target.GetType().GetProperty(name, Any).GetValue(target, null);
-		}
-
 		private static Project Project
 		{
 			get { return (Project)Get(Document, "Project"); }
@@ -73,24 +62,6 @@ namespace Velrotor.Tests.Part006Files
 		private static bool IsModified
 		{
 			get { return (bool)Get(Document, "IsModified"); }
-		}
-
-		private ToolStripMenuItem Menu(string menu, string item)
-		{
-			return (ToolStripMenuItem)((ToolStripMenuItem)app.Form.MainMenuStrip.Items[menu]).DropDownItems[item];
-		}
-
-		private static T Find<T>(Control root) where T : Control
-		{
-			foreach (Control child in root.Controls)
-			{
-				T found = child as T ?? Find<T>(child);
-				if (found != null)
-				{
-					return found;
-				}
-			}
-			return null;
 		}
 
 		private static T Field<T>(Form form, string name) where T : Control
@@ -284,14 +255,14 @@ namespace Velrotor.Tests.Part006Files
 
 				Project.Tasks[0].Name = "Plan again";
 				Assert.True(IsModified);
-				Menu("File", "Save").PerformClick();
+				app.Menu("File", "Save").PerformClick();
 				Assert.False(IsModified);
 				Assert.Contains("Plan again", File.ReadAllText(path));
 
 				// the resources, which the project's own flag does not cover
 				Project.Resources[0].Name = "Eve";
 				Assert.True(IsModified);
-				Menu("File", "Save").PerformClick();
+				app.Menu("File", "Save").PerformClick();
 				Assert.False(IsModified);
 
 				Call(Document, "New");
@@ -310,12 +281,12 @@ namespace Velrotor.Tests.Part006Files
 				project.Tasks[0].Name = "Plan again";
 
 				AppFixture.Answer("Cancel");
-				Menu("File", "Close").PerformClick();
+				app.Menu("File", "Close").PerformClick();
 				Assert.Same(project, Project);
 				Assert.True(IsModified);
 
 				AppFixture.Answer("Yes");
-				Menu("File", "Close").PerformClick();
+				app.Menu("File", "Close").PerformClick();
 				Assert.NotSame(project, Project);
 				Assert.Empty(Project.Tasks);
 				Assert.Contains("Plan again", File.ReadAllText(path));
@@ -336,7 +307,7 @@ namespace Velrotor.Tests.Part006Files
 					Field<DateTimePicker>(form, "editStart").Value = Monday.AddDays(7);
 					PressOK(form);
 				});
-				Menu("Project", "MoveProject").PerformClick();
+				app.Menu("Project", "MoveProject").PerformClick();
 
 				Assert.Equal(Monday.AddDays(7), Project.Start);
 				Assert.Equal(start.AddDays(7), task.Start);
@@ -386,7 +357,7 @@ namespace Velrotor.Tests.Part006Files
 						Field<ComboBox>(form, "editLengthFormat").SelectedIndex = 2;
 						PressOK(form);
 					});
-					Menu("Tools", "Options").PerformClick();
+					app.Menu("Tools", "Options").PerformClick();
 
 					Assert.False(chart.Sheet.ShowLines);
 					Assert.Equal(new Length(LengthUnit.Day, 2).ToString("l"), chart.Sheet.Rows[0].Cells["Length"].FormattedValue);
@@ -399,7 +370,7 @@ namespace Velrotor.Tests.Part006Files
 						Field<ComboBox>(form, "editLengthFormat").SelectedIndex = 0;
 						PressOK(form);
 					});
-					Menu("Tools", "Options").PerformClick();
+					app.Menu("Tools", "Options").PerformClick();
 				}
 				Assert.True(chart.Sheet.ShowLines);
 			});

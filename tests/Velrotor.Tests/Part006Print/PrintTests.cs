@@ -3,8 +3,6 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Resources;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -15,6 +13,7 @@ using Velrotor.ProjectManager.Forms.Controls;
 using Velrotor.ProjectManager.Forms.Views;
 using Velrotor.Tests.Part006;
 using Xunit;
+using static Velrotor.Tests.Part006.AppFixture;
 
 namespace Velrotor.Tests.Part006Print
 {
@@ -26,9 +25,7 @@ namespace Velrotor.Tests.Part006Print
 	[Collection("AppForm")]
 	public class PrintTests
 	{
-		private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 		private const int TaskCount = 60;
-		private static readonly ResourceManager Texts = new ResourceManager("Velrotor.ProjectManager.Properties.Resources", typeof(AppForm).Assembly);
 
 		private readonly AppFixture app;
 
@@ -38,40 +35,6 @@ namespace Velrotor.Tests.Part006Print
 		}
 
 		#region Helpers
-
-		private static T Find<T>(Control root) where T : Control
-		{
-			foreach (Control child in root.Controls)
-			{
-				T found = child as T ?? Find<T>(child);
-				if (found != null)
-				{
-					return found;
-				}
-			}
-			return null;
-		}
-
-		private static object Get(object target, string name)
-		{
-			Type type = target.GetType();
-			while (type.GetField(name, Any) == null && type.GetProperty(name, Any) == null)
-			{
-				type = type.BaseType;
-			}
-			FieldInfo field = type.GetField(name, Any);
-			return field != null ? field.GetValue(target) : type.GetProperty(name, Any).GetValue(target, null);
-		}
-
-		private void Click(params string[] path)
-		{
-			ToolStripItem item = app.Form.MainMenuStrip.Items[path[0]];
-			foreach (string name in path.Skip(1))
-			{
-				item = ((ToolStripMenuItem)item).DropDownItems[name];
-			}
-			item.PerformClick();
-		}
 
 		private GanttPrintDocument PrintDocument
 		{
@@ -90,11 +53,11 @@ namespace Velrotor.Tests.Part006Print
 		/// </summary>
 		private void NewProject()
 		{
-			if ((bool)Get(ClientServices.GetService(typeof(AppForm).Assembly.GetType("Velrotor.ProjectManager.Documents.IDocument")), "IsModified"))
+			if ((bool)Get(Document, "IsModified"))
 			{
 				AppFixture.Answer("No");
 			}
-			Click("File", "New");
+			app.Menu("File", "New").PerformClick();
 			PGanttChart chart = Find<PGanttChart>(app.Form);
 			Project project = chart.Project;
 			DateTime monday = new DateTime(2024, 3, 4);
@@ -122,7 +85,7 @@ namespace Velrotor.Tests.Part006Print
 				((Velrotor.Forms.Printing.PaperOrientationControl)form.Controls.Find("paperOrientation", true)[0]).Landscape = landscape;
 				((Button)form.Controls.Find("buttonOK", true)[0]).PerformClick();
 			});
-			Click("File", "PageSetup");
+			app.Menu("File", "PageSetup").PerformClick();
 		}
 
 		/// <summary>
@@ -149,7 +112,7 @@ namespace Velrotor.Tests.Part006Print
 					form.Close();
 				}
 			});
-			Click("File", "PrintPreview");
+			app.Menu("File", "PrintPreview").PerformClick();
 			Assert.NotNull(pages);
 			nextPage = next;
 			return pages;
@@ -283,7 +246,7 @@ namespace Velrotor.Tests.Part006Print
 				// printing after a preview goes to the printer, not to the preview
 				Preview();
 				AppFixture.Answer("OK");
-				Click("File", "Print");
+				app.Menu("File", "Print").PerformClick();
 				return TotalPages;
 			});
 
@@ -314,7 +277,7 @@ namespace Velrotor.Tests.Part006Print
 					text = (string)Get(form, "msgbox_text");
 					form.Controls.OfType<Button>().Single().PerformClick();
 				});
-				Click("File", "Export", "ExportToPDF");
+				app.Menu("File", "Export", "ExportToPDF").PerformClick();
 				return text;
 			});
 			Assert.Equal(Texts.GetString("Text_ExportToPDF_PrinterNotInstalled"), alert);
@@ -330,7 +293,7 @@ namespace Velrotor.Tests.Part006Print
 				{
 					NewProject();
 					SaveAs(path);
-					Click("File", "Export", "ExportToWord");
+					app.Menu("File", "Export", "ExportToWord").PerformClick();
 					// the export's own margins are undone
 					Assert.Equal(new Margins(50, 50, 50, 50), PrintDocument.DefaultPageSettings.Margins);
 					return TotalPages;
@@ -364,7 +327,7 @@ namespace Velrotor.Tests.Part006Print
 				{
 					NewProject();
 					SaveAs(path);
-					Click("File", "Export", "ExportToExcel");
+					app.Menu("File", "Export", "ExportToExcel").PerformClick();
 				});
 
 				XNamespace ss = "urn:schemas-microsoft-com:office:spreadsheet";

@@ -106,13 +106,14 @@ namespace Velrotor.ProjectManager
 		}
 
 		/// <summary>
-		/// Closing the window asks to save a modified project, as Exit does.
+		/// Closing the window asks to save a modified project, as Exit does; not when the error
+		/// dialog ends the program, whose state may be broken.
 		/// </summary>
 		protected override void OnFormClosing(FormClosingEventArgs e)
 		{
 			base.OnFormClosing(e);
 
-			if (!e.Cancel && !AskToSave())
+			if (!e.Cancel && e.CloseReason != CloseReason.ApplicationExitCall && !AskToSave())
 			{
 				e.Cancel = true;
 			}
@@ -256,7 +257,8 @@ namespace Velrotor.ProjectManager
 		}
 
 		/// <summary>
-		/// A project without a file name is saved as a new file.
+		/// A project without a file name is saved as a new file. A file that cannot be written is
+		/// reported, as on Open, and the project stays as it was.
 		/// </summary>
 		private bool SaveDocument()
 		{
@@ -264,8 +266,7 @@ namespace Velrotor.ProjectManager
 			{
 				return SaveDocumentAs();
 			}
-			this.document.Save();
-			return true;
+			return Saved(delegate { this.document.Save(); });
 		}
 
 		private bool SaveDocumentAs()
@@ -276,8 +277,21 @@ namespace Velrotor.ProjectManager
 				{
 					return false;
 				}
-				this.document.SaveAs(dialog.FileName);
+				return Saved(delegate { this.document.SaveAs(dialog.FileName); });
+			}
+		}
+
+		private static bool Saved(MethodInvoker save)
+		{
+			try
+			{
+				save();
 				return true;
+			}
+			catch (Exception ex)
+			{
+				FormMessages.Error(ex.Message);
+				return false;
 			}
 		}
 	}

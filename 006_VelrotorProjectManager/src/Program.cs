@@ -42,6 +42,12 @@ namespace Velrotor.ProjectManager
 				errorForm.Exception = e.Exception;
 				errorForm.ShowDialog();
 				Application.Exit();
+				// Mono's modal loop, where the error may have come from, takes the quit message
+				// that Exit posts, and the main loop would go on with no window.
+				if (Type.GetType("Mono.Runtime") != null)
+				{
+					Environment.Exit(0);
+				}
 			}
 		}
 

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Reflection;
 using System.Windows.Forms;
 using Velrotor.Forms.Properties;
 using Velrotor.Globalization;
@@ -28,7 +29,7 @@ namespace Velrotor.Forms.Printing
 		private ToolStripButton nextPageButton;
 		private ToolStripDropDownButton exportDropDown;
 		private ToolStripButton closeButton;
-		private PrintPreviewControl previewControl;
+		private PreviewControl previewControl;
 
 		private PrintDialog printDialog;
 		private PageSetupDialog pageSetupDialog;
@@ -59,7 +60,7 @@ namespace Velrotor.Forms.Printing
 			nextPageButton = new ToolStripButton();
 			exportDropDown = new ToolStripDropDownButton();
 			closeButton = new ToolStripButton();
-			previewControl = new PrintPreviewControl();
+			previewControl = new PreviewControl();
 			printDialog = new PrintDialog();
 			pageSetupDialog = new PageSetupDialog();
 			toolStrip.SuspendLayout();
@@ -177,7 +178,7 @@ namespace Velrotor.Forms.Printing
 			{
 				previewControl.Document = value;
 				// Mono's preview control keeps the pages it drew until told.
-				previewControl.InvalidatePreview();
+				InvalidatePreview();
 				printDialog.Document = value;
 				if (pageSetupDialog != null)
 					pageSetupDialog.Document = value;
@@ -233,7 +234,21 @@ namespace Velrotor.Forms.Printing
 		/// </summary>
 		public void InvalidatePreview()
 		{
+			// Mono's preview control keeps one preview controller, which still holds the pages of
+			// the last print when the document cancels the next one; a new one starts empty, as
+			// .NET's control starts each time, and the document is wrapped around it again.
+			if (Type.GetType("Mono.Runtime") != null && Document != null)
+			{
+				MonoField("controller").SetValue(previewControl, new PreviewPrintController());
+				if (Visible)
+					Document.PrintController = new StandardPrintController();
+			}
 			previewControl.InvalidatePreview();
+		}
+
+		private static FieldInfo MonoField(string name)
+		{
+			return typeof(PrintPreviewControl).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
 		}
 
 		/// <summary>
@@ -295,19 +310,32 @@ namespace Velrotor.Forms.Printing
 				OnPageSetup(new PageSetupEventArgs(Document));
 		}
 
-		/// <summary>
-		/// Zooming leaves the fit-to-window zoom for steps of a quarter.
-		/// </summary>
 		private void zoomInButton_Click(object sender, EventArgs e)
 		{
-			previewControl.AutoZoom = false;
-			previewControl.Zoom = previewControl.Zoom * 1.25;
+			StepZoom(1.25);
 		}
 
 		private void zoomOutButton_Click(object sender, EventArgs e)
 		{
-			previewControl.AutoZoom = false;
-			previewControl.Zoom = previewControl.Zoom / 1.25;
+			StepZoom(1 / 1.25);
+		}
+
+		/// <summary>
+		/// Zooming leaves the fit-to-window zoom for steps of a quarter from the zoom shown. Mono
+		/// keeps Zoom at 0 while AutoZoom is on: there the zoom shown is the width it draws a page
+		/// at over the width of the page's image, and with no page shown nothing zooms.
+		/// </summary>
+		private void StepZoom(double factor)
+		{
+			double zoom = previewControl.Zoom;
+			if (zoom == 0)
+			{
+				PreviewPageInfo[] pages = (PreviewPageInfo[])MonoField("page_infos").GetValue(previewControl);
+				if (pages == null || pages.Length == 0)
+					return;
+				zoom = (double)((Size)MonoField("image_size").GetValue(previewControl)).Width / pages[0].Image.Width;
+			}
+			previewControl.Zoom = zoom * factor;
 		}
 
 		private void previousPageButton_Click(object sender, EventArgs e)
@@ -330,5 +358,30 @@ namespace Velrotor.Forms.Printing
 		}
 
 		#endregion
+
+		/// <summary>
+		/// The preview control prints the document when it paints with no pages, and a message
+		/// box that the document shows while it prints paints the control again, which printed
+		/// the document, and showed the message, a second time.
+		/// </summary>
+		private class PreviewControl : PrintPreviewControl
+		{
+			private bool painting;
+
+			protected override void OnPaint(PaintEventArgs pevent)
+			{
+				if (painting)
+					return;
+				painting = true;
+				try
+				{
+					base.OnPaint(pevent);
+				}
+				finally
+				{
+					painting = false;
+				}
+			}
+		}
 	}
 }

@@ -157,9 +157,12 @@ namespace Velrotor.PM.Model
 
 		#region Methods
 
+		/// <summary>
+		/// The name; empty for a resource without one, as lists that show resources need a text.
+		/// </summary>
 		public override string ToString()
 		{
-			return name;
+			return name ?? string.Empty;
 		}
 
 		#endregion

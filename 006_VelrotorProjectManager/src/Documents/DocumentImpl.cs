@@ -88,31 +88,28 @@ namespace Velrotor.ProjectManager.Documents
 			New();
 		}
 
+		internal void Save()
+		{
+			SaveAs(this.fileName);
+		}
+
 		/// <summary>
 		/// Raises Save first, so the views store their state in the chart settings, then writes
-		/// the file and clears the modified state.
+		/// the file, and only once it is written takes its name and clears the modified state.
 		/// </summary>
-		internal void Save()
+		internal void SaveAs(string fileName)
 		{
 			OnSave();
 
 			projectChartDocument file = WriteFile();
 			XmlSerializer serializer = new XmlSerializer(typeof(projectChartDocument));
-			using (FileStream stream = new FileStream(this.fileName, FileMode.Create, FileAccess.Write))
+			using (FileStream stream = new FileStream(fileName, FileMode.Create, FileAccess.Write))
 			{
 				serializer.Serialize(stream, file);
 			}
 
-			ResetModified();
-		}
-
-		/// <summary>
-		/// Saves the document under a new name, which it keeps.
-		/// </summary>
-		internal void SaveAs(string fileName)
-		{
 			this.fileName = fileName;
-			Save();
+			ResetModified();
 		}
 
 		private void ResetModified()

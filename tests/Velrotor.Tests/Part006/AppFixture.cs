@@ -149,16 +149,16 @@ namespace Velrotor.Tests.Part006
 		}
 
 		/// <summary>
-		/// Acts on the next modal dialog of the type from a timer, so that a step can open the
-		/// dialog and have it answered while it runs.
+		/// Acts on the next modal dialog of the type (and match) from a timer, so that a step can
+		/// open the dialog and have it answered while it runs. Disposing the timer stops waiting.
 		/// </summary>
-		public static void WhenShown<T>(Action<T> act) where T : Form
+		public static System.Windows.Forms.Timer WhenShown<T>(Action<T> act, Func<T, bool> match = null) where T : Form
 		{
 			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
 			timer.Interval = 20;
 			timer.Tick += delegate
 			{
-				T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Modal && f.Visible);
+				T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Modal && f.Visible && (match == null || match(f)));
 				if (form != null)
 				{
 					timer.Dispose();
@@ -166,14 +166,28 @@ namespace Velrotor.Tests.Part006
 				}
 			};
 			timer.Start();
+			return timer;
 		}
 
 		/// <summary>
-		/// Presses the button of the given text in the next message box.
+		/// Presses the button of the given text in the next dialog that has one.
 		/// </summary>
-		public static void Answer(string button)
+		public static System.Windows.Forms.Timer Answer(string button)
 		{
-			WhenShown<Form>(form => form.Controls.OfType<Button>().First(b => b.Text == button).PerformClick());
+			Func<Form, Button> find = form => form.Controls.OfType<Button>().FirstOrDefault(b => b.Text == button);
+			return WhenShown<Form>(form => find(form).PerformClick(), form => find(form) != null);
+		}
+
+		/// <summary>
+		/// Answers the next file dialog (Mono's own) with the path.
+		/// </summary>
+		public static void SaveAs(string path)
+		{
+			WhenShown<Form>(form =>
+			{
+				form.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+				form.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+			}, form => form.Controls.OfType<Button>().Any(b => b.Text == "Save"));
 		}
 
 		public void Dispose()

@@ -7,6 +7,7 @@ using Velrotor.PM.Controls.GanttChart;
 using Velrotor.PM.Model;
 using Velrotor.PM.Model.Time;
 using Velrotor.ProjectManager;
+using Velrotor.ProjectManager.Forms;
 using Velrotor.ProjectManager.Forms.Controls;
 using Velrotor.ProjectManager.Forms.Dialogs;
 using Velrotor.Tests.Part006;
@@ -290,6 +291,86 @@ namespace Velrotor.Tests.Part006Files
 				Assert.NotSame(project, Project);
 				Assert.Empty(Project.Tasks);
 				Assert.Contains("Plan again", File.ReadAllText(path));
+			});
+		}
+
+		[Fact]
+		public void FileThatCannotBeWrittenIsReportedAndTheProjectStays()
+		{
+			app.Run(() =>
+			{
+				OpenBuilt((built, writer) => AddTask(built, "Keep", null, Monday, 1));
+				Project project = Project;
+				project.Tasks[0].Name = "Keep on";
+				string error = null;
+				AppFixture.SaveAs(Path.Combine(Path.GetTempPath(), "h13-" + Guid.NewGuid().ToString("N"), "plan.xml"));
+				using (AppFixture.WhenShown<Form>(form =>
+				{
+					error = (string)Get(form, "msgbox_text");
+					form.Controls.OfType<Button>().Single().PerformClick();
+				}, form => form.GetType().Name == "MessageBoxForm"))
+				{
+					app.Menu("File", "SaveAs").PerformClick();
+				}
+
+				Assert.Contains("plan.xml", error);
+				Assert.Same(project, Project);
+				Assert.Equal(path, Get(Document, "FileName"));
+				Assert.True(IsModified);
+			});
+		}
+
+		[Fact]
+		public void ExitAfterTheErrorDialogAsksNothing()
+		{
+			app.Run(() =>
+			{
+				OpenBuilt((built, writer) => AddTask(built, "Keep", null, Monday, 1));
+				Project.Tasks[0].Name = "Keep on";
+				FormClosingEventArgs e = new FormClosingEventArgs(CloseReason.ApplicationExitCall, false);
+				using (AppFixture.Answer("Cancel"))
+				{
+					Call(app.Form, "OnFormClosing", e);
+				}
+				Assert.False(e.Cancel);
+			});
+		}
+
+		[Fact]
+		public void ResourceWithoutANameIsListedEmptyInTheTaskDialog()
+		{
+			app.Run(() =>
+			{
+				OpenBuilt((built, writer) =>
+				{
+					AddTask(built, "Lift", null, Monday, 1);
+					Resource crane = new Resource();
+					crane.StandardRate = new Rate(RateUnit.PerHour, 20);
+					built.Resources.Add(crane);
+				});
+				string[] listed = null;
+				AppFixture.WhenShown<TaskForm>(form =>
+				{
+					try
+					{
+						DataGridView grid = Field<DataGridView>(form, "editAssignments");
+						grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells["columnResource"];
+						grid.BeginEdit(true);
+						ComboBox combo = (ComboBox)grid.EditingControl;
+						combo.DroppedDown = true;
+						combo.Refresh();
+						listed = combo.Items.Cast<object>().Select(combo.GetItemText).ToArray();
+						combo.DroppedDown = false;
+					}
+					finally
+					{
+						form.Close();
+					}
+				});
+				Program.GetType("Velrotor.ProjectManager.Forms.ClientForms").GetMethod("ShowTask", Any, null, new[] { typeof(Task), typeof(int) }, null)
+					.Invoke(null, new object[] { Project.Tasks[0], 1 });
+
+				Assert.Equal(new[] { "" }, listed);
 			});
 		}
 

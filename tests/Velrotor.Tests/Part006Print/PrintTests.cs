@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
+using System.Resources;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -124,18 +126,6 @@ namespace Velrotor.Tests.Part006Print
 			return Preview(out nextPage);
 		}
 
-		/// <summary>
-		/// Answers the next file dialog (Mono's own) with the path.
-		/// </summary>
-		private static void SaveAs(string path)
-		{
-			AppFixture.WhenShown<Form>(form =>
-			{
-				form.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-				form.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
-			});
-		}
-
 		private static int Count(Rectangle area, Func<int, int, bool> match)
 		{
 			int count = 0;
@@ -232,6 +222,99 @@ namespace Velrotor.Tests.Part006Print
 				{
 					PageSetup(1m, true);
 				}
+			});
+		}
+
+		[Fact]
+		public void ZoomInAndOutStepFromTheZoomShown()
+		{
+			app.Run(() =>
+			{
+				NewProject();
+				int[] widths = new int[3];
+				Exception error = null;
+				AppFixture.WhenShown<GanttPrintPreviewForm>(form =>
+				{
+					try
+					{
+						PrintPreviewControl control = Find<PrintPreviewControl>(form);
+						ToolStripItemCollection items = Find<ToolStrip>(form).Items;
+						control.Refresh();
+						widths[0] = ((Size)Get(control, "image_size")).Width;
+						items["zoomInButton"].PerformClick();
+						control.Refresh();
+						widths[1] = ((Size)Get(control, "image_size")).Width;
+						items["zoomOutButton"].PerformClick();
+						items["zoomOutButton"].PerformClick();
+						control.Refresh();
+						widths[2] = ((Size)Get(control, "image_size")).Width;
+					}
+					catch (Exception e)
+					{
+						error = e;
+					}
+					finally
+					{
+						form.Close();
+					}
+				});
+				app.Menu("File", "PrintPreview").PerformClick();
+
+				Assert.Null(error);
+				Assert.InRange(widths[1], widths[0] * 1.25 - 2, widths[0] * 1.25 + 2);
+				Assert.InRange(widths[2], widths[0] / 1.25 - 2, widths[0] / 1.25 + 2);
+			});
+		}
+
+		[Fact]
+		public void ChartThatDoesNotFitThePageAlertsOnceAndPreviewsNoPage()
+		{
+			app.Run(() =>
+			{
+				NewProject();
+				// the pages of this preview stay in Mono's preview controller
+				Preview();
+				List<Form> alerts = new List<Form>();
+				PreviewPageInfo[] pages = null;
+				Timer timer = new Timer();
+				timer.Interval = 20;
+				timer.Tick += delegate
+				{
+					Form alert = Application.OpenForms.OfType<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
+					GanttPrintPreviewForm form = Application.OpenForms.OfType<GanttPrintPreviewForm>().FirstOrDefault(f => f.Visible);
+					if (alert != null && !alerts.Contains(alert))
+					{
+						alerts.Add(alert);
+						alert.Controls.OfType<Button>().Single().PerformClick();
+					}
+					else if (alert == null && form != null && pages == null)
+					{
+						// read once the preview has drawn: a tick does not answer the alert that
+						// a paint of its own would show
+						pages = (PreviewPageInfo[])Get(Find<PrintPreviewControl>(form), "page_infos");
+						if (pages != null)
+						{
+							form.Close();
+						}
+					}
+				};
+				try
+				{
+					// twice the size on a portrait page: the sheet alone is wider than the page
+					PageSetup(2m, false);
+					timer.Start();
+					app.Menu("File", "PrintPreview").PerformClick();
+				}
+				finally
+				{
+					timer.Dispose();
+					PageSetup(1m, true);
+				}
+
+				// the alert of TimelinePrintDocument, and not Mono's error box
+				Assert.Equal(new[] { new ResourceManager("Velrotor.PM.Properties.Resources", typeof(GanttPrintDocument).Assembly).GetString("Text_FailedToCreatePages") },
+					alerts.Select(alert => (string)Get(alert, "msgbox_text")));
+				Assert.Empty(pages);
 			});
 		}
 

@@ -133,6 +133,30 @@ namespace Velrotor.Tests.Part006
 			});
 		}
 
+		/// <summary>
+		/// The help file where ClientForms.ShowHelp looks for it, next to the exe, holds the topic
+		/// of each dialog's Help button, as chmls lists them.
+		/// </summary>
+		[Fact]
+		public void HelpFileNextToTheExeHoldsTheDialogsTopics()
+		{
+			// the test host runs a shadow copy of the exe; its code base is the build's
+			string chm = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(new Uri(typeof(AppForm).Assembly.CodeBase).LocalPath), "ProjectManager.chm");
+			System.Diagnostics.ProcessStartInfo start = new System.Diagnostics.ProcessStartInfo("chmls", "-n list \"" + chm + "\"");
+			start.UseShellExecute = false;
+			start.RedirectStandardOutput = true;
+			string[] names;
+			using (System.Diagnostics.Process chmls = System.Diagnostics.Process.Start(start))
+			{
+				names = chmls.StandardOutput.ReadToEnd().Split('\n').Select(line => line.Trim()).ToArray();
+				chmls.WaitForExit();
+			}
+			foreach (string topic in new[] { "Views/Tasks/ProjectProperties.html", "Views/Tasks/CustomizedWorkingTime.html", "Views/Tasks/TaskProperties.html", "Printing/PageSetup.html" })
+			{
+				Assert.Contains("/" + topic, names);
+			}
+		}
+
 		[Fact]
 		public void NewBindsTheTasksSheetToTheDocumentsProject()
 		{

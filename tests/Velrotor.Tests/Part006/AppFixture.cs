@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Resources;
 using System.Threading;
 using System.Windows.Forms;
+using Velrotor.PM.Model;
 using Velrotor.ProjectManager;
 using Xunit;
 
@@ -107,6 +108,49 @@ namespace Velrotor.Tests.Part006
 			get { return ClientServices.GetService(typeof(AppForm).Assembly.GetType("Velrotor.ProjectManager.Documents.IDocument")); }
 		}
 
+		/// <summary>
+		/// Calls a method of any access on the object, or on the type for a static one, and
+		/// rethrows what it threw.
+		/// </summary>
+		public static object Call(object target, string name, params object[] args)
+		{
+			Type type = target as Type ?? target.GetType();
+			try
+			{
+				return type.GetMethod(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target is Type ? null : target, args);
+			}
+			catch (TargetInvocationException e)
+			{
+				throw e.InnerException;
+			}
+		}
+
+		/// <summary>
+		/// Builds a project that starts on the date in a document of its own, saves it to the
+		/// path and opens that file in the window's document: Mono's grid fails on the first task
+		/// added in code to the list it shows.
+		/// </summary>
+		public static Project OpenBuilt(string path, DateTime start, Action<Project, object> build)
+		{
+			object writer = Activator.CreateInstance(typeof(AppForm).Assembly.GetType("Velrotor.ProjectManager.Documents.DocumentImpl"), true);
+			Call(writer, "New");
+			Project project = (Project)Get(writer, "Project");
+			project.Start = start;
+			build(project, writer);
+			Call(writer, "SaveAs", path);
+			Call(Document, "Open", path);
+			return project;
+		}
+
+		public static Task AddTask(Project project, string name, Task parent, DateTime start, decimal days)
+		{
+			Task task = new Task();
+			task.Name = name;
+			project.Tasks.Add(task, parent);
+			task.Parts.Add(new TaskPart(start, new Length(LengthUnit.Day, days)));
+			return task;
+		}
+
 		public static T Find<T>(Control root) where T : Control
 		{
 			foreach (Control child in root.Controls)
@@ -146,6 +190,24 @@ namespace Velrotor.Tests.Part006
 				item = (ToolStripMenuItem)item.DropDownItems[name];
 			}
 			return item;
+		}
+
+		public ToolStripPanel Toolbars
+		{
+			get { return Find<ToolStripContainer>(Form).TopToolStripPanel; }
+		}
+
+		public ToolStrip Toolbar(string name)
+		{
+			return (ToolStrip)Toolbars.Controls[name];
+		}
+
+		/// <summary>
+		/// The toolbar's button that shows the program's text of that name.
+		/// </summary>
+		public ToolStripItem Button(string toolbar, string textName)
+		{
+			return Toolbar(toolbar).Items.Cast<ToolStripItem>().Single(i => i.Text == Texts.GetString(textName));
 		}
 
 		/// <summary>

@@ -30,21 +30,6 @@ namespace Velrotor.Tests.Part006
 
 		#region Helpers
 
-		private ToolStripPanel Toolbars
-		{
-			get { return Find<ToolStripContainer>(app.Form).TopToolStripPanel; }
-		}
-
-		private ToolStrip Toolbar(string name)
-		{
-			return (ToolStrip)Toolbars.Controls[name];
-		}
-
-		private ToolStripItem Button(string toolbar, string textName)
-		{
-			return Toolbar(toolbar).Items.Cast<ToolStripItem>().Single(i => i.Text == Texts.GetString(textName));
-		}
-
 		private static object Settings
 		{
 			get { return typeof(AppForm).Assembly.GetType("Velrotor.ProjectManager.Properties.Settings").GetProperty("Default").GetValue(null, null); }
@@ -112,16 +97,16 @@ namespace Velrotor.Tests.Part006
 				Assert.NotNull(app.Menu("Help", "HelpAbout"));
 
 				// both toolbars shown, the Gantt one beside or below the standard one
-				ToolStrip standard = Toolbar("Standard");
-				ToolStrip gantt = Toolbar("GanttChart");
+				ToolStrip standard = app.Toolbar("Standard");
+				ToolStrip gantt = app.Toolbar("GanttChart");
 				Assert.True(standard.Visible && gantt.Visible);
-				Assert.True(Toolbars.ClientRectangle.Contains(gantt.Bounds), "Gantt Chart toolbar outside its panel: " + gantt.Bounds);
+				Assert.True(app.Toolbars.ClientRectangle.Contains(gantt.Bounds), "Gantt Chart toolbar outside its panel: " + gantt.Bounds);
 				Assert.False(standard.Bounds.IntersectsWith(gantt.Bounds));
 
 				// the shown Tasks view has enabled the shared and the Gantt actions
 				Assert.True(app.Menu("File", "Print").Enabled);
 				Assert.True(app.Menu("Edit", "Copy").Enabled);
-				Assert.True(Button("GanttChart", "Text_IndentTask").Enabled);
+				Assert.True(app.Button("GanttChart", "Text_IndentTask").Enabled);
 
 				// View > Toolbars hides and shows a toolbar
 				ToolStripMenuItem toolbarsMenu = app.Menu("View").DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == Texts.GetString("Text_Toolbars"));
@@ -251,7 +236,7 @@ namespace Velrotor.Tests.Part006
 				chart.Sheet.Rows[1].Cells["Length"].Value = new Length(LengthUnit.Day, 2);
 				chart.Sheet.CurrentCell = chart.Sheet.Rows[1].Cells["Name"];
 
-				Button("GanttChart", "Text_IndentTask").PerformClick();
+				app.Button("GanttChart", "Text_IndentTask").PerformClick();
 
 				Task phase = DocumentProject.Tasks[0];
 				Task step = DocumentProject.Tasks[1];
@@ -268,16 +253,16 @@ namespace Velrotor.Tests.Part006
 				TasksView tasks = Find<TasksView>(app.Form);
 				ResourcesView resources = Find<ResourcesView>(app.Form);
 
-				Button("Standard", "Text_Resources").PerformClick();
+				app.Button("Standard", "Text_Resources").PerformClick();
 				Assert.True(resources.Visible);
 				Assert.False(tasks.Visible);
-				Assert.False(Toolbar("GanttChart").Enabled);
+				Assert.False(app.Toolbar("GanttChart").Enabled);
 				Assert.True(app.Menu("Edit", "Paste").Enabled);
 
-				Button("Standard", "Text_Tasks").PerformClick();
+				app.Button("Standard", "Text_Tasks").PerformClick();
 				Assert.True(tasks.Visible);
 				Assert.False(resources.Visible);
-				Assert.True(Toolbar("GanttChart").Enabled);
+				Assert.True(app.Toolbar("GanttChart").Enabled);
 				Assert.True(app.Menu("Edit", "Paste").Enabled);
 			});
 		}
@@ -293,7 +278,7 @@ namespace Velrotor.Tests.Part006
 			{
 				NewProject();
 				DataGridView grid = (DataGridView)Find<ResourcesView>(app.Form).Controls.Find("resourcesGrid", true)[0];
-				Button("Standard", "Text_Resources").PerformClick();
+				app.Button("Standard", "Text_Resources").PerformClick();
 				try
 				{
 					Type(grid, 0, "columnName", "Ann");
@@ -303,7 +288,7 @@ namespace Velrotor.Tests.Part006
 				}
 				finally
 				{
-					Button("Standard", "Text_Tasks").PerformClick();
+					app.Button("Standard", "Text_Tasks").PerformClick();
 				}
 			});
 		}
@@ -314,7 +299,7 @@ namespace Velrotor.Tests.Part006
 			app.Run(() =>
 			{
 				PGanttChart chart = Find<PGanttChart>(app.Form);
-				ToolStripComboBox combo = (ToolStripComboBox)Toolbar("GanttChart").Items["Theme"];
+				ToolStripComboBox combo = (ToolStripComboBox)app.Toolbar("GanttChart").Items["Theme"];
 				Assert.Equal(new object[] { "Blue1", "Blue2", "Green", "System" }, combo.Items.Cast<object>().ToArray());
 
 				combo.SelectedItem = "Green";
@@ -347,7 +332,7 @@ namespace Velrotor.Tests.Part006
 			{
 				DataGridView grid = (DataGridView)Find<ResourcesView>(app.Form).Controls.Find("resourcesGrid", true)[0];
 				ResourceList previous = DocumentProject.Resources;
-				Button("Standard", "Text_Resources").PerformClick();
+				app.Button("Standard", "Text_Resources").PerformClick();
 				try
 				{
 					PropertyInfo visualStyles = Settings.GetType().GetProperty("EnableSheetVisualStyles");
@@ -362,7 +347,7 @@ namespace Velrotor.Tests.Part006
 				}
 				finally
 				{
-					Button("Standard", "Text_Tasks").PerformClick();
+					app.Button("Standard", "Text_Tasks").PerformClick();
 				}
 
 				// the previous project's list no longer reaches the view: its rows are not the grid's

@@ -42,19 +42,6 @@ namespace Velrotor.Tests.Part006Files
 
 		#region Helpers
 
-		private static object Call(object target, string name, params object[] args)
-		{
-			Type type = target as Type ?? target.GetType();
-			try
-			{
-				return type.GetMethod(name, Any).Invoke(target is Type ? null : target, args);
-			}
-			catch (TargetInvocationException e)
-			{
-				throw e.InnerException;
-			}
-		}
-
 		private static Project Project
 		{
 			get { return (Project)Get(Document, "Project"); }
@@ -75,31 +62,6 @@ namespace Velrotor.Tests.Part006Files
 			((Button)form.AcceptButton).PerformClick();
 		}
 
-		/// <summary>
-		/// Builds a project in a document of its own and opens its file in the window's document:
-		/// Mono's grid fails on the first task added in code to the list it shows.
-		/// </summary>
-		private Project OpenBuilt(Action<Project, object> build)
-		{
-			object writer = Activator.CreateInstance(Program.GetType("Velrotor.ProjectManager.Documents.DocumentImpl"), true);
-			Call(writer, "New");
-			Project project = (Project)Get(writer, "Project");
-			project.Start = Monday;
-			build(project, writer);
-			Call(writer, "SaveAs", path);
-			Call(Document, "Open", path);
-			return project;
-		}
-
-		private static Task AddTask(Project project, string name, Task parent, DateTime start, decimal days)
-		{
-			Task task = new Task();
-			task.Name = name;
-			project.Tasks.Add(task, parent);
-			task.Parts.Add(new TaskPart(start, new Length(LengthUnit.Day, days)));
-			return task;
-		}
-
 		#endregion
 
 		[Fact]
@@ -107,7 +69,7 @@ namespace Velrotor.Tests.Part006Files
 		{
 			app.Run(() =>
 			{
-				Project project = OpenBuilt((built, writer) =>
+				Project project = OpenBuilt(path, Monday, (built, writer) =>
 				{
 					built.Name = "Bridge";
 					ISchedulingCalendar calendar = (ISchedulingCalendar)built.Calendar.Clone();
@@ -247,7 +209,7 @@ namespace Velrotor.Tests.Part006Files
 		{
 			app.Run(() =>
 			{
-				OpenBuilt((built, writer) =>
+				OpenBuilt(path, Monday, (built, writer) =>
 				{
 					AddTask(built, "Plan", null, Monday, 1);
 					built.Resources.Add(new Resource());
@@ -277,7 +239,7 @@ namespace Velrotor.Tests.Part006Files
 		{
 			app.Run(() =>
 			{
-				OpenBuilt((built, writer) => AddTask(built, "Plan", null, Monday, 1));
+				OpenBuilt(path, Monday, (built, writer) => AddTask(built, "Plan", null, Monday, 1));
 				Project project = Project;
 				project.Tasks[0].Name = "Plan again";
 
@@ -299,7 +261,7 @@ namespace Velrotor.Tests.Part006Files
 		{
 			app.Run(() =>
 			{
-				OpenBuilt((built, writer) => AddTask(built, "Keep", null, Monday, 1));
+				OpenBuilt(path, Monday, (built, writer) => AddTask(built, "Keep", null, Monday, 1));
 				Project project = Project;
 				project.Tasks[0].Name = "Keep on";
 				string error = null;
@@ -325,7 +287,7 @@ namespace Velrotor.Tests.Part006Files
 		{
 			app.Run(() =>
 			{
-				OpenBuilt((built, writer) => AddTask(built, "Keep", null, Monday, 1));
+				OpenBuilt(path, Monday, (built, writer) => AddTask(built, "Keep", null, Monday, 1));
 				Project.Tasks[0].Name = "Keep on";
 				FormClosingEventArgs e = new FormClosingEventArgs(CloseReason.ApplicationExitCall, false);
 				using (AppFixture.Answer("Cancel"))
@@ -341,7 +303,7 @@ namespace Velrotor.Tests.Part006Files
 		{
 			app.Run(() =>
 			{
-				OpenBuilt((built, writer) =>
+				OpenBuilt(path, Monday, (built, writer) =>
 				{
 					AddTask(built, "Lift", null, Monday, 1);
 					Resource crane = new Resource();
@@ -379,7 +341,7 @@ namespace Velrotor.Tests.Part006Files
 		{
 			app.Run(() =>
 			{
-				OpenBuilt((built, writer) => AddTask(built, "Pour", null, Monday.AddDays(1), 2));
+				OpenBuilt(path, Monday, (built, writer) => AddTask(built, "Pour", null, Monday.AddDays(1), 2));
 				Task task = Project.Tasks[0];
 				DateTime start = task.Start;
 
@@ -400,7 +362,7 @@ namespace Velrotor.Tests.Part006Files
 		{
 			app.Run(() =>
 			{
-				OpenBuilt((built, writer) =>
+				OpenBuilt(path, Monday, (built, writer) =>
 				{
 					Task dig = AddTask(built, "Dig", null, Monday, 2);
 					AddTask(built, "Fill", null, Monday, 1).Predecessors.Add(new Link(LinkType.FinishToStart, dig));
@@ -427,7 +389,7 @@ namespace Velrotor.Tests.Part006Files
 		{
 			app.Run(() =>
 			{
-				OpenBuilt((built, writer) => AddTask(built, "Plan", null, Monday, 2));
+				OpenBuilt(path, Monday, (built, writer) => AddTask(built, "Plan", null, Monday, 2));
 				PGanttChart chart = Find<PGanttChart>(app.Form);
 				Assert.True(chart.Sheet.ShowLines);
 				try
@@ -462,7 +424,7 @@ namespace Velrotor.Tests.Part006Files
 		{
 			app.Run(() =>
 			{
-				OpenBuilt((built, writer) => AddTask(built, "Keep", null, Monday, 1));
+				OpenBuilt(path, Monday, (built, writer) => AddTask(built, "Keep", null, Monday, 1));
 				Project project = Project;
 				Task task = project.Tasks[0];
 

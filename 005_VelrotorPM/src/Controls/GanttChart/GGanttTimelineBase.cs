@@ -1357,6 +1357,12 @@ namespace Velrotor.PM.Controls.GanttChart
 				this.dragTooltip.MoveTo( clientLoc, allowRight );
 				this.dragTooltip.SetTooltip( e );
 				this.dragTooltip.Visible = true;
+				// Mono gives the shown tooltip the keyboard focus, whatever ShowWithoutActivation
+				// says. The chart takes it back, so that Esc reaches it and the focus is not lost
+				// with the tooltip once the drag ends.
+				if ( !this.Focused ) {
+					Focus();
+				}
 			}
 			else {
 				this.dragTooltip.SetTooltip( e );
@@ -1553,8 +1559,9 @@ namespace Velrotor.PM.Controls.GanttChart
 			// before drawing. Hit tests use the same values.
 			this.math.SetParameters( this.ClientRectangle, this.RowScrollOffset, StartDate, ColumnWidth );
  			// The full client area, header included, is drawn only when the header was
- 			// invalidated. Otherwise only the grid area is drawn.
- 			Rectangle drawRect = needsRenderHeader ? ClientRectangle : math.GridRectangle;
+ 			// invalidated, or when the paint reaches the header without an invalidation, as Mono's
+ 			// does where a closed window uncovers it. Otherwise only the grid area is drawn.
+ 			Rectangle drawRect = needsRenderHeader || pe.ClipRectangle.IntersectsWith( math.HeaderRectangle ) ? ClientRectangle : math.GridRectangle;
 			this.Renderer.Draw(pe.Graphics, 
 				               this.ClientRectangle, 
 				               drawRect, 

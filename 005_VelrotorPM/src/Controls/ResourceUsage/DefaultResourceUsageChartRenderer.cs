@@ -77,19 +77,23 @@ namespace Velrotor.PM.Controls.ResourceUsage
 				}
 			}
 
-			// The over-allocated area is the full outline minus the capped one. It is filled only
-			// when the peak exceeds the available units.
-			Region region = new Region(graphicsPath);
-			region.Exclude(utilizedGraphicsPath);
+			// The over-allocated area is the full outline above the available units, the part the
+			// capped one leaves. It is filled only when the peak exceeds the available units. The
+			// outline is filled within a clip above the line: Mono's graphics library gives an
+			// empty region for one path excluded from another that shares its edges.
 			if (this.MaximumUtilization.Units > Chart.AvailableUnits)
 			{
+				RectangleF bounds = graphicsPath.GetBounds();
+				GraphicsState state = this.Graphics.Save();
 				try
 				{
-					this.Graphics.FillRegion(this.ChartStyle.OverlocatedBrush, region);
+					this.Graphics.SetClip(RectangleF.FromLTRB(bounds.Left, bounds.Top, bounds.Right, this.TimelineMath.GetUnitsY(Chart.AvailableUnits) + offset), CombineMode.Intersect);
+					this.Graphics.FillPath(this.ChartStyle.OverlocatedBrush, graphicsPath);
 				}
 				catch
 				{
 				}
+				this.Graphics.Restore(state);
 			}
 
 			this.Graphics.DrawPath(Pens.Black, graphicsPath);

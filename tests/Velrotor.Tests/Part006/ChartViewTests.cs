@@ -1,0 +1,179 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Velrotor.PM.Controls.GanttChart;
+using Velrotor.PM.Controls.ResourceUsage;
+using Velrotor.PM.Model;
+using Velrotor.ProjectManager.Forms.Controls;
+using Velrotor.ProjectManager.Forms.Views;
+using Xunit;
+using static Velrotor.Tests.Part006.AppFixture;
+
+namespace Velrotor.Tests.Part006
+{
+	/// <summary>
+	/// The charts and grids of the Tasks and Resources views under Mono, on a project built for
+	/// each test and opened from its file.
+	/// </summary>
+	[Collection("AppForm")]
+	public class ChartViewTests : IDisposable
+	{
+		private static readonly DateTime Monday = new DateTime(2024, 3, 4);
+
+		private readonly AppFixture app;
+		private readonly string path = Path.Combine(Path.GetTempPath(), "h15-" + Guid.NewGuid().ToString("N") + ".xml");
+
+		public ChartViewTests(AppFixture app)
+		{
+			this.app = app;
+		}
+
+		public void Dispose()
+		{
+			File.Delete(path);
+		}
+
+		#region Helpers
+
+		private static Project Project
+		{
+			get { return (Project)Get(Document, "Project"); }
+		}
+
+		private static void Mouse(Control control, string handler, Point p)
+		{
+			typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
+				.Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0) });
+		}
+
+		/// <summary>
+		/// The control painted as a paint of the clip, such as one that a closed window leaves.
+		/// </summary>
+		private static Bitmap Paint(Control control, Rectangle clip)
+		{
+			Bitmap bitmap = new Bitmap(control.Width, control.Height);
+			using (Graphics g = Graphics.FromImage(bitmap))
+			{
+				g.SetClip(clip);
+				typeof(Control).GetMethod("OnPaint", BindingFlags.Instance | BindingFlags.NonPublic)
+					.Invoke(control, new object[] { new PaintEventArgs(g, clip) });
+			}
+			return bitmap;
+		}
+
+		private static int Count(Bitmap bitmap, Rectangle area, Func<Color, bool> match)
+		{
+			int count = 0;
+			for (int x = Math.Max(area.Left, 0); x < Math.Min(area.Right, bitmap.Width); x++)
+			{
+				for (int y = Math.Max(area.Top, 0); y < Math.Min(area.Bottom, bitmap.Height); y++)
+				{
+					if (match(bitmap.GetPixel(x, y)))
+					{
+						count++;
+					}
+				}
+			}
+			return count;
+		}
+
+		#endregion
+
+		[Fact]
+		public void DragTooltipLeavesTheKeysToTheChart()
+		{
+			app.Run(() =>
+			{
+				OpenBuilt(path, Monday, (built, writer) => AddTask(built, "Pour", null, Monday, 2));
+				GGanttTimelineBase timeline = Find<PGanttChart>(app.Form).Timeline;
+				timeline.StartDate = Monday.AddDays(-3);
+				timeline.Refresh();
+				Task task = Project.Tasks[0];
+				Rectangle bar = ((GanttTimelineMath)timeline.TimelineMath).GetBarRect(task, timeline.GanttStyle.Bars.GetStyle(task.Category));
+				Point from = new Point(bar.X + bar.Width / 2, bar.Y + bar.Height / 2);
+				Point to = new Point(from.X + 2 * (int)timeline.ColumnWidth, from.Y);
+				DateTime start = task.Start;
+
+				// while the drag tooltip shows the keys go to the chart, where Esc drops the drag
+				Mouse(timeline, "OnMouseDown", from);
+				Mouse(timeline, "OnMouseMove", to);
+				Application.DoEvents();
+				Assert.True(timeline.Focused);
+				typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic)
+					.Invoke(timeline, new object[] { new KeyEventArgs(Keys.Escape) });
+				Mouse(timeline, "OnMouseUp", to);
+				Assert.Equal(start, task.Start);
+
+				// after a drag the keys still reach the window
+				Mouse(timeline, "OnMouseDown", from);
+				Mouse(timeline, "OnMouseMove", to);
+				Application.DoEvents();
+				Mouse(timeline, "OnMouseUp", to);
+				Application.DoEvents();
+				Assert.NotEqual(start, task.Start);
+				Assert.True(timeline.Focused);
+			});
+		}
+
+		[Fact]
+		public void HeaderIsDrawnByAPaintThatReachesIt()
+		{
+			app.Run(() =>
+			{
+				OpenBuilt(path, Monday, (built, writer) => AddTask(built, "Pour", null, Monday, 2));
+				GGanttTimelineBase timeline = Find<PGanttChart>(app.Form).Timeline;
+				Rectangle header = ((GanttTimelineMath)timeline.TimelineMath).HeaderRectangle;
+				// the paint that follows an invalidation, then one without
+				Paint(timeline, timeline.ClientRectangle).Dispose();
+				using (Bitmap bitmap = Paint(timeline, header))
+				{
+					// the dates of the header's tiers, where a paint that skips the header leaves
+					// the bitmap transparent
+					Assert.True(Count(bitmap, header, c => c.A == 255 && c.GetBrightness() < 0.4) > 50);
+				}
+			});
+		}
+
+		[Fact]
+		public void OverAllocationIsFilledAboveTheAvailableLine()
+		{
+			app.Run(() =>
+			{
+				OpenBuilt(path, Monday, (built, writer) =>
+				{
+					Resource ann = new Resource();
+					ann.Name = "Ann";
+					built.Resources.Add(ann);
+					for (int i = 0; i < 2; i++)
+					{
+						AddTask(built, "Pour " + i, null, Monday, 3).Assignments.Add(new Assignment(ann, 1));
+					}
+				});
+				ResourcesView view = Find<ResourcesView>(app.Form);
+				app.Button("Standard", "Text_Resources").PerformClick();
+				try
+				{
+					DataGridView grid = (DataGridView)view.Controls.Find("resourcesGrid", true)[0];
+					grid.CurrentCell = grid.Rows[0].Cells["columnName"];
+					((TabControl)view.Controls.Find("tabControl1", true)[0]).SelectedIndex = 1;
+					GResourceUsageChart usage = Find<GResourceUsageChart>(view);
+					usage.StartDate = Monday.AddDays(-1);
+					using (Bitmap bitmap = new Bitmap(usage.Width, usage.Height))
+					{
+						usage.DrawToBitmap(bitmap, new Rectangle(Point.Empty, usage.Size));
+						Color overAllocated = ((System.Drawing.Drawing2D.HatchBrush)new ResourceUsageChartStyle().OverlocatedBrush).ForegroundColor;
+						// two units of work where one is available: the upper half of the load
+						int above = Count(bitmap, new Rectangle(0, usage.HeaderHeight, usage.Width, usage.Height), c => c.ToArgb() == overAllocated.ToArgb());
+						Assert.True(above > 100, above + " pixels of the over-allocation");
+					}
+				}
+				finally
+				{
+					app.Button("Standard", "Text_Tasks").PerformClick();
+				}
+			});
+		}
+	}
+}

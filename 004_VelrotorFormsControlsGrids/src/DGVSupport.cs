@@ -21,6 +21,9 @@ namespace Velrotor.Forms.Controls.Grids
 		private bool enabled;
 		private bool confirmDelete;
 		private DGVRowPasteMode rowPasteMode;
+		// The rows of the grid's own deletion that the question was answered for, and the answer.
+		private ArrayList deletingRows;
+		private bool deleteConfirmed;
 
 		#endregion
 
@@ -41,7 +44,14 @@ namespace Velrotor.Forms.Controls.Grids
 		public DataGridView DataGridView
 		{
 			get { return dataGridView; }
-			set { dataGridView = value; }
+			set
+			{
+				if (dataGridView != null)
+					dataGridView.UserDeletingRow -= new DataGridViewRowCancelEventHandler(dataGridView_UserDeletingRow);
+				dataGridView = value;
+				if (dataGridView != null)
+					dataGridView.UserDeletingRow += new DataGridViewRowCancelEventHandler(dataGridView_UserDeletingRow);
+			}
 		}
 
 		/// <summary>
@@ -54,7 +64,8 @@ namespace Velrotor.Forms.Controls.Grids
 		}
 
 		/// <summary>
-		/// When true, DeleteSelectedRows asks the user first and deletes only when confirmed.
+		/// When true, DeleteSelectedRows and the grid's own deletion (the Delete key) ask the user
+		/// first and delete only when confirmed.
 		/// </summary>
 		public bool ConfirmDelete
 		{
@@ -144,8 +155,7 @@ namespace Velrotor.Forms.Controls.Grids
 			if (items.Count == 0)
 				return;
 
-			if (confirmDelete && MessageBox.Show(Resources.Text_DeleteRowsConfirm, Application.ProductName,
-				MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+			if (confirmDelete && !AskDelete())
 				return;
 
 			RemoveItems(items);
@@ -256,6 +266,30 @@ namespace Velrotor.Forms.Controls.Grids
 		/// The clipboard receives the clip serialized, so every paste deserializes new objects,
 		/// whatever the clipboard does with data of the own process.
 		/// </summary>
+		private static bool AskDelete()
+		{
+			return MessageBox.Show(Resources.Text_DeleteRowsConfirm, Application.ProductName,
+				MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes;
+		}
+
+		/// <summary>
+		/// The grid raises UserDeletingRow for each row it deletes; the question is asked for the
+		/// first, and its answer stands for the rows selected with it until the key is handled.
+		/// </summary>
+		private void dataGridView_UserDeletingRow(object sender, DataGridViewRowCancelEventArgs e)
+		{
+			if (!enabled || !confirmDelete)
+				return;
+
+			if (deletingRows == null || !deletingRows.Contains(e.Row))
+			{
+				deletingRows = new ArrayList(dataGridView.SelectedRows);
+				deleteConfirmed = AskDelete();
+				dataGridView.BeginInvoke(new MethodInvoker(delegate { deletingRows = null; }));
+			}
+			e.Cancel = !deleteConfirmed;
+		}
+
 		private DGVRowsClip Copy()
 		{
 			DGVRowsClip clip = CreateRowsClip(RowsFormatName);

@@ -3,9 +3,11 @@ using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
+using Velrotor.Forms.Controls.Grids;
 using Velrotor.PM.Controls.GanttChart;
 using Velrotor.PM.Controls.ResourceUsage;
 using Velrotor.PM.Model;
+using Velrotor.ProjectManager.Forms;
 using Velrotor.ProjectManager.Forms.Controls;
 using Velrotor.ProjectManager.Forms.Views;
 using Xunit;
@@ -77,6 +79,11 @@ namespace Velrotor.Tests.Part006
 				}
 			}
 			return count;
+		}
+
+		private static void Invoke(Control control, string method, object args)
+		{
+			control.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { args });
 		}
 
 		#endregion
@@ -173,6 +180,100 @@ namespace Velrotor.Tests.Part006
 				{
 					app.Button("Standard", "Text_Tasks").PerformClick();
 				}
+			});
+		}
+
+		[Fact]
+		public void NewRowLeftWithNothingTypedAddsNoTask()
+		{
+			app.Run(() =>
+			{
+				OpenBuilt(path, Monday, (built, writer) => AddTask(built, "Pour", null, Monday, 2));
+				DataGridView sheet = Find<PGanttChart>(app.Form).Sheet;
+
+				// entering the new row adds its task
+				sheet.CurrentCell = sheet.Rows[1].Cells["Name"];
+				Assert.Equal(2, Project.Tasks.Count);
+				// the new row below it is that task's row while nothing is typed into it
+				sheet.CurrentCell = sheet.Rows[2].Cells["Name"];
+				Application.DoEvents();
+				Assert.Equal(1, sheet.CurrentCellAddress.Y);
+				Assert.Equal(2, Project.Tasks.Count);
+				// leaving it drops it again
+				sheet.CurrentCell = sheet.Rows[0].Cells["Name"];
+				Assert.Single(Project.Tasks);
+			});
+		}
+
+		[Fact]
+		public void RightClickOnAHeaderOpensItsMenu()
+		{
+			app.Run(() =>
+			{
+				OpenBuilt(path, Monday, (built, writer) => AddTask(built, "Pour", null, Monday, 2));
+				DataGridView sheet = Find<PGanttChart>(app.Form).Sheet;
+				object support = Get(Find<TasksView>(app.Form), "sheetMenuSupport");
+				ContextMenuStrip columnMenu = (ContextMenuStrip)Get(support, "ColumnContextMenu");
+				ContextMenuStrip rowMenu = (ContextMenuStrip)Get(support, "RowContextMenu");
+				Rectangle column = sheet.GetCellDisplayRectangle(sheet.Columns["Name"].Index, -1, false);
+				Rectangle row = sheet.GetCellDisplayRectangle(-1, 0, false);
+				try
+				{
+					Invoke(sheet, "OnMouseClick", new MouseEventArgs(MouseButtons.Right, 1, column.X + 5, column.Y + 5, 0));
+					Assert.True(columnMenu.Visible);
+					columnMenu.Close();
+					Invoke(sheet, "OnMouseClick", new MouseEventArgs(MouseButtons.Right, 1, row.X + 5, row.Y + 5, 0));
+					Assert.True(rowMenu.Visible);
+				}
+				finally
+				{
+					columnMenu.Close();
+					rowMenu.Close();
+				}
+			});
+		}
+
+		[Fact]
+		public void DeleteKeyAsksFirstWhenDeletesAreConfirmed()
+		{
+			app.Run(() =>
+			{
+				OpenBuilt(path, Monday, (built, writer) => AddTask(built, "Pour", null, Monday, 2));
+				DataGridView sheet = Find<PGanttChart>(app.Form).Sheet;
+				((DGVSupport)Get(Find<TasksView>(app.Form), "support")).ConfirmDelete = true;
+				sheet.CurrentCell = sheet.Rows[0].Cells["Name"];
+				sheet.Rows[0].Selected = true;
+
+				AppFixture.Answer("No");
+				Invoke(sheet, "ProcessDataGridViewKey", new KeyEventArgs(Keys.Delete));
+				Application.DoEvents();
+				Assert.Single(Project.Tasks);
+
+				AppFixture.Answer("Yes");
+				Invoke(sheet, "ProcessDataGridViewKey", new KeyEventArgs(Keys.Delete));
+				Assert.Empty(Project.Tasks);
+			});
+		}
+
+		[Fact]
+		public void ResourceNamesCellIsReadOnlyAndOpensTheResourcesTab()
+		{
+			app.Run(() =>
+			{
+				OpenBuilt(path, Monday, (built, writer) => AddTask(built, "Pour", null, Monday, 2));
+				DataGridView sheet = Find<PGanttChart>(app.Form).Sheet;
+				int column = sheet.Columns["ResourceNames"].Index;
+				sheet.CurrentCell = sheet.Rows[0].Cells[column];
+				Assert.False(sheet.BeginEdit(true));
+
+				int tab = -1;
+				AppFixture.WhenShown<TaskForm>(form =>
+				{
+					tab = ((TabControl)form.Controls.Find("tabControl1", true)[0]).SelectedIndex;
+					form.Close();
+				});
+				Invoke(sheet, "OnCellMouseDoubleClick", new DataGridViewCellMouseEventArgs(column, 0, 5, 5, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0)));
+				Assert.Equal(1, tab);
 			});
 		}
 	}

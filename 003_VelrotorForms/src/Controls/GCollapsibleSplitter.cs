@@ -287,6 +287,10 @@ namespace Velrotor.Forms.Controls
 			{
 				if (e.Button == MouseButtons.Left)
 					ToggleState();
+				// Mono captures the mouse on every press, and its Splitter ends a drag on the
+				// release of a captured press: it would size the control from a drag never begun.
+				if (Type.GetType("Mono.Runtime") != null)
+					Capture = false;
 				return;
 			}
 			if (!IsCollapsed)

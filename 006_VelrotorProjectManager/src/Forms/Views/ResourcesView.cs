@@ -36,6 +36,33 @@ namespace Velrotor.ProjectManager.Forms.Views
             }
         }
 
+        /// <summary>
+        /// Mono's combo cell shows and parses its value without its codelist: it shows "Human" and
+        /// fails to parse "Human Resource", which leaves the cell in edit. Its editor also starts on
+        /// the list's first item whatever the value. This cell goes through the codelist's Text and
+        /// Value, and starts the editor on the cell's text.
+        /// </summary>
+        private class CodelistCell : DataGridViewComboBoxCell
+        {
+            protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle, TypeConverter valueTypeConverter, TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context)
+            {
+                CodelistItem item = ((Codelist)DataSource).FirstOrDefault(i => Equals(i.Value, value));
+                return item != null ? item.Text : base.GetFormattedValue(value, rowIndex, ref cellStyle, valueTypeConverter, formattedValueTypeConverter, context);
+            }
+
+            public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+            {
+                CodelistItem item = ((Codelist)DataSource).FirstOrDefault(i => i.Text == (string)formattedValue);
+                return item != null ? item.Value : base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+            }
+
+            public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
+            {
+                base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+                ((ComboBox)DataGridView.EditingControl).Text = (string)initialFormattedValue;
+            }
+        }
+
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.DataGridView resourcesGrid;
         private System.Windows.Forms.Panel panel1;
@@ -534,6 +561,15 @@ namespace Velrotor.ProjectManager.Forms.Views
             this.resourceTypes = new Codelist();
             this.resourceTypes.Add(new CodelistItem(ResourceType.Human, Velrotor.ProjectManager.Properties.Resources.Text_HumanResource));
             this.resourceTypes.Add(new CodelistItem(ResourceType.Material, Velrotor.ProjectManager.Properties.Resources.Text_Material));
+            // Mono's column binds only its template cell, not the cells of the rows made before
+            // OnLoad, so under Mono the codelist cell is bound here, before the grid has rows.
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                this.columnResourceType.CellTemplate = new CodelistCell();
+                this.columnResourceType.DataSource = this.resourceTypes;
+                this.columnResourceType.DisplayMember = "Text";
+                this.columnResourceType.ValueMember = "Value";
+            }
 
             this.taskInfoIcons = new AssignmentInfoIcons();
             this.taskInfoIcons.InfoColumn = this.columnTaskInfo;

@@ -50,7 +50,8 @@ namespace Velrotor.Forms.Controls.Grids
 				BeginInvoke(new MethodInvoker(delegate
 				{
 					ClearSelection();
-					CurrentCell.Selected = true;
+					if (CurrentCell != null)
+						CurrentCell.Selected = true;
 				}));
 			}
 			else if (Rows.Count - 1 == manager.Count)

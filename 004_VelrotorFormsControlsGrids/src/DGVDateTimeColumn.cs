@@ -34,11 +34,11 @@ namespace Velrotor.Forms.Controls.Grids
 		}
 
 		/// <summary>
-		/// A value that is not a DateTime shows as empty text.
+		/// A value that is not a DateTime, or DateTime.MinValue (no date), shows as empty text.
 		/// </summary>
 		protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle, TypeConverter valueTypeConverter, TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context)
 		{
-			if (value is DateTime)
+			if (value is DateTime && (DateTime)value != DateTime.MinValue)
 				return ((DateTime)value).ToString("d");
 			return "";
 		}
@@ -61,7 +61,8 @@ namespace Velrotor.Forms.Controls.Grids
 				base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
 			DGVDateTimeEditingControl picker = (DGVDateTimeEditingControl)DataGridView.EditingControl;
 			object value = GetValue(rowIndex);
-			picker.Value = value is DateTime ? (DateTime)value : DateTime.Today;
+			// The picker takes no DateTime.MinValue (no date): it opens on today.
+			picker.Value = value is DateTime && (DateTime)value != DateTime.MinValue ? (DateTime)value : DateTime.Today;
 		}
 	}
 

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace Velrotor.Forms.Controls.Grids
@@ -86,6 +87,21 @@ namespace Velrotor.Forms.Controls.Grids
 			object value = GetValue(rowIndex);
 			upDown.Value = value == null || value == DBNull.Value ? null : value;
 		}
+
+		/// <summary>
+		/// Mono's grid stores the parsed text before the box could check its range, so a number
+		/// out of Minimum and Maximum is refused here as text that does not parse: the edit stays
+		/// open on it.
+		/// </summary>
+		public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+		{
+			object value = base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+			DGVNumericUpDownColumn column = (DGVNumericUpDownColumn)OwningColumn;
+			if (Type.GetType("Mono.Runtime") != null && value != null
+				&& (column.Minimum != -1 && (decimal)value < column.Minimum || column.Maximum != -1 && (decimal)value > column.Maximum))
+				throw new FormatException();
+			return value;
+		}
 	}
 
 	/// <summary>
@@ -154,6 +170,10 @@ namespace Velrotor.Forms.Controls.Grids
 			set
 			{
 				UserEdit = false;
+				// Mono's grid hands the box its own text after PrepareEditingControlForEdit, and
+				// Mono's UpDownBase drops the selection with any text set.
+				if (Type.GetType("Mono.Runtime") != null && object.Equals(value, Text))
+					return;
 				ChangingText = true;
 				Text = value == null ? "" : value.ToString();
 				ChangingText = false;

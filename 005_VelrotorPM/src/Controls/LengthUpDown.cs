@@ -249,6 +249,9 @@ namespace Velrotor.PM.Controls
             // A cell value that is not a Length clears the editor. The comparison in
             // OnValueChanged then finds no change, so the cell is not marked dirty.
             Value = cell.Value as Length;
+            // Mono's grid hands the typed key on to the box with the caret at the start.
+            if (selectAll && Type.GetType("Mono.Runtime") != null)
+                Select(0, Text.Length);
         }
 
         public bool RepositionEditingControlOnValueChange

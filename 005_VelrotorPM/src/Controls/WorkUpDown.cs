@@ -215,6 +215,9 @@ namespace Velrotor.PM.Controls
             var cell = dataGridView.CurrentCell;
             // Any cell value that is not a Work, DBNull included, starts the editor empty.
             Value = cell.Value as Work;
+            // Mono's grid hands the typed key on to the box with the caret at the start.
+            if (selectAll && Type.GetType("Mono.Runtime") != null)
+                Select(0, Text.Length);
         }
 
         public bool RepositionEditingControlOnValueChange

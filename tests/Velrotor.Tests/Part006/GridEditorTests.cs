@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Velrotor.PM.Model;
@@ -14,30 +13,9 @@ namespace Velrotor.Tests.Part006
 	/// The cell editors of the task sheet and the Resources grid under Mono: a key typed into a
 	/// filled cell, a number out of the column's range, and the dates of a task that has none.
 	/// </summary>
-	[Collection("AppForm")]
-	public class GridEditorTests : IDisposable
+	public partial class ViewTests
 	{
-		private static readonly DateTime Monday = new DateTime(2024, 3, 4);
-
-		private readonly AppFixture app;
-		private readonly string path = Path.Combine(Path.GetTempPath(), "h16-" + Guid.NewGuid().ToString("N") + ".xml");
-
-		public GridEditorTests(AppFixture app)
-		{
-			this.app = app;
-		}
-
-		public void Dispose()
-		{
-			File.Delete(path);
-		}
-
 		#region Helpers
-
-		private static Project Project
-		{
-			get { return (Project)Get(Document, "Project"); }
-		}
 
 		private DataGridView ResourcesGrid
 		{

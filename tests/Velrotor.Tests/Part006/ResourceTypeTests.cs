@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Windows.Forms;
 using Velrotor.PM.Model;
 using Velrotor.ProjectManager.Forms.Views;
@@ -11,22 +10,8 @@ namespace Velrotor.Tests.Part006
 	/// <summary>
 	/// The Resource Type combo of the Resources view under Mono.
 	/// </summary>
-	[Collection("AppForm")]
-	public class ResourceTypeTests : IDisposable
+	public partial class ViewTests
 	{
-		private readonly AppFixture app;
-		private readonly string path = Path.Combine(Path.GetTempPath(), "h2-" + Guid.NewGuid().ToString("N") + ".xml");
-
-		public ResourceTypeTests(AppFixture app)
-		{
-			this.app = app;
-		}
-
-		public void Dispose()
-		{
-			File.Delete(path);
-		}
-
 		/// <summary>
 		/// The cell shows the codelist text of the resource's type, and each text picked from the
 		/// list is kept and sets the type (Mono showed "Human", stuck on "Human Resource" and
@@ -37,14 +22,9 @@ namespace Velrotor.Tests.Part006
 		{
 			app.Run(() =>
 			{
-				OpenBuilt(path, new DateTime(2024, 3, 4), (built, writer) =>
-				{
-					Resource ann = new Resource();
-					ann.Name = "Ann";
-					built.Resources.Add(ann);
-				});
+				OpenBuilt(path, Monday, (built, writer) => AddResource(built, "Ann"));
 				app.Button("Standard", "Text_Resources").PerformClick();
-				DataGridView grid = (DataGridView)Find<ResourcesView>(app.Form).Controls.Find("resourcesGrid", true)[0];
+				DataGridView grid = ResourcesGrid;
 				try
 				{
 					Resource resource = (Resource)grid.Rows[0].DataBoundItem;

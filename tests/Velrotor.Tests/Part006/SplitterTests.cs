@@ -10,16 +10,8 @@ namespace Velrotor.Tests.Part006
 	/// <summary>
 	/// The splitter above the lower panel of the Resources view.
 	/// </summary>
-	[Collection("AppForm")]
-	public class SplitterTests
+	public partial class ViewTests
 	{
-		private readonly AppFixture app;
-
-		public SplitterTests(AppFixture app)
-		{
-			this.app = app;
-		}
-
 		/// <summary>
 		/// A click on the splitter's button as the window gets it: a press, then a release.
 		/// </summary>

@@ -17,17 +17,18 @@ namespace Velrotor.Tests.Part006
 {
 	/// <summary>
 	/// The charts and grids of the Tasks and Resources views under Mono, on a project built for
-	/// each test and opened from its file.
+	/// each test and opened from its file; the grids' editors, the Resource Type combo and the
+	/// Resources view's splitter have their parts of the class in files of their own.
 	/// </summary>
 	[Collection("AppForm")]
-	public class ChartViewTests : IDisposable
+	public partial class ViewTests : IDisposable
 	{
 		private static readonly DateTime Monday = new DateTime(2024, 3, 4);
 
 		private readonly AppFixture app;
-		private readonly string path = Path.Combine(Path.GetTempPath(), "h15-" + Guid.NewGuid().ToString("N") + ".xml");
+		private readonly string path = Path.Combine(Path.GetTempPath(), "h16-" + Guid.NewGuid().ToString("N") + ".xml");
 
-		public ChartViewTests(AppFixture app)
+		public ViewTests(AppFixture app)
 		{
 			this.app = app;
 		}
@@ -150,9 +151,7 @@ namespace Velrotor.Tests.Part006
 			{
 				OpenBuilt(path, Monday, (built, writer) =>
 				{
-					Resource ann = new Resource();
-					ann.Name = "Ann";
-					built.Resources.Add(ann);
+					Resource ann = AddResource(built, "Ann");
 					for (int i = 0; i < 2; i++)
 					{
 						AddTask(built, "Pour " + i, null, Monday, 3).Assignments.Add(new Assignment(ann, 1));
@@ -162,7 +161,7 @@ namespace Velrotor.Tests.Part006
 				app.Button("Standard", "Text_Resources").PerformClick();
 				try
 				{
-					DataGridView grid = (DataGridView)view.Controls.Find("resourcesGrid", true)[0];
+					DataGridView grid = ResourcesGrid;
 					grid.CurrentCell = grid.Rows[0].Cells["columnName"];
 					((TabControl)view.Controls.Find("tabControl1", true)[0]).SelectedIndex = 1;
 					GResourceUsageChart usage = Find<GResourceUsageChart>(view);

@@ -104,9 +104,13 @@ namespace Velrotor.Forms.Controls.Grids
 			}
 
 			HitTestInfo hit = HitTest(e.X, e.Y);
+			if (hit.Type != DataGridViewHitTestType.ColumnHeader && hit.Type != DataGridViewHitTestType.RowHeader)
+			{
+				return;
+			}
 			object key = typeof(DataGridView).GetField("CellMouseClickEvent", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
 			DataGridViewCellMouseEventHandler handler = (DataGridViewCellMouseEventHandler)Events[key];
-			if (handler != null && (hit.Type == DataGridViewHitTestType.ColumnHeader || hit.Type == DataGridViewHitTestType.RowHeader))
+			if (handler != null)
 			{
 				Rectangle cell = GetCellDisplayRectangle(hit.ColumnIndex, hit.RowIndex, false);
 				handler(this, new DataGridViewCellMouseEventArgs(hit.ColumnIndex, hit.RowIndex, e.X - cell.X, e.Y - cell.Y, e));

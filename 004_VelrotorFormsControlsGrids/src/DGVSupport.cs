@@ -262,10 +262,6 @@ namespace Velrotor.Forms.Controls.Grids
 
 		#region Implementation
 
-		/// <summary>
-		/// The clipboard receives the clip serialized, so every paste deserializes new objects,
-		/// whatever the clipboard does with data of the own process.
-		/// </summary>
 		private static bool AskDelete()
 		{
 			return MessageBox.Show(Resources.Text_DeleteRowsConfirm, Application.ProductName,
@@ -290,6 +286,10 @@ namespace Velrotor.Forms.Controls.Grids
 			e.Cancel = !deleteConfirmed;
 		}
 
+		/// <summary>
+		/// The clipboard receives the clip serialized, so every paste deserializes new objects,
+		/// whatever the clipboard does with data of the own process.
+		/// </summary>
 		private DGVRowsClip Copy()
 		{
 			DGVRowsClip clip = CreateRowsClip(RowsFormatName);

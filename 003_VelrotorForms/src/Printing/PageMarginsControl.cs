@@ -172,18 +172,18 @@ namespace Velrotor.Forms.Printing
 		{
 			get
 			{
-				// The int cast truncates, so 2.55 gives 99.609375 and then 99. A round trip can
-				// lose up to one unit per side.
+				// Rounds to the nearest unit, so 5.00 gives 196.85 and then 197, which shows as 5.00
+				// again.
 				decimal coef = Convert.ToDecimal(GetUnitCoef());
 				return new Margins(
-					(int)((decimal)editLeft.Value * coef), 
-					(int)((decimal)editRight.Value * coef), 
-					(int)((decimal)editTop.Value * coef), 
-					(int)((decimal)editBottom.Value * coef));
+					(int)Math.Round((decimal)editLeft.Value * coef), 
+					(int)Math.Round((decimal)editRight.Value * coef), 
+					(int)Math.Round((decimal)editTop.Value * coef), 
+					(int)Math.Round((decimal)editBottom.Value * coef));
 			}
 			set
 			{
-				// For example, 100 / 39.0625 = 2.56 in the editor.
+				// For example, 100 / 39.37 = 2.54 in the editor.
 				double coef = GetUnitCoef();
 				editLeft.Value = value.Left / coef;
 				editTop.Value = value.Top / coef;
@@ -195,16 +195,17 @@ namespace Velrotor.Forms.Printing
 
 		/// <summary>
 		/// This one factor is shared by Margins, MaximumMargins and the preview scale, so changing
-		/// it changes all three.
+		/// it changes all three. Margins are in hundredths of an inch, which makes 100 / 2.54 of
+		/// them a centimetre.
 		/// </summary>
 		private double GetUnitCoef()
 		{
-			return 39.0625;
+			return 100 / 2.54;
 		}
 
 		/// <summary>
 		/// Only the editors' upper bounds change here; current values are not revisited. For
-		/// example, 500 / 39.0625 = 12.8.
+		/// example, 500 / 39.37 = 12.7.
 		/// </summary>
 		public Margins MaximumMargins
 		{
@@ -272,7 +273,7 @@ namespace Velrotor.Forms.Printing
 		}
 
 		/// <summary>
-		/// The preview draws one pixel per ten Margins units, so 2.56 becomes 100 / 10 = 10 px. A
+		/// The preview draws one pixel per ten Margins units, so 2.54 becomes 100 / 10 = 10 px. A
 		/// null value draws a 5 px margin.
 		/// </summary>
 		private float GetMarginSize(object value)

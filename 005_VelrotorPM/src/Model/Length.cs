@@ -425,10 +425,13 @@ namespace Velrotor.PM.Model
             // Try the value without unit
             decimal value;
 
-			// A plain number takes the default unit. This path also accepts negative values, which
-			// the unit path below rejects.
+			// A plain number takes the default unit. A negative value is refused, as on the unit
+			// path below.
 			if (decimal.TryParse(s, out value))
             {
+                if (value < 0)
+                    return false;
+
                 result = new Length(defaultUnit, value);
                 return true;
             }

@@ -173,7 +173,7 @@ namespace Velrotor.Tests.Part003
 		public void PageMarginsEditRaisesRepaintAndChangesMargins()
 		{
 			PageMarginsControl margins = Host(new PageMarginsControl());
-			margins.Margins = new System.Drawing.Printing.Margins(100, 100, 100, 100);
+			margins.Margins = new System.Drawing.Printing.Margins(50, 50, 50, 50);
 			int invalidated = 0;
 			margins.Invalidated += delegate { invalidated++; };
 
@@ -183,18 +183,22 @@ namespace Velrotor.Tests.Part003
 				if (c is GNumericUpDown && left == null)
 					left = (GNumericUpDown)c;
 			}
+			// Half an inch in centimetres.
+			Assert.Equal("1.27", left.Text);
 			left.UpButton();
 
 			Assert.True(invalidated > 0);
-			// (2.56 + 0.1) * 39.0625 = 103.9, truncated.
-			Assert.Equal(103, margins.Margins.Left);
-			Assert.Equal(100, margins.Margins.Right);
+			// (1.27 + 0.1) * 100 / 2.54 = 53.9, rounded.
+			Assert.Equal(54, margins.Margins.Left);
+			Assert.Equal(50, margins.Margins.Right);
 
-			Assert.True(Type(left, "3"));
-			Assert.Equal(117, margins.Margins.Left);
-			// The upper bound is five times the default margin: 12.8 cm.
+			Assert.True(Type(left, "5"));
+			Assert.Equal(197, margins.Margins.Left);
+			margins.Margins = margins.Margins;
+			Assert.Equal("5.00", left.Text);
+			// The upper bound is five times the default margin: 12.7 cm.
 			Assert.False(Type(left, "13"));
-			Assert.Equal(117, margins.Margins.Left);
+			Assert.Equal(197, margins.Margins.Left);
 		}
 
 		[Fact]

@@ -118,5 +118,14 @@ namespace Velrotor.Tests.Part005Model
 				Thread.CurrentThread.CurrentUICulture = uiCulture;
 			}
 		}
+
+		[Fact]
+		public void NegativeLengthAndWorkAreRefused()
+		{
+			Length length;
+			Work work;
+			Assert.False(Length.TryParse("-2", out length));
+			Assert.False(Work.TryParse("-5", out work));
+		}
 	}
 }

@@ -109,6 +109,14 @@ namespace Velrotor.Tests.Part006
 		}
 
 		/// <summary>
+		/// The project of the registered document.
+		/// </summary>
+		public static Project DocumentProject
+		{
+			get { return (Project)Get(Document, "Project"); }
+		}
+
+		/// <summary>
 		/// Calls a method of any access on the object, or on the type for a static one, and
 		/// rethrows what it threw.
 		/// </summary>
@@ -208,6 +216,22 @@ namespace Velrotor.Tests.Part006
 		public ToolStripItem Button(string toolbar, string textName)
 		{
 			return Toolbar(toolbar).Items.Cast<ToolStripItem>().Single(i => i.Text == Texts.GetString(textName));
+		}
+
+		/// <summary>
+		/// Runs the steps with the Resources view shown, and shows the Tasks view again after them.
+		/// </summary>
+		public void InResourcesView(Action steps)
+		{
+			Button("Standard", "Text_Resources").PerformClick();
+			try
+			{
+				steps();
+			}
+			finally
+			{
+				Button("Standard", "Text_Tasks").PerformClick();
+			}
 		}
 
 		/// <summary>

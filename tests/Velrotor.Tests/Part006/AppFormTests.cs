@@ -35,11 +35,6 @@ namespace Velrotor.Tests.Part006
 			get { return typeof(AppForm).Assembly.GetType("Velrotor.ProjectManager.Properties.Settings").GetProperty("Default").GetValue(null, null); }
 		}
 
-		private static Project DocumentProject
-		{
-			get { return (Project)Get(Document, "Project"); }
-		}
-
 		private void NewProject()
 		{
 			// the project typed in before is not saved
@@ -278,18 +273,13 @@ namespace Velrotor.Tests.Part006
 			{
 				NewProject();
 				DataGridView grid = (DataGridView)Find<ResourcesView>(app.Form).Controls.Find("resourcesGrid", true)[0];
-				app.Button("Standard", "Text_Resources").PerformClick();
-				try
+				app.InResourcesView(() =>
 				{
 					Type(grid, 0, "columnName", "Ann");
 					Type(grid, 1, "columnName", "Bob");
 					Assert.Equal(new[] { "Ann", "Bob" }, DocumentProject.Resources.Select(r => r.Name).ToArray());
 					Assert.Equal(3, grid.Rows.Count);
-				}
-				finally
-				{
-					app.Button("Standard", "Text_Tasks").PerformClick();
-				}
+				});
 			});
 		}
 
@@ -332,8 +322,7 @@ namespace Velrotor.Tests.Part006
 			{
 				DataGridView grid = (DataGridView)Find<ResourcesView>(app.Form).Controls.Find("resourcesGrid", true)[0];
 				ResourceList previous = DocumentProject.Resources;
-				app.Button("Standard", "Text_Resources").PerformClick();
-				try
+				app.InResourcesView(() =>
 				{
 					PropertyInfo visualStyles = Settings.GetType().GetProperty("EnableSheetVisualStyles");
 					bool old = (bool)visualStyles.GetValue(Settings, null);
@@ -344,11 +333,7 @@ namespace Velrotor.Tests.Part006
 
 					NewProject();
 					Assert.Same(DocumentProject.Resources, grid.DataSource);
-				}
-				finally
-				{
-					app.Button("Standard", "Text_Tasks").PerformClick();
-				}
+				});
 
 				// the previous project's list no longer reaches the view: its rows are not the grid's
 				previous.Add(new Resource());

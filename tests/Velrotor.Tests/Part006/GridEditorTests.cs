@@ -62,7 +62,7 @@ namespace Velrotor.Tests.Part006
 				Type(sheet, "5");
 				Assert.Equal("5", sheet.EditingControl.Text);
 				Assert.True(sheet.EndEdit());
-				Assert.Equal(5m, Project.Tasks[0].Length.Value);
+				Assert.Equal(5m, DocumentProject.Tasks[0].Length.Value);
 			});
 		}
 
@@ -90,8 +90,7 @@ namespace Velrotor.Tests.Part006
 			{
 				OpenBuilt(path, Monday, (built, writer) => AddResource(built, "Ann"));
 				DataGridView grid = ResourcesGrid;
-				app.Button("Standard", "Text_Resources").PerformClick();
-				try
+				app.InResourcesView(() =>
 				{
 					grid.CurrentCell = grid.Rows[0].Cells["columnAvailableUnits"];
 					Assert.Equal("100 %", grid.CurrentCell.FormattedValue);
@@ -99,12 +98,8 @@ namespace Velrotor.Tests.Part006
 					Type(grid, "250");
 					Assert.Equal("250", grid.EditingControl.Text);
 					Assert.True(grid.EndEdit());
-					Assert.Equal(2.5m, Project.Resources[0].AvailableUnits);
-				}
-				finally
-				{
-					app.Button("Standard", "Text_Tasks").PerformClick();
-				}
+					Assert.Equal(2.5m, DocumentProject.Resources[0].AvailableUnits);
+				});
 			});
 		}
 
@@ -126,7 +121,7 @@ namespace Velrotor.Tests.Part006
 					Type(grid, "20000");
 					Assert.False(grid.EndEdit());
 					Assert.True(grid.IsCurrentCellInEditMode);
-					Assert.Equal(1m, Project.Resources[0].AvailableUnits);
+					Assert.Equal(1m, DocumentProject.Resources[0].AvailableUnits);
 				}
 				finally
 				{
@@ -160,7 +155,7 @@ namespace Velrotor.Tests.Part006
 				Assert.True(sheet.BeginEdit(true));
 				((DateTimePicker)sheet.EditingControl).Value = Monday.AddDays(7);
 				Assert.True(sheet.EndEdit());
-				Assert.Equal(Monday.AddDays(7), Project.Tasks[0].Start.Date);
+				Assert.Equal(Monday.AddDays(7), DocumentProject.Tasks[0].Start.Date);
 			});
 		}
 	}

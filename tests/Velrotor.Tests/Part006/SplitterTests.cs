@@ -28,8 +28,7 @@ namespace Velrotor.Tests.Part006
 			app.Run(() =>
 			{
 				ResourcesView view = Find<ResourcesView>(app.Form);
-				app.Button("Standard", "Text_Resources").PerformClick();
-				try
+				app.InResourcesView(() =>
 				{
 					((TabControl)view.Controls.Find("tabControl1", true)[0]).SelectedIndex = 1;
 					GCollapsibleSplitter splitter = Find<GCollapsibleSplitter>(view);
@@ -44,11 +43,7 @@ namespace Velrotor.Tests.Part006
 
 					Assert.True(panel.Visible);
 					Assert.Equal(height, panel.Height);
-				}
-				finally
-				{
-					app.Button("Standard", "Text_Tasks").PerformClick();
-				}
+				});
 			});
 		}
 	}

@@ -40,11 +40,6 @@ namespace Velrotor.Tests.Part006
 
 		#region Helpers
 
-		private static Project Project
-		{
-			get { return (Project)Get(Document, "Project"); }
-		}
-
 		private static void Mouse(Control control, string handler, Point p)
 		{
 			typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
@@ -98,7 +93,7 @@ namespace Velrotor.Tests.Part006
 				GGanttTimelineBase timeline = Find<PGanttChart>(app.Form).Timeline;
 				timeline.StartDate = Monday.AddDays(-3);
 				timeline.Refresh();
-				Task task = Project.Tasks[0];
+				Task task = DocumentProject.Tasks[0];
 				Rectangle bar = ((GanttTimelineMath)timeline.TimelineMath).GetBarRect(task, timeline.GanttStyle.Bars.GetStyle(task.Category));
 				Point from = new Point(bar.X + bar.Width / 2, bar.Y + bar.Height / 2);
 				Point to = new Point(from.X + 2 * (int)timeline.ColumnWidth, from.Y);
@@ -158,8 +153,7 @@ namespace Velrotor.Tests.Part006
 					}
 				});
 				ResourcesView view = Find<ResourcesView>(app.Form);
-				app.Button("Standard", "Text_Resources").PerformClick();
-				try
+				app.InResourcesView(() =>
 				{
 					DataGridView grid = ResourcesGrid;
 					grid.CurrentCell = grid.Rows[0].Cells["columnName"];
@@ -174,11 +168,7 @@ namespace Velrotor.Tests.Part006
 						int above = Count(bitmap, new Rectangle(0, usage.HeaderHeight, usage.Width, usage.Height), c => c.ToArgb() == overAllocated.ToArgb());
 						Assert.True(above > 100, above + " pixels of the over-allocation");
 					}
-				}
-				finally
-				{
-					app.Button("Standard", "Text_Tasks").PerformClick();
-				}
+				});
 			});
 		}
 
@@ -192,15 +182,15 @@ namespace Velrotor.Tests.Part006
 
 				// entering the new row adds its task
 				sheet.CurrentCell = sheet.Rows[1].Cells["Name"];
-				Assert.Equal(2, Project.Tasks.Count);
+				Assert.Equal(2, DocumentProject.Tasks.Count);
 				// the new row below it is that task's row while nothing is typed into it
 				sheet.CurrentCell = sheet.Rows[2].Cells["Name"];
 				Application.DoEvents();
 				Assert.Equal(1, sheet.CurrentCellAddress.Y);
-				Assert.Equal(2, Project.Tasks.Count);
+				Assert.Equal(2, DocumentProject.Tasks.Count);
 				// leaving it drops it again
 				sheet.CurrentCell = sheet.Rows[0].Cells["Name"];
-				Assert.Single(Project.Tasks);
+				Assert.Single(DocumentProject.Tasks);
 			});
 		}
 
@@ -246,11 +236,11 @@ namespace Velrotor.Tests.Part006
 				AppFixture.Answer("No");
 				Invoke(sheet, "ProcessDataGridViewKey", new KeyEventArgs(Keys.Delete));
 				Application.DoEvents();
-				Assert.Single(Project.Tasks);
+				Assert.Single(DocumentProject.Tasks);
 
 				AppFixture.Answer("Yes");
 				Invoke(sheet, "ProcessDataGridViewKey", new KeyEventArgs(Keys.Delete));
-				Assert.Empty(Project.Tasks);
+				Assert.Empty(DocumentProject.Tasks);
 			});
 		}
 

@@ -42,11 +42,6 @@ namespace Velrotor.Tests.Part006Files
 
 		#region Helpers
 
-		private static Project Project
-		{
-			get { return (Project)Get(Document, "Project"); }
-		}
-
 		private static bool IsModified
 		{
 			get { return (bool)Get(Document, "IsModified"); }
@@ -119,7 +114,7 @@ namespace Velrotor.Tests.Part006Files
 				Call(Document, "SaveAs", path);
 				Call(Document, "Open", path);
 
-				Project loaded = Project;
+				Project loaded = DocumentProject;
 				Assert.Same(loaded, Find<PGanttChart>(app.Form).Project);
 				Assert.Equal(4, Find<PGanttChart>(app.Form).Timeline.TimescaleZoom);
 				Assert.Equal("Bridge", loaded.Name);
@@ -197,10 +192,10 @@ namespace Velrotor.Tests.Part006Files
 				Call(program, "appForm_Load", app.Form, EventArgs.Empty);
 
 				DataGridView sheet = Find<PGanttChart>(app.Form).Sheet;
-				Assert.Equal("Survey", Project.Name);
+				Assert.Equal("Survey", DocumentProject.Name);
 				Assert.Equal("Measure", sheet.Rows[0].Cells["Name"].FormattedValue);
 				Assert.Equal("Draw", sheet.Rows[1].Cells["Name"].FormattedValue);
-				Assert.Equal(new DateTime(2024, 3, 6, 8, 0, 0), Project.Tasks[1].Start);
+				Assert.Equal(new DateTime(2024, 3, 6, 8, 0, 0), DocumentProject.Tasks[1].Start);
 			});
 		}
 
@@ -216,14 +211,14 @@ namespace Velrotor.Tests.Part006Files
 				});
 				Assert.False(IsModified);
 
-				Project.Tasks[0].Name = "Plan again";
+				DocumentProject.Tasks[0].Name = "Plan again";
 				Assert.True(IsModified);
 				app.Menu("File", "Save").PerformClick();
 				Assert.False(IsModified);
 				Assert.Contains("Plan again", File.ReadAllText(path));
 
 				// the resources, which the project's own flag does not cover
-				Project.Resources[0].Name = "Eve";
+				DocumentProject.Resources[0].Name = "Eve";
 				Assert.True(IsModified);
 				app.Menu("File", "Save").PerformClick();
 				Assert.False(IsModified);
@@ -240,18 +235,18 @@ namespace Velrotor.Tests.Part006Files
 			app.Run(() =>
 			{
 				OpenBuilt(path, Monday, (built, writer) => AddTask(built, "Plan", null, Monday, 1));
-				Project project = Project;
+				Project project = DocumentProject;
 				project.Tasks[0].Name = "Plan again";
 
 				AppFixture.Answer("Cancel");
 				app.Menu("File", "Close").PerformClick();
-				Assert.Same(project, Project);
+				Assert.Same(project, DocumentProject);
 				Assert.True(IsModified);
 
 				AppFixture.Answer("Yes");
 				app.Menu("File", "Close").PerformClick();
-				Assert.NotSame(project, Project);
-				Assert.Empty(Project.Tasks);
+				Assert.NotSame(project, DocumentProject);
+				Assert.Empty(DocumentProject.Tasks);
 				Assert.Contains("Plan again", File.ReadAllText(path));
 			});
 		}
@@ -262,7 +257,7 @@ namespace Velrotor.Tests.Part006Files
 			app.Run(() =>
 			{
 				OpenBuilt(path, Monday, (built, writer) => AddTask(built, "Keep", null, Monday, 1));
-				Project project = Project;
+				Project project = DocumentProject;
 				project.Tasks[0].Name = "Keep on";
 				string error = null;
 				AppFixture.SaveAs(Path.Combine(Path.GetTempPath(), "h13-" + Guid.NewGuid().ToString("N"), "plan.xml"));
@@ -276,7 +271,7 @@ namespace Velrotor.Tests.Part006Files
 				}
 
 				Assert.Contains("plan.xml", error);
-				Assert.Same(project, Project);
+				Assert.Same(project, DocumentProject);
 				Assert.Equal(path, Get(Document, "FileName"));
 				Assert.True(IsModified);
 			});
@@ -288,7 +283,7 @@ namespace Velrotor.Tests.Part006Files
 			app.Run(() =>
 			{
 				OpenBuilt(path, Monday, (built, writer) => AddTask(built, "Keep", null, Monday, 1));
-				Project.Tasks[0].Name = "Keep on";
+				DocumentProject.Tasks[0].Name = "Keep on";
 				FormClosingEventArgs e = new FormClosingEventArgs(CloseReason.ApplicationExitCall, false);
 				using (AppFixture.Answer("Cancel"))
 				{
@@ -330,7 +325,7 @@ namespace Velrotor.Tests.Part006Files
 					}
 				});
 				Program.GetType("Velrotor.ProjectManager.Forms.ClientForms").GetMethod("ShowTask", Any, null, new[] { typeof(Task), typeof(int) }, null)
-					.Invoke(null, new object[] { Project.Tasks[0], 1 });
+					.Invoke(null, new object[] { DocumentProject.Tasks[0], 1 });
 
 				Assert.Equal(new[] { "" }, listed);
 			});
@@ -342,7 +337,7 @@ namespace Velrotor.Tests.Part006Files
 			app.Run(() =>
 			{
 				OpenBuilt(path, Monday, (built, writer) => AddTask(built, "Pour", null, Monday.AddDays(1), 2));
-				Task task = Project.Tasks[0];
+				Task task = DocumentProject.Tasks[0];
 				DateTime start = task.Start;
 
 				AppFixture.WhenShown<MoveProjectForm>(form =>
@@ -352,7 +347,7 @@ namespace Velrotor.Tests.Part006Files
 				});
 				app.Menu("Project", "MoveProject").PerformClick();
 
-				Assert.Equal(Monday.AddDays(7), Project.Start);
+				Assert.Equal(Monday.AddDays(7), DocumentProject.Start);
 				Assert.Equal(start.AddDays(7), task.Start);
 			});
 		}
@@ -367,8 +362,8 @@ namespace Velrotor.Tests.Part006Files
 					Task dig = AddTask(built, "Dig", null, Monday, 2);
 					AddTask(built, "Fill", null, Monday, 1).Predecessors.Add(new Link(LinkType.FinishToStart, dig));
 				});
-				Task first = Project.Tasks[0];
-				Task second = Project.Tasks[1];
+				Task first = DocumentProject.Tasks[0];
+				Task second = DocumentProject.Tasks[1];
 				Link link = second.Predecessors[0];
 				Assert.Equal(first.Finish.AddHours(15), second.Start);
 
@@ -425,12 +420,12 @@ namespace Velrotor.Tests.Part006Files
 			app.Run(() =>
 			{
 				OpenBuilt(path, Monday, (built, writer) => AddTask(built, "Keep", null, Monday, 1));
-				Project project = Project;
+				Project project = DocumentProject;
 				Task task = project.Tasks[0];
 
 				File.WriteAllText(path, "<projectChartDocument xmlns=\"http://tempuri.org/ProjectFile.xsd\"><project name=");
 				Assert.ThrowsAny<Exception>(() => Call(Document, "Open", path));
-				Assert.Same(project, Project);
+				Assert.Same(project, DocumentProject);
 
 				// well-formed, but its link names tasks the file does not have
 				File.WriteAllText(path,
@@ -438,9 +433,9 @@ namespace Velrotor.Tests.Part006Files
 					"<links><link><predecessorId>7</predecessorId><successorId>8</successorId><type>0</type></link></links>" +
 					"</project></projectChartDocument>");
 				Assert.ThrowsAny<Exception>(() => Call(Document, "Open", path));
-				Assert.Same(project, Project);
+				Assert.Same(project, DocumentProject);
 				Assert.Same(project, Find<PGanttChart>(app.Form).Project);
-				Assert.Same(task, Project.Tasks[0]);
+				Assert.Same(task, DocumentProject.Tasks[0]);
 			});
 		}
 	}

@@ -737,7 +737,8 @@ namespace Velrotor.PM.Model
 		}
 
 		/// <summary>
-		/// Estimated work, kept in hours: a value in another unit is converted by the calendar.
+		/// Estimated work, kept in hours: a value in another unit is converted by the calendar,
+		/// null (text that does not parse) leaves it as it is.
 		/// While the task has assignments it follows their estimate.
 		/// </summary>
 		public Work Work
@@ -745,6 +746,10 @@ namespace Velrotor.PM.Model
 			get { return work; }
 			set
 			{
+				if (value == null)
+				{
+					return;
+				}
 				value = ToHours(value);
 				if (!Work.Equals(work, value))
 				{
@@ -755,13 +760,17 @@ namespace Velrotor.PM.Model
 		}
 
 		/// <summary>
-		/// Work done so far, kept in hours.
+		/// Work done so far, kept in hours; null leaves it as it is.
 		/// </summary>
 		public Work ActualWork
 		{
 			get { return actualWork; }
 			set
 			{
+				if (value == null)
+				{
+					return;
+				}
 				value = ToHours(value);
 				if (!Work.Equals(actualWork, value))
 				{
@@ -773,10 +782,6 @@ namespace Velrotor.PM.Model
 
 		private Work ToHours(Work value)
 		{
-			if (value == null)
-			{
-				return new Work(0);
-			}
 			return value.Unit == WorkUnit.Hour ? value : value.ConvertTo(WorkUnit.Hour, false, Calendar);
 		}
 

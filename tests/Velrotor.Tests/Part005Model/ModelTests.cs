@@ -126,6 +126,15 @@ namespace Velrotor.Tests.Part005Model
 			Work work;
 			Assert.False(Length.TryParse("-2", out length));
 			Assert.False(Work.TryParse("-5", out work));
+
+			// the editor hands the refused text on as null, and the task keeps its work
+			Task task = AddTask(NewProject(), Friday, new Length(2));
+			task.Work = new Work(8);
+			task.ActualWork = new Work(4);
+			task.Work = work;
+			task.ActualWork = work;
+			Assert.Equal(new Work(8), task.Work);
+			Assert.Equal(new Work(4), task.ActualWork);
 		}
 	}
 }

@@ -226,6 +226,36 @@ namespace Velrotor.Tests.Part006Print
 		}
 
 		[Fact]
+		public void PageSetupShowsThePaperChosenAndOkKeepsIt()
+		{
+			app.Run(() =>
+			{
+				// the PDF queue lists many sizes of kind Custom, A4 among them
+				string paperBefore = PrintDocument.DefaultPageSettings.PaperSize.PaperName;
+				string[] shown = new string[2];
+				for (int i = 0; i < 2; i++)
+				{
+					int opening = i;
+					AppFixture.WhenShown<GanttPageSetupForm>(form =>
+					{
+						ComboBox paper = (ComboBox)form.Controls.Find("editPaperSize", true)[0];
+						shown[opening] = paper.Text;
+						if (opening == 0)
+						{
+							paper.SelectedItem = paper.Items.Cast<PaperSize>().First(size => size.PaperName == "A4");
+						}
+						((Button)form.Controls.Find("buttonOK", true)[0]).PerformClick();
+					});
+					app.Menu("File", "PageSetup").PerformClick();
+				}
+
+				Assert.Equal(paperBefore, shown[0]);
+				Assert.Equal("A4", shown[1]);
+				Assert.Equal("A4", PrintDocument.DefaultPageSettings.PaperSize.PaperName);
+			});
+		}
+
+		[Fact]
 		public void ZoomInAndOutStepFromTheZoomShown()
 		{
 			app.Run(() =>

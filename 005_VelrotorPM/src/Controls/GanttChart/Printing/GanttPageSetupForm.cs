@@ -462,13 +462,13 @@ namespace Velrotor.PM.Controls.GanttChart.Printing
             this.editPaperSize.DisplayMember = "PaperName";
             this.editPaperSize.ValueMember = "Kind";
 
-            // If several sizes share this Kind, the last one wins. If none match, nothing is
-            // selected.
-            PaperKind paperKind = this.document.DefaultPageSettings.PaperSize.Kind;
+            // The size is found by its name, since many sizes may share a Kind (Custom). If none
+            // match, nothing is selected.
+            string paperName = this.document.DefaultPageSettings.PaperSize.PaperName;
             foreach(PaperSize paperSize in this.document.DefaultPageSettings.PrinterSettings.PaperSizes)
             {
                 this.editPaperSize.Items.Add(paperSize);
-                if (paperSize.Kind == paperKind)
+                if (paperSize.PaperName == paperName)
                     this.editPaperSize.SelectedItem = paperSize;
             }
 

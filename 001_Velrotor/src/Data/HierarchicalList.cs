@@ -231,8 +231,7 @@ namespace Velrotor.Data
         /// <param name="item"></param>
         public void MoveDown(IHierarchicalItem item)
         {
-            // No lower bound check: an item whose subtree ends the list is caught only by the
-            // LastNonEmptyItem test below.
+            // An item whose subtree ends the list or the filled rows is caught by the test below.
             int itemIndex = item.Index;
 
             IHierarchicalItem next = FindLast(item, HierarchicalSearchFlag.Descendant |
@@ -241,8 +240,8 @@ namespace Velrotor.Data
             if(next == null)
                 next = item;
 
-            // Nothing filled lies below, so there is nothing to move past.
-            if(next == this.lastNonEmptyItem)
+            // Nothing filled lies below, or no row at all, so there is nothing to move past.
+            if(next == this.lastNonEmptyItem || next.Index + 1 >= this.Count)
                 return;
 
             // The row just after this item's subtree. It is moved to just above the item.
@@ -535,7 +534,7 @@ namespace Velrotor.Data
 			{
                 // The item must go after its parent and no lower than the end of the parent's
                 // subtree.
-                if (item.Parent.Index > index)
+                if (item.Parent.Index >= index)
                     throw new InvalidOperationException();
 
 				IHierarchicalItem parentLastDescendant = Find(item.Parent, HierarchicalSearchFlag.AnyNextSibling);

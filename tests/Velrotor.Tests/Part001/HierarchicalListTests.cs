@@ -97,9 +97,13 @@ namespace Velrotor.Tests.Part001
 			list.MoveDown(b);
 			Assert.Equal("A;B; C;", Order(list));
 
-			// Nothing filled lies below the last subtree.
+			// Nothing filled lies below the last subtree, and no row below an empty row that ends the list.
 			list.MoveDown(b);
 			Assert.Equal("A;B; C;", Order(list));
+			Row empty = new Row();
+			list.Add(empty);
+			list.MoveDown(empty);
+			Assert.Equal("A;B; C;;", Order(list));
 		}
 
 		[Fact]

@@ -17,10 +17,11 @@ namespace WindowsApplication1
         {
             XslCompiledTransform xslt = new XslCompiledTransform();
             // Loads the embedded stylesheet
-            Stream s = Assembly.GetExecutingAssembly().GetManifestResourceStream(
+            using (Stream s = Assembly.GetExecutingAssembly().GetManifestResourceStream(
                 "Velrotor.Excel.ExcelXML.xsl"
-                );
-            xslt.Load(XmlReader.Create(s));
+                ))
+            using (XmlReader xslReader = XmlReader.Create(s))
+                xslt.Load(xslReader);
 
             // Works on a copy, so the caller's DataSet and its column types are left unchanged.
             DataSet newDs = CreateNormalDataSet(ds);
@@ -35,11 +36,9 @@ namespace WindowsApplication1
             outputs.OmitXmlDeclaration = false;
             outputs.Indent = true;
             // Writer
-            XmlWriter writer = XmlWriter.Create(fileName, outputs);
-
-            xslt.Transform(rdr, writer);
-
-            writer.Close();
+            using (rdr)
+            using (XmlWriter writer = XmlWriter.Create(fileName, outputs))
+                xslt.Transform(rdr, writer);
         }
     
         private DataSet CreateNormalDataSet(DataSet dataSet)

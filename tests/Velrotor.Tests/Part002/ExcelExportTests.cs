@@ -12,7 +12,6 @@ namespace Velrotor.Tests.Part002
 		public void GridExportGivesWorkbookWithHeaderAndRows()
 		{
 			DataGridView grid = new DataGridView();
-			grid.AllowUserToAddRows = false;
 			grid.Columns.Add("Name", "Task Name");
 			grid.Columns.Add("Done", "Done");
 			grid.Rows.Add("Design", "yes");

@@ -105,6 +105,10 @@ namespace Velrotor.Excel.Forms
 
             foreach (DataGridViewRow row in dataGridView.Rows)
             {
+                // The grid's placeholder row for a new entry holds no data.
+                if (row.IsNewRow)
+                    continue;
+
                 DataRow r = tb.NewRow();
                 // Cells are read by index, so this relies on the table columns having been added
                 // in the same order as the grid's columns. FormattedValue stores the text the grid

@@ -34,8 +34,8 @@ namespace Velrotor.Forms.Controls
 		private bool allowNull;
 		private string format;
 		/// <summary>
-		/// This stays NumberStyles.None unless set. In that case decimal.TryParse accepts only
-		/// plain digits, with no sign, group separator or decimal point.
+		/// NumberStyles.Number unless set, so that the box reads back the sign and decimal point
+		/// of the text it shows for its Value. NumberStyles.None accepts only plain digits.
 		/// </summary>
 		private NumberStyles numberStyle;
 		private decimal minimum;
@@ -57,6 +57,7 @@ namespace Velrotor.Forms.Controls
 
 			allowNull = true;
 			format = "G";
+			numberStyle = NumberStyles.Number;
 			minimum = new decimal(0);
 			// A value of -1 switches that side of the range check off in OnValidating. By default
 			// there is no upper bound and the lower bound is 0.

@@ -75,9 +75,8 @@ namespace Velrotor.Forms.Printing
 		}
 		
 		/// <summary>
-		/// Checking one radio unchecks its sibling, and each radio's CheckedChanged raises
-		/// LandscapeChanged. Together with the call below, one change raises the event more than
-		/// once.
+		/// Checking one radio unchecks its sibling; the radio that becomes checked raises
+		/// LandscapeChanged, once for each change.
 		/// </summary>
 		public bool Landscape
 		{
@@ -90,8 +89,6 @@ namespace Velrotor.Forms.Printing
 						radioLandscape.Checked = true;
 					else
 						radioPortrait.Checked = true;
-					
-					OnLandscapeChanged();
 				}
 			}
 		}
@@ -143,7 +140,8 @@ namespace Velrotor.Forms.Printing
 				// portrait radio | landscape radio / portrait sheet | landscape sheet
 
 				radioPortrait.Location = new Point(posX, y + portraitSheetSize.Height / 2 - radioPortrait.Height / 2);
-				int posY = radioPortrait.Bottom + spacing;
+				// The landscape radio is centred on its sheet, which starts below the portrait sheet.
+				int posY = y + portraitSheetSize.Height + spacing + landscapeSheetSize.Height / 2 - radioLandscape.Height / 2;
 				radioLandscape.Location = new Point(posX, posY);
 			}
 			else
@@ -233,12 +231,14 @@ namespace Velrotor.Forms.Printing
 		
 		private void radioLandscape_CheckedChanged(object sender, EventArgs e)
 		{
-			OnLandscapeChanged();
+			if (radioLandscape.Checked)
+				OnLandscapeChanged();
 		}
 
 		private void radioPortrait_CheckedChanged(object sender, EventArgs e)
 		{
-			OnLandscapeChanged();
+			if (radioPortrait.Checked)
+				OnLandscapeChanged();
 		}
 	}
 }

@@ -129,6 +129,12 @@ namespace Velrotor.Tests.Part003
 			Assert.True(Type(percent, "1,250 %"));
 			Assert.Equal(12.5m, percent.Value);
 
+			// A box of the default style lets go of the text it shows for a fractional value.
+			GNumberBox plain = Host(new GNumberBox());
+			plain.Value = 1.5m;
+			plain.Focus();
+			Assert.True(form.ValidateChildren());
+
 			GNumberBox number = Host(new GNumberBox());
 			number.Format = "F2";
 			number.NumberStyle = NumberStyles.Number;

@@ -155,8 +155,9 @@ namespace Velrotor.Forms.Controls.Grids.Hierarchy
 				return;
 
 			IHierarchicalItem newItem = list.CreateNew () as IHierarchicalItem ;
-			// The new item gets the same parent as the row at that index.
-			IHierarchicalItem parent = (hList[index] as IHierarchicalItem).Parent;
+			// The new item gets the same parent as the row at that index; past the end it is a
+			// root item.
+			IHierarchicalItem parent = hList.Count > index ? (hList[index] as IHierarchicalItem).Parent : null;
 			hList.Insert(index, newItem, parent);
 		}
 

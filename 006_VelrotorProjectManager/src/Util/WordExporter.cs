@@ -48,6 +48,10 @@ namespace Velrotor.ProjectManager.Util
                     {
                         writer.WriteDoc(xmlWriter);
                     }
+                    foreach (Image image in imagesArray)
+                    {
+                        image.Dispose();
+                    }
                 }
                 catch (Exception ex)
                 {

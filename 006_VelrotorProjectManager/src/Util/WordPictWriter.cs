@@ -95,8 +95,11 @@ namespace Velrotor.ProjectManager.Util
 			byte[] data;
 			int width;
 			int height;
+			// Numbers each picture, so that every page has a binData name and shape id of its own.
+			int number = 0;
 			foreach (Image image in images)
 			{
+				number++;
 				ms = new MemoryStream();
 				// Every image is stored as PNG data, whatever format the extension names.
 				image.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
@@ -118,17 +121,16 @@ namespace Velrotor.ProjectManager.Util
 				//the binary picture data
 				wtr.WriteStartElement("binData", WordMLNS);
 				wtr.WriteAttributeString("name", WordMLNS,
-					string.Format("wordml://{0}{1}", name, extension));
+					string.Format("wordml://{0}{1}{2}", name, number, extension));
 				wtr.WriteBase64(data, 0, data.Length);
 				wtr.WriteEndElement();
 
 				wtr.WriteStartElement("shape", VMLNS);
-				// The shape id is derived from the name, so every shape in the document gets the
-				// same id.
-				wtr.WriteAttributeString("id", "_x0000_" + name);
+				// The shape id is derived from the name and the picture's number.
+				wtr.WriteAttributeString("id", "_x0000_" + name + number);
 				wtr.WriteAttributeString("style", string.Format("width:{0}px;height:{1}px", width, height));
 				wtr.WriteStartElement("imagedata", VMLNS);
-				wtr.WriteAttributeString("src", string.Format("wordml://{0}{1}", name, extension));
+				wtr.WriteAttributeString("src", string.Format("wordml://{0}{1}{2}", name, number, extension));
 				wtr.WriteAttributeString("title", OfficeNS, title);
 				wtr.WriteEndElement();
 

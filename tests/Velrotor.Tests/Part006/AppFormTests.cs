@@ -113,6 +113,23 @@ namespace Velrotor.Tests.Part006
 			});
 		}
 
+		[Fact]
+		public void ItemAddedToADropDownButtonShowsInItsList()
+		{
+			app.Run(() =>
+			{
+				const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+				Assembly program = typeof(AppForm).Assembly;
+				object desktop = ClientServices.GetService(program.GetType("Velrotor.ProjectManager.Forms.Services.IDesktop"));
+				object strip = Activator.CreateInstance(program.GetType("Velrotor.ProjectManager.Forms.Services.ToolStripImpl"), Any, null, new object[] { desktop, new ToolStrip(), "Test", "Test" }, null);
+				object action = Activator.CreateInstance(program.GetType("Velrotor.ProjectManager.Forms.Services.ActionImpl"), Any, null, new object[] { "Drop", "Drop", null }, null);
+				object drop = Call(strip, "CreateDropDownButton", action);
+				object child = Call(strip, "CreateSeparator");
+				((System.Collections.IList)Get(drop, "DropDownItems")).Add(child);
+				Assert.Contains((ToolStripItem)Get(child, "toolItem"), ((ToolStripDropDownItem)Get(drop, "toolItem")).DropDownItems.Cast<ToolStripItem>());
+			});
+		}
+
 		/// <summary>
 		/// The help file where ClientForms.ShowHelp looks for it, next to the exe, holds the topic
 		/// of each dialog's Help button, as chmls lists them.

@@ -223,6 +223,36 @@ namespace Velrotor.Tests.Part006
 		}
 
 		[Fact]
+		public void LinkMenuOfAReadOnlyTimelineDeletesNoLink()
+		{
+			app.Run(() =>
+			{
+				OpenBuilt(path, Monday, (built, writer) =>
+				{
+					Task pour = AddTask(built, "Pour", null, Monday, 2);
+					AddTask(built, "Cure", null, Monday, 2).Predecessors.Add(new Link(pour));
+				});
+				Task cure = DocumentProject.Tasks[1];
+				GGanttTimelineBase timeline = Find<PGanttChart>(app.Form).Timeline;
+				object support = Get(Find<TasksView>(app.Form), "timelineMenuSupport");
+				ToolStripItem delete = (ToolStripItem)Get(support, "linkDeleteItem");
+				timeline.ReadOnly = true;
+				try
+				{
+					Invoke(timeline, "OnLinkClick", new GanttLinkMouseEventArgs(cure.Predecessors[0], new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0)));
+					Assert.False(delete.Enabled);
+					delete.PerformClick();
+					Assert.Single(cure.Predecessors);
+				}
+				finally
+				{
+					timeline.ReadOnly = false;
+					((ContextMenuStrip)Get(support, "linkContextMenu")).Close();
+				}
+			});
+		}
+
+		[Fact]
 		public void DeleteKeyAsksFirstWhenDeletesAreConfirmed()
 		{
 			app.Run(() =>

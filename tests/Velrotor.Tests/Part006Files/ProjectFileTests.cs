@@ -352,6 +352,30 @@ namespace Velrotor.Tests.Part006Files
 			});
 		}
 
+		/// <summary>
+		/// Cancel closes the working-time dialog even while the hours typed are invalid.
+		/// </summary>
+		[Fact]
+		public void CalendarDialogWithInvalidHoursCancels()
+		{
+			app.Run(() =>
+			{
+				using (CalendarForm form = new CalendarForm())
+				{
+					typeof(CalendarForm).GetProperty("Calendar", Any).SetValue(form, DocumentProject.Calendar.Clone(), null);
+					form.Show();
+					// a start with no finish
+					Field<Velrotor.Forms.Controls.GTimeBox>(form, "editHourTo1").Value = null;
+					using (AppFixture.Answer("OK"))
+					{
+						Field<Button>(form, "buttonCancel").PerformClick();
+						form.Close();
+					}
+					Assert.False(form.Visible);
+				}
+			});
+		}
+
 		[Fact]
 		public void LinkTypeChangedInLinkFormMovesTheSuccessor()
 		{

@@ -416,6 +416,12 @@ namespace Velrotor.Tests.Part006Print
 				XElement[] pictures = XDocument.Load(path).Descendants(w + "pict").ToArray();
 				Assert.True(pages > 1);
 				Assert.Equal(pages, pictures.Length);
+				// each page shows its own picture: a name and a shape id of its own
+				XNamespace v = "urn:schemas-microsoft-com:vml";
+				string[] names = pictures.Select(p => (string)p.Element(w + "binData").Attribute(w + "name")).ToArray();
+				Assert.Equal(names, pictures.Select(p => (string)p.Element(v + "shape").Element(v + "imagedata").Attribute("src")));
+				Assert.Equal(pages, names.Distinct().Count());
+				Assert.Equal(pages, pictures.Select(p => (string)p.Element(v + "shape").Attribute("id")).Distinct().Count());
 				foreach (XElement picture in pictures)
 				{
 					using (Image image = Image.FromStream(new MemoryStream(Convert.FromBase64String(picture.Element(w + "binData").Value))))

@@ -183,6 +183,7 @@ namespace Velrotor.ProjectManager.Forms.Controls
                 if (link != null)
                 {
                     this.contextLink = link;
+                    this.linkDeleteItem.Enabled = !timeline.ReadOnly;
                     this.linkContextMenu.Show(this.timeline.PointToScreen(e.Location));
                 }
             }
@@ -206,7 +207,7 @@ namespace Velrotor.ProjectManager.Forms.Controls
         /// </summary>
         private void linkDeleteItem_Click(object sender, EventArgs e)
         {
-            if (!Enabled)
+            if (!Enabled || timeline.ReadOnly)
             {
                 return;
             }

@@ -139,8 +139,8 @@ namespace Velrotor.ProjectManager.Forms.Controls
             // "P0" multiplies by 100 when displaying, so a stored Progress of 0.25 is shown as "25
             // %" with no decimals, depending on culture.
             this.columnProgress.Format = "P0";
-            // The Integer style only accepts whole numbers on input, unlike the display format,
-            // which scales the value.
+            // With a "P" format the cell reads typed text as a percentage, so this style is not
+            // used on input.
             this.columnProgress.NumberStyle = System.Globalization.NumberStyles.Integer;
             this.columnProgress.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
             this.columnProgress.Width = 60;

@@ -244,12 +244,17 @@ namespace Velrotor.ProjectManager.Forms.Dialogs
         }
 
         /// <summary>
-        /// Runs for every close, Cancel included, so the current hours are validated and stored
-        /// before the form can close.
+        /// Only OK validates and stores the current hours before the form can close. Cancel, or
+        /// any other close, closes at once and leaves the hours shown unstored.
         /// </summary>
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             base.OnFormClosing(e);
+
+            if (DialogResult != DialogResult.OK)
+            {
+                return;
+            }
 
             if (!ValidateWorkingTime())
             {

@@ -96,8 +96,8 @@ namespace Velrotor.ProjectManager.Forms.Views {
             nationalSettingsChanged = new EventHandler(this.project_NationalSettingsChanged);
 
             // The designer host has no ClientContext, so nothing past the designer layout may run
-            // there.
-            if (DesignMode)
+            // there. DesignMode is not set yet in a constructor, so the usage mode tells.
+            if (LicenseManager.UsageMode == LicenseUsageMode.Designtime)
             {
                 return;
             }

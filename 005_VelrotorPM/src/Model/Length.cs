@@ -286,8 +286,8 @@ namespace Velrotor.PM.Model
             else if (shortUnit == false && language == "cs")
             {
                 // The Czech form follows the last digit of the integer part, with fractions and
-                // the teens handled first. For 23 the last digit is 3, giving "dny"; for 15 the
-                // teens rule gives "dnů"; 2.5 is a fraction and gives "dne".
+                // the teens handled first. For 23 the last digit is 3, giving "dny"; for 15 and 112
+                // the teens rule gives "dnů"; 2.5 is a fraction and gives "dne".
                 bool fraction = value != (int)value;
                 int valueInt = (int)value;
                 // Takes only the final character of the integer's text. The cast to int truncates
@@ -301,7 +301,7 @@ namespace Velrotor.PM.Model
                     case LengthUnit.AbsoluteDay:
                         if (fraction)
                             unitStr = "dne";
-                        else if (value >= 10 && value <= 20)
+                        else if (valueInt % 100 >= 10 && valueInt % 100 <= 20)
                             unitStr = "dnů";
                         else if (number == 1)
                             unitStr = "den";
@@ -315,7 +315,7 @@ namespace Velrotor.PM.Model
                     case LengthUnit.AbsoluteHour:
                         if (fraction)
                             unitStr = "hodiny";
-                        else if (value >= 10 && value <= 20)
+                        else if (valueInt % 100 >= 10 && valueInt % 100 <= 20)
                             unitStr = "hodin";
                         else if (number == 1)
                             unitStr = "hodina";
@@ -329,7 +329,7 @@ namespace Velrotor.PM.Model
                     case LengthUnit.AbsoluteMinute:
                         if (fraction)
                             unitStr = "minuty";
-                        else if (value >= 10 && value <= 20)
+                        else if (valueInt % 100 >= 10 && valueInt % 100 <= 20)
                             unitStr = "minut";
                         else if (number == 1)
                             unitStr = "minuta";
@@ -343,7 +343,7 @@ namespace Velrotor.PM.Model
                     case LengthUnit.AbsoluteMonth:
                         if (fraction)
                             unitStr = "měsíce";
-                        else if (value >= 10 && value <= 20)
+                        else if (valueInt % 100 >= 10 && valueInt % 100 <= 20)
                             unitStr = "měsíců";
                         else if (number == 1)
                             unitStr = "měsíc";
@@ -357,7 +357,7 @@ namespace Velrotor.PM.Model
                     case LengthUnit.AbsoluteWeek:
                         if (fraction)
                             unitStr = "týdne";
-                        else if (value >= 10 && value <= 20)
+                        else if (valueInt % 100 >= 10 && valueInt % 100 <= 20)
                             unitStr = "týdnů";
                         else if (number == 1)
                             unitStr = "týden";
@@ -626,12 +626,11 @@ namespace Velrotor.PM.Model
         }
 
         /// <summary>
-        /// Uses the reference-based hash, so equal lengths can hash differently. Avoid them as keys
-        /// in hash-based collections.
+        /// Built from the unit and value, so equal lengths hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return unit.GetHashCode() ^ value.GetHashCode();
         }
         #endregion
 

@@ -284,7 +284,7 @@ namespace Velrotor.PM.Model
 				// The gap is measured in working days before Start changes, because it needs the
 				// old start.
 				Length length = Calendar.GetLength(start.Date, newStart.Date, LengthUnit.Day);
-				SetStart(newStart);
+				SetStart(newStart.Date);
 				foreach (Task task in tasks)
 				{
 					if (!task.IsEmpty)

@@ -50,7 +50,7 @@ namespace Velrotor.PM.Model
 
         /// <summary>
         /// Currency style accepts the current culture's symbol, grouping and sign, so "$1,200.50"
-        /// parses under en-US.
+        /// parses under en-US; a negative amount fails, as a rate is never negative.
         /// </summary>
         private static bool TryParseValue(string s, out decimal result)
         {
@@ -58,7 +58,7 @@ namespace Velrotor.PM.Model
                 s,
                 NumberStyles.Currency,
                 CultureInfo.CurrentCulture.NumberFormat,
-                out result);
+                out result) && result >= 0m;
         }
 
         private static bool TryParseRateUnit(string s, out RateUnit result)
@@ -168,12 +168,11 @@ namespace Velrotor.PM.Model
         }
 
         /// <summary>
-        /// The hash comes from object identity, so equal rates can hash differently and break
-        /// dictionary lookups keyed by value.
+        /// Built from the unit and value, so equal rates hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.unit.GetHashCode() ^ this.value.GetHashCode();
         }
 
         /// <summary>

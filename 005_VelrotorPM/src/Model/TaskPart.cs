@@ -179,7 +179,7 @@ namespace Velrotor.PM.Model
 		{
 			if (task != null)
 			{
-				task.InternalMovePart(this, GetAdjustedFinish(newStart));
+				task.InternalMovePart(this, GetAdjustedStart(newStart));
 			}
 			else
 			{

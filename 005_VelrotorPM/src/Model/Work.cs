@@ -293,7 +293,7 @@ namespace Velrotor.PM.Model
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return unit.GetHashCode() ^ value.GetHashCode();
         }
 
         #region ICloneable Members

@@ -103,6 +103,7 @@ namespace Velrotor.Tests.Part005Model
 				{
 					Assert.True(Length.TryParse(length.ToString(), out parsed), length.ToString());
 					Assert.Equal(length, parsed);
+					Assert.Equal(length.GetHashCode(), parsed.GetHashCode());
 					Assert.True(Length.TryParse(length.ToString("#,##0.### l"), out parsed), length.ToString("#,##0.### l"));
 					Assert.Equal(length, parsed);
 				}
@@ -111,6 +112,7 @@ namespace Velrotor.Tests.Part005Model
 				Work parsedWork;
 				Assert.True(Work.TryParse(work.ToString(), out parsedWork), work.ToString());
 				Assert.Equal(work, parsedWork);
+				Assert.Equal(work.GetHashCode(), parsedWork.GetHashCode());
 			}
 			finally
 			{
@@ -126,6 +128,8 @@ namespace Velrotor.Tests.Part005Model
 			Work work;
 			Assert.False(Length.TryParse("-2", out length));
 			Assert.False(Work.TryParse("-5", out work));
+			Rate rate;
+			Assert.False(Rate.TryParse("-5", out rate));
 
 			// the editor hands the refused text on as null, and the task keeps its work
 			Task task = AddTask(NewProject(), Friday, new Length(2));

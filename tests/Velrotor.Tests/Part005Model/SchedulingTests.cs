@@ -189,6 +189,21 @@ namespace Velrotor.Tests.Part005Model
 		}
 
 		[Fact]
+		public void WorkingTimeCountsFromStartEndsAtMidnightAndClones()
+		{
+			WorkingTime time = WorkingTime.DefaultWorkingTime;
+			Assert.Equal(new TimeSpan(11, 0, 0), time.AddHours(new TimeSpan(14, 0, 0), -2));
+			Assert.Throws<ArgumentException>(() => time.AddHours(new TimeSpan(17, 0, 0), -9));
+
+			time.Shifts.Add(new Shift(new TimeSpan(18, 0, 0), new TimeSpan(24, 0, 0)));
+			Assert.Equal(new TimeSpan(24, 0, 0), time.AddHours(new TimeSpan(17, 0, 0), 6));
+
+			// a shift reversed through its setter is copied as it stands
+			time.Shifts[0].TimeTo = new TimeSpan(7, 0, 0);
+			Assert.Equal(new TimeSpan(7, 0, 0), ((WorkingTime)time.Clone()).Shifts[0].TimeTo);
+		}
+
+		[Fact]
 		public void CalendarWithNonworkingWeekdayAndExceptionSchedulesAroundBoth()
 		{
 			Project project = NewProject();

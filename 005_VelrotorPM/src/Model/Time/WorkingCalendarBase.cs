@@ -176,7 +176,7 @@ namespace Velrotor.PM.Model.Time
 					if (available > 0 && hours <= available + epsilon)
 					{
 						TimeSpan result = time.AddHours(from, Math.Min(hours, available));
-						// 24:00 comes back as 0:00 of a day
+						// a result of 24:00 is 0:00 of the next day
 						return result == TimeSpan.Zero && hours > 0 ? day.AddDays(1) : day.Add(result);
 					}
 					if (hours <= epsilon)

@@ -134,17 +134,18 @@ namespace Velrotor.PM.Model.Time
 			}
 			else
 			{
-				// Backwards counting starts from the end of the last shift, not from start.
+				// Backwards counting starts from start; shifts that begin after it are skipped.
 				count = -count;
 				for (int i = this.Shifts.Count - 1; i >= 0; i--)
 				{
 					Shift shift = this.Shifts[i];
+					if (shift.HourFrom > start.TotalHours) continue;
 					double intervalStart = shift.HourFrom;
-					double intervalFinish = shift.HourTo;
+					double intervalFinish = shift.HourTo > hours ? hours : shift.HourTo;
 					double intervalHours = intervalFinish - intervalStart;
 					if (intervalHours >= count)
 					{
-						hours = shift.HourTo - count;
+						hours = intervalFinish - count;
 						count = 0;
 						break;
 					}
@@ -154,15 +155,17 @@ namespace Velrotor.PM.Model.Time
 						count -= intervalHours;
 					}
 				}
-				if (count < -0.001)
+				// Hours left over before the first shift are an error too.
+				if (count > 0.001)
 					throw new ArgumentException();
 			}
 
-			// Clamped to a single day before converting back to a time of day.
+			// Clamped to a single day before converting back to a time of day; the end of a shift
+			// at 24:00 stays 24:00.
 			hours = Math.Min(hours, 24);
 			hours = Math.Max(hours, 0);
 
-			return DateTime.Now.Date.AddHours(hours).TimeOfDay;
+			return TimeSpan.FromHours(hours);
 		}
 		
 		/// <summary>
@@ -267,7 +270,11 @@ namespace Velrotor.PM.Model.Time
 			WorkingTime result = new WorkingTime();
 			foreach (Shift shift in this.shifts)
 			{
-				result.Shifts.Add(new Shift(shift.TimeFrom, shift.TimeTo));
+				// Copied through the setters, which take a reversed shift as it stands.
+				Shift copy = new Shift(TimeSpan.Zero, TimeSpan.Zero);
+				copy.TimeFrom = shift.TimeFrom;
+				copy.TimeTo = shift.TimeTo;
+				result.Shifts.Add(copy);
 			}
 			return result;
 		}

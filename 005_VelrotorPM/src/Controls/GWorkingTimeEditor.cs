@@ -404,7 +404,10 @@ namespace Velrotor.PM.Controls
 			{
 				Rectangle rect = new Rectangle(0, this.editorStyle.MonthStyle.Height, this.GetTableWidth() - editorStyle.Border, this.GetTableHeight() - editorStyle.Border);
 
-				pe.Graphics.DrawRectangle(new Pen(this.editorStyle.BorderColor), rect);
+				using (Pen pen = new Pen(this.editorStyle.BorderColor))
+				{
+					pe.Graphics.DrawRectangle(pen, rect);
+				}
 			}
 		}
 
@@ -566,9 +569,11 @@ namespace Velrotor.PM.Controls
 				// Cell itself.
 				if (d == selectedDays[0] && this.Focused == true)
 				{
-					region = new Region(rect);
-					region.Xor(Rectangle.Inflate(rect, -2, -2));
-					pe.Graphics.FillRegion(selectionStyle.BackColor, region);
+					using (region = new Region(rect))
+					{
+						region.Xor(Rectangle.Inflate(rect, -2, -2));
+						pe.Graphics.FillRegion(selectionStyle.BackColor, region);
+					}
 				}
 				else
 				{
@@ -586,7 +591,10 @@ namespace Velrotor.PM.Controls
 					if (this.IsDaySelected(nextDay) && nextDay.DayOfWeek != this.firstDayOfWeek)
 					{
 						Rectangle lineHorizontal = new Rectangle(rect.Right, rect.Y - editorStyle.CellSpacing, editorStyle.CellSpacing, rect.Height + 2 * editorStyle.CellSpacing);
-						pe.Graphics.FillRectangle(new SolidBrush(selectionStyle.ForeColor), lineHorizontal);
+						using (SolidBrush brush = new SolidBrush(selectionStyle.ForeColor))
+						{
+							pe.Graphics.FillRectangle(brush, lineHorizontal);
+						}
 					}
 
 					DateTime nextRow = d.AddDays(7);
@@ -594,7 +602,10 @@ namespace Velrotor.PM.Controls
 					if (this.IsDaySelected(nextRow))
 					{
 						Rectangle lineVertical = new Rectangle(rect.X - editorStyle.CellSpacing, rect.Bottom, rect.Width + 2 * editorStyle.CellSpacing, editorStyle.CellSpacing);
-						pe.Graphics.FillRectangle(new SolidBrush(selectionStyle.ForeColor), lineVertical);
+						using (SolidBrush brush = new SolidBrush(selectionStyle.ForeColor))
+						{
+							pe.Graphics.FillRectangle(brush, lineVertical);
+						}
 					}
 				}
 			}
@@ -624,9 +635,11 @@ namespace Velrotor.PM.Controls
 
 				if (dow == selectedDaysOfWeek[0] && this.Focused == true)
 				{
-					region = new Region(rect);
-					region.Xor(Rectangle.Inflate(rect, -2, -2));
-					pe.Graphics.FillRegion(selectionStyle.BackColor, region);
+					using (region = new Region(rect))
+					{
+						region.Xor(Rectangle.Inflate(rect, -2, -2));
+						pe.Graphics.FillRegion(selectionStyle.BackColor, region);
+					}
 				}
 				else
 				{
@@ -642,7 +655,10 @@ namespace Velrotor.PM.Controls
 						// The line runs from the header through all six rows so adjacent selected
 						// columns look joined.
 						line = new Rectangle(rect.Right, rect.Y, editorStyle.CellSpacing, rect.Height + 6 * (editorStyle.CellSpacing + editorStyle.CellHeight));
-						pe.Graphics.FillRectangle(new SolidBrush(selectionStyle.ForeColor), line);
+						using (SolidBrush brush = new SolidBrush(selectionStyle.ForeColor))
+						{
+							pe.Graphics.FillRectangle(brush, line);
+						}
 					}
 				}
 
@@ -666,7 +682,10 @@ namespace Velrotor.PM.Controls
 						if (editorStyle.CellSpacing > 0)
 						{
 							line = new Rectangle(rect.X - editorStyle.CellSpacing, rect.Bottom, rect.Width + 2 * editorStyle.CellSpacing, editorStyle.CellSpacing);
-							pe.Graphics.FillRectangle(new SolidBrush(selectionStyle.ForeColor), line);
+							using (SolidBrush brush = new SolidBrush(selectionStyle.ForeColor))
+							{
+								pe.Graphics.FillRectangle(brush, line);
+							}
 						}
 					}
 					date = date.AddDays(7);

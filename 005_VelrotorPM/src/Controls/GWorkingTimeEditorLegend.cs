@@ -36,6 +36,10 @@ namespace Velrotor.PM.Controls
 			{
 				this.components.Dispose();
 			}
+			if (disposing && (this.cellBorderPen != null))
+			{
+				this.cellBorderPen.Dispose();
+			}
 			base.Dispose(disposing);
 		}
 
@@ -53,7 +57,7 @@ namespace Velrotor.PM.Controls
 			this.legendPadding = new Padding(7, 2, 3, 3);
 
 			this.editorStyle = new WorkingTimeEditorStyle();
-			// This pen is never disposed by this control.
+			// The control disposes this pen in Dispose.
 			this.cellBorderPen = new Pen(Color.Black);
 			this.cellBorderPen.DashStyle = Drawing2D.DashStyle.Dot;
 

@@ -26,67 +26,69 @@ namespace Velrotor.PM.Controls
 
             // These fonts serve only as templates. Each cell style gets its own clone, so
             // disposing or replacing one style's font leaves the others intact.
-            Font defaultFont = new Font("Tahoma", 8.25F);
-            Font editedFont = new Font("Tahoma", 8.25F, FontStyle.Bold | FontStyle.Underline);
+            using (Font defaultFont = new Font("Tahoma", 8.25F))
+            using (Font editedFont = new Font("Tahoma", 8.25F, FontStyle.Bold | FontStyle.Underline))
+            {
 
-            monthStyle = new CellStyle();
-            monthStyle.Align = ContentAlignment.MiddleCenter;
-            monthStyle.BackColor = SystemBrushes.Control;
-            monthStyle.BorderStyle = Border3DStyle.Flat;
-            monthStyle.DefaultFont = (Font) defaultFont.Clone();
-            monthStyle.EditedFont = (Font) editedFont.Clone();
-            monthStyle.ForeColor = Color.Black;
-            monthStyle.Height = 20;
+                monthStyle = new CellStyle();
+                monthStyle.Align = ContentAlignment.MiddleCenter;
+                monthStyle.BackColor = SystemBrushes.Control;
+                monthStyle.BorderStyle = Border3DStyle.Flat;
+                monthStyle.DefaultFont = (Font) defaultFont.Clone();
+                monthStyle.EditedFont = (Font) editedFont.Clone();
+                monthStyle.ForeColor = Color.Black;
+                monthStyle.Height = 20;
 
-            dayOfWeekStyle = new CellStyle();
-            dayOfWeekStyle.Align = ContentAlignment.MiddleCenter;
-            dayOfWeekStyle.BackColor = SystemBrushes.Control;
-            dayOfWeekStyle.BorderStyle = Border3DStyle.RaisedInner;
-            dayOfWeekStyle.DefaultFont = (Font) defaultFont.Clone();
-            dayOfWeekStyle.EditedFont = (Font) editedFont.Clone();
-            dayOfWeekStyle.ForeColor = Color.Black;
-            dayOfWeekStyle.Height = 16;
+                dayOfWeekStyle = new CellStyle();
+                dayOfWeekStyle.Align = ContentAlignment.MiddleCenter;
+                dayOfWeekStyle.BackColor = SystemBrushes.Control;
+                dayOfWeekStyle.BorderStyle = Border3DStyle.RaisedInner;
+                dayOfWeekStyle.DefaultFont = (Font) defaultFont.Clone();
+                dayOfWeekStyle.EditedFont = (Font) editedFont.Clone();
+                dayOfWeekStyle.ForeColor = Color.Black;
+                dayOfWeekStyle.Height = 16;
 
-            defaultWorkingTimeStyle = new CellStyle();
-            defaultWorkingTimeStyle.Align = ContentAlignment.TopCenter;
-            defaultWorkingTimeStyle.BackColor = Brushes.White;
-            defaultWorkingTimeStyle.BorderStyle = Border3DStyle.Flat;
-            defaultWorkingTimeStyle.DefaultFont = (Font)defaultFont.Clone();
-            defaultWorkingTimeStyle.EditedFont = (Font)editedFont.Clone();
-            defaultWorkingTimeStyle.ForeColor = Color.Black;
+                defaultWorkingTimeStyle = new CellStyle();
+                defaultWorkingTimeStyle.Align = ContentAlignment.TopCenter;
+                defaultWorkingTimeStyle.BackColor = Brushes.White;
+                defaultWorkingTimeStyle.BorderStyle = Border3DStyle.Flat;
+                defaultWorkingTimeStyle.DefaultFont = (Font)defaultFont.Clone();
+                defaultWorkingTimeStyle.EditedFont = (Font)editedFont.Clone();
+                defaultWorkingTimeStyle.ForeColor = Color.Black;
 
-            nonworkingTimeStyle = new CellStyle();
-            nonworkingTimeStyle.Align = ContentAlignment.TopCenter;
-            // Nonworking days use a 50% pink hatch, while days with non-default working time use a
-            // diagonal pink hatch, so the two stay distinguishable.
-            nonworkingTimeStyle.BackColor = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.Percent50, Color.LightPink, Color.White);
-            nonworkingTimeStyle.BorderStyle = Border3DStyle.Flat;
-            nonworkingTimeStyle.DefaultFont = (Font)defaultFont.Clone();
-            nonworkingTimeStyle.EditedFont = (Font)editedFont.Clone();
-            nonworkingTimeStyle.ForeColor = Color.Black;
+                nonworkingTimeStyle = new CellStyle();
+                nonworkingTimeStyle.Align = ContentAlignment.TopCenter;
+                // Nonworking days use a 50% pink hatch, while days with non-default working time use a
+                // diagonal pink hatch, so the two stay distinguishable.
+                nonworkingTimeStyle.BackColor = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.Percent50, Color.LightPink, Color.White);
+                nonworkingTimeStyle.BorderStyle = Border3DStyle.Flat;
+                nonworkingTimeStyle.DefaultFont = (Font)defaultFont.Clone();
+                nonworkingTimeStyle.EditedFont = (Font)editedFont.Clone();
+                nonworkingTimeStyle.ForeColor = Color.Black;
 
-            nondefaultWorkingTimeStyle = new CellStyle();
-            nondefaultWorkingTimeStyle.Align = ContentAlignment.TopCenter;
-            nondefaultWorkingTimeStyle.BackColor = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.LightDownwardDiagonal, Color.LightPink, Color.White);
-            nondefaultWorkingTimeStyle.BorderStyle = Border3DStyle.Flat;
-            nondefaultWorkingTimeStyle.DefaultFont = (Font)defaultFont.Clone();
-            nondefaultWorkingTimeStyle.EditedFont = (Font)editedFont.Clone();
-            nondefaultWorkingTimeStyle.ForeColor = Color.Black;
+                nondefaultWorkingTimeStyle = new CellStyle();
+                nondefaultWorkingTimeStyle.Align = ContentAlignment.TopCenter;
+                nondefaultWorkingTimeStyle.BackColor = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.LightDownwardDiagonal, Color.LightPink, Color.White);
+                nondefaultWorkingTimeStyle.BorderStyle = Border3DStyle.Flat;
+                nondefaultWorkingTimeStyle.DefaultFont = (Font)defaultFont.Clone();
+                nondefaultWorkingTimeStyle.EditedFont = (Font)editedFont.Clone();
+                nondefaultWorkingTimeStyle.ForeColor = Color.Black;
 
-            // Only the background and border are set here; both fonts stay null and ForeColor
-            // stays Color.Empty.
-            nextMonthStyle = new CellStyle();
-            nextMonthStyle.BackColor = new SolidBrush(Color.White);
-            nextMonthStyle.BorderStyle = Border3DStyle.Flat;
+                // Only the background and border are set here; both fonts stay null and ForeColor
+                // stays Color.Empty.
+                nextMonthStyle = new CellStyle();
+                nextMonthStyle.BackColor = new SolidBrush(Color.White);
+                nextMonthStyle.BorderStyle = Border3DStyle.Flat;
 
-            selectionStyle = new CellStyle();
-            selectionStyle.Align = ContentAlignment.TopCenter;
-            // Selection is drawn as white text on black.
-            selectionStyle.BackColor = Brushes.Black;
-            selectionStyle.BorderStyle = Border3DStyle.Flat;
-            selectionStyle.DefaultFont = (Font)defaultFont.Clone();
-            selectionStyle.EditedFont = (Font)editedFont.Clone();
-            selectionStyle.ForeColor = Color.White;
+                selectionStyle = new CellStyle();
+                selectionStyle.Align = ContentAlignment.TopCenter;
+                // Selection is drawn as white text on black.
+                selectionStyle.BackColor = Brushes.Black;
+                selectionStyle.BorderStyle = Border3DStyle.Flat;
+                selectionStyle.DefaultFont = (Font)defaultFont.Clone();
+                selectionStyle.EditedFont = (Font)editedFont.Clone();
+                selectionStyle.ForeColor = Color.White;
+            }
         }
 
         private int border;

@@ -190,6 +190,23 @@ namespace Velrotor.Tests.Part005Gantt
 		}
 
 		/// <summary>
+		/// The gauge and the down arrow are drawn on both sides of their anchor x, and so is their
+		/// region.
+		/// </summary>
+		[Fact]
+		public void BarEndRegionsCoverTheWholeDrawnMarker()
+		{
+			using (Region gauge = GanttBarDraw.MeasureBarEndRegion(GanttBarEndShape.Gauge, 16))
+			using (Region arrow = GanttBarDraw.MeasureBarEndRegion(GanttBarEndShape.ArrowDown, 16))
+			{
+				Assert.True(gauge.IsVisible(4f, 4f));
+				Assert.True(arrow.IsVisible(2f, 4f));
+				Assert.True(arrow.IsVisible(4f, 10f));
+				Assert.False(arrow.IsVisible(6f, 2f));
+			}
+		}
+
+		/// <summary>
 		/// The pass GanttPrintDocument makes for a page: the print style, inside the page's
 		/// rectangle, leaving the caller's clip as it was.
 		/// </summary>

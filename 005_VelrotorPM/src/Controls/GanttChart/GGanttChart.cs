@@ -146,6 +146,13 @@ namespace Velrotor.PM.Controls.GanttChart
             {
                 components.Dispose();
             }
+            // A project outlives the chart, so the chart stops listening to it here.
+            if (disposing && this.project != null)
+            {
+                this.project.StartChanged      -= this.projectStartChanged;
+                this.project.FinishChanged     -= this.projectFinishChanged;
+                this.project.CalendarChanged   -= this.projectCalendarChanged;
+            }
             base.Dispose(disposing);
         }
 

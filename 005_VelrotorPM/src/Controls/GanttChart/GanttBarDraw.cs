@@ -67,12 +67,11 @@ namespace Velrotor.PM.Controls.GanttChart
                               new PointF(x - x1, y + h2 - d),
                               new PointF(x - x1, y + d) };
 
-                GraphicsPath path = new GraphicsPath();
-                path.AddLines(pts);
-                // This path is never disposed, and the fill uses the brush directly, so a
-                // LinearGradientBrush is not passed to GradientDraw here as it is for the other
-                // markers.
-                g.FillPath(fill, path);
+                using (GraphicsPath path = new GraphicsPath())
+                {
+                    path.AddLines(pts);
+                    FillPath(g, path, fill);
+                }
             }
 
             if (frame != null)
@@ -349,16 +348,18 @@ namespace Velrotor.PM.Controls.GanttChart
                 }
                 else
                 {
-                    Region path = MeasureBarMiddleRegion(shape,
-                        rect1.Width, rect1.Height);
-                    path.Translate(rect1.X, rect1.Y);
-                    if (fill is LinearGradientBrush)
+                    using (Region path = MeasureBarMiddleRegion(shape,
+                        rect1.Width, rect1.Height))
                     {
-                        GradientDraw.FillRegion(g, path, fill as LinearGradientBrush);
-                    }
-                    else
-                    {
-                        g.FillRegion(fill, path);
+                        path.Translate(rect1.X, rect1.Y);
+                        if (fill is LinearGradientBrush)
+                        {
+                            GradientDraw.FillRegion(g, path, fill as LinearGradientBrush);
+                        }
+                        else
+                        {
+                            g.FillRegion(fill, path);
+                        }
                     }
                 }
             }
@@ -402,53 +403,75 @@ namespace Velrotor.PM.Controls.GanttChart
         public static Region MeasureBarEndRegion(
             GanttBarEndShape shape, int height)
         {
-            GraphicsPath path = new GraphicsPath();
-            PointF[] pts;
-
-            // These regions use integer division, so an odd height loses half a pixel; with height
-            // 15, height / 2 is 7.
-            switch (shape)
+            using (GraphicsPath path = new GraphicsPath())
             {
-                case GanttBarEndShape.None:
-                    return new Region();
-                    
-                case GanttBarEndShape.Diamond:
-                    pts = new PointF[]{ 
-                                       new PointF(0, 0),
-                                       new PointF(height / 2, height / 2),
-                                       new PointF(0, height),
-                                       new PointF(-height / 2, height / 2),
-                                       new PointF(0, 0) };
-                    path.AddLines(pts);
-                    break;
-                    
-                // Gauge and ArrowDown use the left-half gauge outline here, which does not match
-                // their symmetric drawn shapes.
-                case GanttBarEndShape.Gauge:
-                case GanttBarEndShape.GaugeLeft:
-                case GanttBarEndShape.ArrowDown:
-                    pts = new PointF[]{ 
-                                       new PointF(-height / 2, 0),
-                                       new PointF(0, 0),
-                                       new PointF(0, height),
-                                       new PointF(-height / 2, height / 2),
-                                       new PointF(-height / 2, 0) };
-                    path.AddLines(pts);
-                    break;
-                case GanttBarEndShape.GaugeRight:
-                    pts = new PointF[]{ 
-                                       new PointF(0, 0),
-                                       new PointF(height / 2, 0),
-                                       new PointF(height / 2, height / 2),
-                                       new PointF(0, height),
-                                       new PointF(0, 0) };
-                    path.AddLines(pts);
-                    break;
-                default:
-                    throw new ArgumentException();
-            }
+                PointF[] pts;
 
-            return new Region(path);
+                // These regions use integer division, so an odd height loses half a pixel; with
+                // height 15, height / 2 is 7.
+                switch (shape)
+                {
+                    case GanttBarEndShape.None:
+                        return new Region();
+                        
+                    case GanttBarEndShape.Diamond:
+                        pts = new PointF[]{ 
+                                           new PointF(0, 0),
+                                           new PointF(height / 2, height / 2),
+                                           new PointF(0, height),
+                                           new PointF(-height / 2, height / 2),
+                                           new PointF(0, 0) };
+                        path.AddLines(pts);
+                        break;
+                        
+                    // Gauge and ArrowDown are symmetric about x, as they are drawn; only
+                    // GaugeLeft is the left half.
+                    case GanttBarEndShape.Gauge:
+                        pts = new PointF[]{ 
+                                           new PointF(-height / 2, 0),
+                                           new PointF(height / 2, 0),
+                                           new PointF(height / 2, height / 2),
+                                           new PointF(0, height),
+                                           new PointF(-height / 2, height / 2),
+                                           new PointF(-height / 2, 0) };
+                        path.AddLines(pts);
+                        break;
+                    case GanttBarEndShape.GaugeLeft:
+                        pts = new PointF[]{ 
+                                           new PointF(-height / 2, 0),
+                                           new PointF(0, 0),
+                                           new PointF(0, height),
+                                           new PointF(-height / 2, height / 2),
+                                           new PointF(-height / 2, 0) };
+                        path.AddLines(pts);
+                        break;
+                    case GanttBarEndShape.ArrowDown:
+                        pts = new PointF[]{ 
+                                           new PointF(-height / 4, 0),
+                                           new PointF(height / 4, 0),
+                                           new PointF(height / 4, height / 2),
+                                           new PointF(height / 2, height / 2),
+                                           new PointF(0, height),
+                                           new PointF(-height / 2, height / 2),
+                                           new PointF(-height / 4, height / 2),
+                                           new PointF(-height / 4, 0) };
+                        path.AddLines(pts);
+                        break;
+                    case GanttBarEndShape.GaugeRight:
+                        pts = new PointF[]{ 
+                                           new PointF(0, 0),
+                                           new PointF(height / 2, 0),
+                                           new PointF(height / 2, height / 2),
+                                           new PointF(0, height),
+                                           new PointF(0, 0) };
+                        path.AddLines(pts);
+                        break;
+                    default:
+                        throw new ArgumentException();
+                }
+
+                return new Region(path);
+            }
         }
 
         /// <summary>
@@ -515,13 +538,19 @@ namespace Velrotor.PM.Controls.GanttChart
         public static RectangleF MeasureBarMiddleRect(
             GanttBarMiddleShape shape, float width, float height)
         {
-            return MeasureBarMiddlePath(shape, width, height).GetBounds();
+            using (GraphicsPath path = MeasureBarMiddlePath(shape, width, height))
+            {
+                return path.GetBounds();
+            }
         }
 
         public static Region MeasureBarMiddleRegion(
             GanttBarMiddleShape shape, float width, float height)
         {
-            return new Region(MeasureBarMiddlePath(shape, width, height));
+            using (GraphicsPath path = MeasureBarMiddlePath(shape, width, height))
+            {
+                return new Region(path);
+            }
         }
 
         public static Region MeasureBarRegion(GanttBarEndShape start, 
@@ -533,23 +562,29 @@ namespace Velrotor.PM.Controls.GanttChart
             Region result = new Region(new Rectangle(0, 0, 0, 0));
             if (middle != GanttBarMiddleShape.None)
             {
-                Region middleReg = MeasureBarMiddleRegion(middle, width, height);
-                result.Union(middleReg);
+                using (Region middleReg = MeasureBarMiddleRegion(middle, width, height))
+                {
+                    result.Union(middleReg);
+                }
             }
 
             if (start != GanttBarEndShape.None)
             {
-                Region startReg = MeasureBarEndRegion(start, height);
-                result.Union(startReg);
+                using (Region startReg = MeasureBarEndRegion(start, height))
+                {
+                    result.Union(startReg);
+                }
             }
 
             if (end != GanttBarEndShape.None)
             {
-                Region endReg = MeasureBarEndRegion(end, height);
-                // The end marker is anchored at the bar's right edge, so it is moved by the bar
-                // width.
-                endReg.Translate(width, 0);
-                result.Union(endReg);
+                using (Region endReg = MeasureBarEndRegion(end, height))
+                {
+                    // The end marker is anchored at the bar's right edge, so it is moved by the
+                    // bar width.
+                    endReg.Translate(width, 0);
+                    result.Union(endReg);
+                }
             }
 
             return result;

@@ -105,29 +105,32 @@ namespace Velrotor.PM.Controls.GanttChart
             // This is a square bitmap one pixel larger than the bar height. For example, height 20
             // gives 21x21, whose left and right halves become the bar ends.
             img.MakeTransparent();
-            Graphics g = Graphics.FromImage(img);
-            g.SmoothingMode = SmoothingMode.AntiAlias;
-
-            //create round bounding path
-            GraphicsPath roundPath = GetRoundPath(new Rectangle(0, 0, height + 1, height + 1), roundCornerRadius);
-
-            //create gradient brush
-            using (PathGradientBrush gradBrush = new PathGradientBrush(roundPath))
+            using (Graphics g = Graphics.FromImage(img))
             {
-                // Clamp stops the gradient from repeating outside the rounded path.
-                gradBrush.WrapMode = WrapMode.Clamp;
-                ColorBlend colors = new ColorBlend(3);
-                // The shadow fades to transparent at the path centre and reaches alpha 80–90 near
-                // the rounded edge, so only a rim shows around the bar.
-                colors.Colors = new Color[] { 
-                        Color.Transparent, 
-                        Color.FromArgb(80, shadowColor), 
-                        Color.FromArgb(90, shadowColor) 
-                };
-                colors.Positions = new float[] { 0, 0.7f, 1.0f };
-                gradBrush.InterpolationColors = colors;
+                g.SmoothingMode = SmoothingMode.AntiAlias;
 
-                g.FillPath(gradBrush, roundPath);
+                //create round bounding path
+                using (GraphicsPath roundPath = GetRoundPath(new Rectangle(0, 0, height + 1, height + 1), roundCornerRadius))
+                {
+                    //create gradient brush
+                    using (PathGradientBrush gradBrush = new PathGradientBrush(roundPath))
+                    {
+                        // Clamp stops the gradient from repeating outside the rounded path.
+                        gradBrush.WrapMode = WrapMode.Clamp;
+                        ColorBlend colors = new ColorBlend(3);
+                        // The shadow fades to transparent at the path centre and reaches alpha
+                        // 80–90 near the rounded edge, so only a rim shows around the bar.
+                        colors.Colors = new Color[] { 
+                                Color.Transparent, 
+                                Color.FromArgb(80, shadowColor), 
+                                Color.FromArgb(90, shadowColor) 
+                        };
+                        colors.Positions = new float[] { 0, 0.7f, 1.0f };
+                        gradBrush.InterpolationColors = colors;
+
+                        g.FillPath(gradBrush, roundPath);
+                    }
+                }
             }
 
             //set bitmap
@@ -214,36 +217,40 @@ namespace Velrotor.PM.Controls.GanttChart
             //create image container
             Bitmap img = new Bitmap(16, 16);
             img.MakeTransparent();
-            Graphics g = Graphics.FromImage(img);
-            g.SmoothingMode = SmoothingMode.AntiAlias;
-
-            //create round bounding path
-            GraphicsPath roundPath = GetRoundPath(new Rectangle(0, 0, 16, 16), roundCornerRadius);
-
-            //create gradient brush
-            using (PathGradientBrush gradBrush = new PathGradientBrush(roundPath))
+            using (Graphics g = Graphics.FromImage(img))
             {
-                gradBrush.WrapMode = WrapMode.Clamp;
-                ColorBlend colors = new ColorBlend(3);
-                // The darkest band sits at 35% from the edge, and the centre is transparent, so a
-                // line strip taken from the middle row or column yields a soft shadow band.
-                colors.Colors = new Color[] {
-                        Color.Transparent, 
-                        Color.FromArgb(30, shadowColor), 
-                        Color.Transparent,
-                        Color.Transparent
-                };
-                colors.Positions = new float[] { 0, 0.35f, 0.7f, 1 };
-                gradBrush.InterpolationColors = colors;
+                g.SmoothingMode = SmoothingMode.AntiAlias;
 
-                g.FillPath(gradBrush, roundPath);
+                //create round bounding path
+                using (GraphicsPath roundPath = GetRoundPath(new Rectangle(0, 0, 16, 16), roundCornerRadius))
+                {
+                    //create gradient brush
+                    using (PathGradientBrush gradBrush = new PathGradientBrush(roundPath))
+                    {
+                        gradBrush.WrapMode = WrapMode.Clamp;
+                        ColorBlend colors = new ColorBlend(3);
+                        // The darkest band sits at 35% from the edge, and the centre is
+                        // transparent, so a line strip taken from the middle row or column yields
+                        // a soft shadow band.
+                        colors.Colors = new Color[] {
+                                Color.Transparent, 
+                                Color.FromArgb(30, shadowColor), 
+                                Color.Transparent,
+                                Color.Transparent
+                        };
+                        colors.Positions = new float[] { 0, 0.35f, 0.7f, 1 };
+                        gradBrush.InterpolationColors = colors;
+
+                        g.FillPath(gradBrush, roundPath);
+                    }
+                }
             }
 
             //set line image
             data.LineImage = img;
 
             //create arrow images
-            arrowSize = ((arrowSize + 1.0f) / 2.0f) * 2.0f + 4.0f;
+            arrowSize = (int)((arrowSize + 1.0f) / 2.0f) * 2.0f + 4.0f;
             // The padded size is stored so that drawing uses the same dimensions the images were
             // built with.
             data.RealArrowSize = arrowSize;
@@ -273,72 +280,78 @@ namespace Velrotor.PM.Controls.GanttChart
         private static Bitmap CreateLinkArrowShadowImage(float arrowSize, Color shadowColor, int direction)
         {
             //create arrow path
-            GraphicsPath arrowPath = new GraphicsPath();
-            // The float size is truncated to a whole pixel, while the path uses the untruncated p.
-            Bitmap arrowImage = new Bitmap((int)arrowSize, (int)arrowSize);
-            arrowImage.MakeTransparent();
-            float p = arrowSize / 2;
-            // Each triangle occupies only half of the square bitmap. Left and right arrows use
-            // width p, and up and down arrows use height p. DrawLinkShadow copies only that half.
-            if (direction == 0 || direction == 2)
+            using (GraphicsPath arrowPath = new GraphicsPath())
             {
-                if (direction == 0)
+                // The caller passes a whole, even size, so the bitmap holds the whole path and p is
+                // a whole pixel.
+                Bitmap arrowImage = new Bitmap((int)arrowSize, (int)arrowSize);
+                arrowImage.MakeTransparent();
+                float p = arrowSize / 2;
+                // Each triangle occupies only half of the square bitmap. Left and right arrows
+                // use width p, and up and down arrows use height p. DrawLinkShadow copies only
+                // that half.
+                if (direction == 0 || direction == 2)
+                {
+                    if (direction == 0)
+                        arrowPath.AddLines(new PointF[] {
+                            new PointF(p, 0),
+                            new PointF(p, p * 2),
+                            new PointF(0, p),
+                            new PointF(p, 0)
+                        });
+                    else
+                        arrowPath.AddLines(new PointF[] {
+                            new PointF(0, 0),
+                            new PointF(0, p * 2),
+                            new PointF(p, p),
+                            new PointF(0, 0)
+                        });
+                }
+                else if (direction == 1)
+                {
                     arrowPath.AddLines(new PointF[] {
-                        new PointF(p, 0),
-                        new PointF(p, p * 2),
                         new PointF(0, p),
-                        new PointF(p, 0)
+                        new PointF(p * 2, p),
+                        new PointF(p, 0),
+                        new PointF(0, p)
                     });
+                }
                 else
+                {
                     arrowPath.AddLines(new PointF[] {
                         new PointF(0, 0),
-                        new PointF(0, p * 2),
+                        new PointF(p * 2, 0),
                         new PointF(p, p),
                         new PointF(0, 0)
                     });
-            }
-            else if (direction == 1)
-            {
-                arrowPath.AddLines(new PointF[] {
-                    new PointF(0, p),
-                    new PointF(p * 2, p),
-                    new PointF(p, 0),
-                    new PointF(0, p)
-                });
-            }
-            else
-            {
-                arrowPath.AddLines(new PointF[] {
-                    new PointF(0, 0),
-                    new PointF(p * 2, 0),
-                    new PointF(p, p),
-                    new PointF(0, 0)
-                });
-            }
+                }
 
-            //create graphics
-            Graphics arrowGraph = Graphics.FromImage(arrowImage);
-            arrowGraph.SmoothingMode = SmoothingMode.AntiAlias;
+                //create graphics
+                using (Graphics arrowGraph = Graphics.FromImage(arrowImage))
+                {
+                    arrowGraph.SmoothingMode = SmoothingMode.AntiAlias;
 
-            //create different gradient brush
-            using (PathGradientBrush gradBrush = new PathGradientBrush(arrowPath))
-            {
-                gradBrush.WrapMode = WrapMode.Clamp;
-                ColorBlend colors = new ColorBlend(3);
-                // The shadow is transparent at the triangle's centre and reaches alpha 40 at its
-                // outline.
-                colors.Colors = new Color[] {
-                        Color.Transparent, 
-                        Color.FromArgb(40, shadowColor), 
-                };
-                colors.Positions = new float[] { 0, 1 };
-                gradBrush.InterpolationColors = colors;
+                    //create different gradient brush
+                    using (PathGradientBrush gradBrush = new PathGradientBrush(arrowPath))
+                    {
+                        gradBrush.WrapMode = WrapMode.Clamp;
+                        ColorBlend colors = new ColorBlend(3);
+                        // The shadow is transparent at the triangle's centre and reaches alpha 40
+                        // at its outline.
+                        colors.Colors = new Color[] {
+                                Color.Transparent, 
+                                Color.FromArgb(40, shadowColor), 
+                        };
+                        colors.Positions = new float[] { 0, 1 };
+                        gradBrush.InterpolationColors = colors;
 
-                arrowGraph.FillPath(gradBrush, arrowPath);
+                        arrowGraph.FillPath(gradBrush, arrowPath);
+                    }
+                }
+
+                //return finished image
+                return arrowImage;
             }
-
-            //return finished image
-            return arrowImage;
         }
 
         /// <summary>
@@ -388,9 +401,13 @@ namespace Velrotor.PM.Controls.GanttChart
                     destRect = new Rectangle(
                         rect.X + shadowData.Height / 2, rect.Y, rect.Width - (shadowData.Height / 2) * 2,
                         shadowData.Height);
-                    ImageAttributes attr = new ImageAttributes();
-                    attr.SetWrapMode(WrapMode.Tile);
-                    g.DrawImage(shadowData.Image, destRect, srcRect, GraphicsUnit.Pixel);
+                    using (ImageAttributes attr = new ImageAttributes())
+                    {
+                        attr.SetWrapMode(WrapMode.Tile);
+                        // attr is not passed on: under Mono, DrawImage with it smears the strip
+                        // far to the right of the bar.
+                        g.DrawImage(shadowData.Image, destRect, srcRect, GraphicsUnit.Pixel);
+                    }
                 }
             }
 

@@ -63,60 +63,61 @@ namespace Velrotor.PM.Controls.ResourceUsage
 			// Nothing to draw when there is no peak utilization above zero.
 			if (this.MaximumUtilization == null || this.MaximumUtilization.Units == 0) return;
 
-			GraphicsPath utilizedGraphicsPath = GetAllocationPath(true);
-			GraphicsPath graphicsPath = GetAllocationPath(false);
-			
-			if (Chart.AvailableUnits > 0)
+			using (GraphicsPath utilizedGraphicsPath = GetAllocationPath(true))
+			using (GraphicsPath graphicsPath = GetAllocationPath(false))
 			{
-				try
+				if (Chart.AvailableUnits > 0)
 				{
-					this.Graphics.FillPath(this.ChartStyle.UtilizedBrush, utilizedGraphicsPath);
+					try
+					{
+						this.Graphics.FillPath(this.ChartStyle.UtilizedBrush, utilizedGraphicsPath);
+					}
+					catch
+					{
+					}
 				}
-				catch
-				{
-				}
-			}
 
-			// The over-allocated area is the full outline above the available units, the part the
-			// capped one leaves. It is filled only when the peak exceeds the available units. The
-			// outline is filled within a clip above the line: Mono's graphics library gives an
-			// empty region for one path excluded from another that shares its edges.
-			if (this.MaximumUtilization.Units > Chart.AvailableUnits)
-			{
-				RectangleF bounds = graphicsPath.GetBounds();
-				GraphicsState state = this.Graphics.Save();
-				try
+				// The over-allocated area is the full outline above the available units, the part the
+				// capped one leaves. It is filled only when the peak exceeds the available units. The
+				// outline is filled within a clip above the line: Mono's graphics library gives an
+				// empty region for one path excluded from another that shares its edges.
+				if (this.MaximumUtilization.Units > Chart.AvailableUnits)
 				{
-					this.Graphics.SetClip(RectangleF.FromLTRB(bounds.Left, bounds.Top, bounds.Right, this.TimelineMath.GetUnitsY(Chart.AvailableUnits) + offset), CombineMode.Intersect);
-					this.Graphics.FillPath(this.ChartStyle.OverlocatedBrush, graphicsPath);
+					RectangleF bounds = graphicsPath.GetBounds();
+					GraphicsState state = this.Graphics.Save();
+					try
+					{
+						this.Graphics.SetClip(RectangleF.FromLTRB(bounds.Left, bounds.Top, bounds.Right, this.TimelineMath.GetUnitsY(Chart.AvailableUnits) + offset), CombineMode.Intersect);
+						this.Graphics.FillPath(this.ChartStyle.OverlocatedBrush, graphicsPath);
+					}
+					catch
+					{
+					}
+					this.Graphics.Restore(state);
 				}
-				catch
+
+				this.Graphics.DrawPath(Pens.Black, graphicsPath);
+
+				if (this.ChartStyle.UtilizedLine != null)
 				{
-				}
-				this.Graphics.Restore(state);
-			}
-
-			this.Graphics.DrawPath(Pens.Black, graphicsPath);
-
-			if (this.ChartStyle.UtilizedLine != null)
-			{
-				PointF point1;
-				PointF point2;
+					PointF point1;
+					PointF point2;
 				
-				Rectangle rectangle = this.TimelineMath.GridRectangle;
-				point1 = new PointF(rectangle.X, TimelineMath.GetUnitsY(Chart.AvailableUnits) + offset);
-				point2 = new PointF(TimelineMath.GridRectangle.Right, point1.Y);
+					Rectangle rectangle = this.TimelineMath.GridRectangle;
+					point1 = new PointF(rectangle.X, TimelineMath.GetUnitsY(Chart.AvailableUnits) + offset);
+					point2 = new PointF(TimelineMath.GridRectangle.Right, point1.Y);
 				
-				this.Graphics.DrawLine(this.ChartStyle.UtilizedLine, point1, point2);
-				// The available units are labelled as a percentage just above the line, e.g. 1.0
-				// becomes "100 %".
-				TextDraw.DrawText(
-					this.Graphics, 
-					Chart.AvailableUnits.ToString("P0"), 
-					this.TimelineStyle.DefaultTier.Font,
-					Brushes.Black,
-					new RectangleF(point1.X + 1, point1.Y - 30, 100, 29),
-					ContentAlignment.BottomLeft);
+					this.Graphics.DrawLine(this.ChartStyle.UtilizedLine, point1, point2);
+					// The available units are labelled as a percentage just above the line, e.g. 1.0
+					// becomes "100 %".
+					TextDraw.DrawText(
+						this.Graphics, 
+						Chart.AvailableUnits.ToString("P0"), 
+						this.TimelineStyle.DefaultTier.Font,
+						Brushes.Black,
+						new RectangleF(point1.X + 1, point1.Y - 30, 100, 29),
+						ContentAlignment.BottomLeft);
+				}
 			}
 		}
 

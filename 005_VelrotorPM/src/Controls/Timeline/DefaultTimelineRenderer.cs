@@ -147,10 +147,9 @@ namespace Velrotor.PM.Controls.Timeline
                 for (int i = 0; i < this.Timeline.TimescaleTierCount; ++i)
                 {
                     TimescaleTier tier = this.Timeline.TimescaleTiers[i];
-                    // This loop uses tier.InheritedStyle, while the fill loop above uses
-                    // GetInheritedStyle with the default tier style, so the heights of the two
-                    // loops can differ.
-                    int tierHeight = tier.InheritedStyle.Height;
+                    // The heights come from the renderer's default tier style, as in the fill
+                    // loop above, so each separator lies on a tier's top edge.
+                    int tierHeight = tier.GetInheritedStyle(this.Style.DefaultTier).Height;
                     // A separator is drawn along the top edge of each tier, shifted by offset (-1
                     // in the control, 0 elsewhere).
                     this.Graphics.DrawLine(pen,
@@ -514,12 +513,11 @@ namespace Velrotor.PM.Controls.Timeline
                     cellXT + this.offset, this.GetBottomY() - 0.5f);
             }
 
-            // The line under the column headers sits at HeaderHeight, measured from Y 0 rather
-            // than from sheetRect.Y.
-            rowY = this.Timeline.HeaderHeight + this.offset;
+            // The line under the column headers sits on their bottom edge, within the sheet.
+            rowY = columnHeaderRect.Bottom + this.offset;
             this.Graphics.DrawLine(
                 rowLinePen, sheetRect.X, rowY,
-                this.Timeline.ColumnsWidth - 1, rowY);
+                sheetRect.Right - 1, rowY);
         }
 
         /// <summary>

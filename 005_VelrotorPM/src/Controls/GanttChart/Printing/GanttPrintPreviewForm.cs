@@ -54,6 +54,9 @@ namespace Velrotor.PM.Controls.GanttChart.Printing
             saveAsImage.Click += new EventHandler(saveAsImage_Click);
 
             PageSetupForm = new GanttPageSetupForm();
+            // The form made here is the preview's own and is disposed with it; one set later by
+            // the caller stays the caller's.
+            components.Add(PageSetupForm);
         }
 
         [DefaultValue(null)]

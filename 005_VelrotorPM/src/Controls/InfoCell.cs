@@ -62,22 +62,24 @@ namespace Velrotor.PM.Controls
         Rectangle GetIconRectangle(int rowIndex, int itemIndex)
         {
             InfoIcon item;
+            // The icons are laid out from the cell of the asked row, which holds the item.
+            InfoIconCollection icons = this.items;
 
             if (rowIndex != this.RowIndex)
             {
                 DataGridViewRow r = this.DataGridView.Rows[rowIndex];
                 InfoCell c = r.Cells[this.ColumnIndex] as InfoCell;
-                item = c.Items[itemIndex];
+                icons = c.Items;
             }
-            else
-            {
-                item = this.Items[itemIndex];
-            }
+            item = icons[itemIndex];
 
             int sumHeight = 0;
-            int width = (items.Count - 1) * this.itemSpacing;
-            foreach (InfoIcon i in this.items)
+            int width = (icons.Count - 1) * this.itemSpacing;
+            foreach (InfoIcon i in icons)
             {
+                // An icon without an image takes no room but its spacing.
+                if (i.Image == null)
+                    continue;
                 width += i.Image.Width;
                 if (sumHeight < i.Image.Height)
                     sumHeight = i.Image.Height;
@@ -111,16 +113,16 @@ namespace Velrotor.PM.Controls
                 top = this.DataGridView.Rows[rowIndex].Height / 2 - sumHeight / 2;
             }
 
-            foreach (InfoIcon i in this.items)
+            foreach (InfoIcon i in icons)
             {
                 if (i == item)
                 {
                     return new Rectangle(startLeft, top, i.Image == null ? 0 : i.Image.Width, i.Image == null ? 0 : i.Image.Height);
                 }
-                startLeft += this.itemSpacing + i.Image.Width;
+                startLeft += this.itemSpacing + (i.Image == null ? 0 : i.Image.Width);
             }
 
-            // An item not found in this cell's list yields an empty rectangle.
+            // An item not found in the row's list yields an empty rectangle.
             return new Rectangle();
         }
 
@@ -200,16 +202,18 @@ namespace Velrotor.PM.Controls
         }
 
         /// <summary>
-        /// These handlers need the cell to be attached to a DataGridView.
+        /// A cell not yet placed in a DataGridView has nothing to invalidate.
         /// </summary>
         private void items_ItemRemoved(object sender, System.ComponentModel.CollectionChangeEventArgs e)
         {
-            this.DataGridView.InvalidateCell(this);
+            if (this.DataGridView != null)
+                this.DataGridView.InvalidateCell(this);
         }
 
         private void items_ItemAdded(object sender, System.ComponentModel.CollectionChangeEventArgs e)
         {
-            this.DataGridView.InvalidateCell(this);
+            if (this.DataGridView != null)
+                this.DataGridView.InvalidateCell(this);
         }
 
         #region IDGVCellRenderer 成员

@@ -37,6 +37,15 @@ namespace Velrotor.PM.Controls
 			CellTemplate = new InfoCell();
 		}
 
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				infoTooltip.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
 		internal void RaiseInfoIconClick(InfoCellEventArgs e)
 		{
 			if (InfoIconClick != null)

@@ -15,10 +15,11 @@ namespace Velrotor.PM.Controls
 
         public InfoHeaderCell()
         {
-            // Fuchsia pixels in the shared resource image become transparent; the change is made
-            // on the image that Image_Info returns.
-            Velrotor.PM.Properties.Resources.Image_Info.MakeTransparent(Color.Fuchsia);
-            this.icon = Velrotor.PM.Properties.Resources.Image_Info;
+            // Fuchsia pixels in the resource image become transparent. Image_Info returns a new
+            // bitmap on each read, so the change is made on the one kept as the icon.
+            Bitmap image = Velrotor.PM.Properties.Resources.Image_Info;
+            image.MakeTransparent(Color.Fuchsia);
+            this.icon = image;
             Style.Alignment = DataGridViewContentAlignment.MiddleLeft;
             // Left padding sets the icon's X position; DrawIcon places it at the padding offset.
             Style.Padding = new Padding(6, 0, 0, 0);

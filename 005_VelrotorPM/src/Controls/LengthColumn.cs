@@ -105,7 +105,8 @@ namespace Velrotor.PM.Controls
 			if (Type.GetType("Mono.Runtime") == null)
 				base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
 			LengthUpDown upDown = DataGridView.EditingControl as LengthUpDown;
-			upDown.Value = (Length)this.Value;
+			// DBNull, the value of an empty data-bound cell, opens an empty editor.
+			upDown.Value = this.Value is DBNull ? null : (Length)this.Value;
 		}
 	}
 }

@@ -36,7 +36,8 @@ namespace Velrotor.PM.Controls
 
         /// <summary>
         /// A null input gives a null value. Any input that is not a string throws. Text is
-        /// converted with Rate.TryParse.
+        /// converted with Rate.TryParse; text that does not parse throws FormatException, which the
+        /// grid reports through DataError.
         /// </summary>
         public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
         {
@@ -55,7 +56,7 @@ namespace Velrotor.PM.Controls
             }
             else
             {
-                return rate.ToString();
+                throw new FormatException();
             }
         }
 

@@ -92,8 +92,9 @@ namespace Velrotor.PM.Controls
 			if (Type.GetType("Mono.Runtime") == null)
 				base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
 			WorkUpDown upDown = DataGridView.EditingControl as WorkUpDown;
-			// The cast throws if the cell value is neither null nor a Work.
-			upDown.Value = (Work)this.Value;
+			// DBNull, the value of an empty data-bound cell, opens an empty editor. The cast throws
+			// if the cell value is anything else that is neither null nor a Work.
+			upDown.Value = this.Value is DBNull ? null : (Work)this.Value;
 		}
 	}
 }

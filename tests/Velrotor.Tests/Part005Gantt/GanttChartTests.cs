@@ -1,11 +1,15 @@
 using System;
+using System.Data;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Reflection;
 using System.Windows.Forms;
 using Velrotor.Forms.Controls.Grids;
+using Velrotor.PM.Controls;
 using Velrotor.PM.Controls.GanttChart;
 using Velrotor.PM.Controls.GanttChart.Printing;
 using Velrotor.PM.Controls.Timeline;
+using Velrotor.PM.Controls.Timeline.Printing;
 using Velrotor.PM.Model;
 using Xunit;
 
@@ -360,6 +364,88 @@ namespace Velrotor.Tests.Part005Gantt
 					after = CountPixels(bitmap, right, Color.Black);
 				Assert.Equal(0, before);
 				Assert.True(after > 10);
+			}
+		}
+
+		[Fact]
+		public void AZeroLengthTaskHasProgressZeroOrOne()
+		{
+			using (Form form = new Form())
+			{
+				Project project;
+				TestChart chart = NewChart(form, out project);
+				Task task = AddTask(project, Monday.AddHours(2), new Length(0));
+				GanttTimelineMath math = (GanttTimelineMath)chart.Timeline.TimelineMath;
+				int x = math.GetClientXFromDate(task.Start);
+
+				Assert.Equal(1M, math.GetProgressFromX(x + 10, task));
+				Assert.Equal(0M, math.GetProgressFromX(x - 10, task));
+			}
+		}
+
+		[Fact]
+		public void ProgressDragsWithoutAProgressBarStyle()
+		{
+			using (Form form = new Form())
+			{
+				Project project;
+				TestChart chart = NewChart(form, out project);
+				TestTimeline timeline = (TestTimeline)chart.Timeline;
+				GanttBarStyleCollection bars = timeline.GanttStyle.Bars;
+				for (int i = bars.Count - 1; i >= 0; i--)
+					if (bars[i].AnchorTo == GanttBarAnchor.Progress)
+						bars.RemoveAt(i);
+				Task task = project.Tasks[3];
+				GanttTimelineMath math = (GanttTimelineMath)timeline.TimelineMath;
+				Point p = new Point(math.GetXFromProgress(task), math.GetBarY(task.Index) + timeline.GanttStyle.BarHeight / 2);
+
+				timeline.Mouse("down", p);
+				timeline.Mouse("move", new Point(p.X + 5, p.Y));
+				timeline.Mouse("up", new Point(p.X + 10, p.Y));
+
+				Assert.True(task.Progress > 0);
+			}
+		}
+
+		/// <summary>
+		/// Five cells on pages almost three cells wide: two whole cells a page, so three pages.
+		/// </summary>
+		[PrinterFact]
+		public void UnfittedPagesHoldWholeCells()
+		{
+			using (Form form = new Form())
+			{
+				Project project;
+				TestChart chart = NewChart(form, out project);
+				GanttPrintDocument document = new GanttPrintDocument(chart);
+				document.Style.FitToPageWidth = false;
+				Rectangle page = new Rectangle(0, 0, (int)(2.9 * chart.Timeline.ColumnWidth), 100);
+				object[] args = { Monday, Monday.AddDays(5), page, 0d, 0 };
+
+				object pages = typeof(TimelinePrintDocument).GetMethod("GetHorizPageCount", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(document, args);
+				Assert.Equal(2, args[4]);
+				Assert.Equal(3, pages);
+			}
+		}
+
+		[Fact]
+		public void AnEmptyWorkCellOpensAnEmptyEditor()
+		{
+			using (Form form = new Form())
+			{
+				DataTable table = new DataTable();
+				table.Columns.Add("Work", typeof(Work));
+				table.Rows.Add(DBNull.Value);
+				DataGridView grid = new DataGridView();
+				grid.Columns.Add(new WorkColumn { DataPropertyName = "Work" });
+				grid.AutoGenerateColumns = false;
+				form.Controls.Add(grid);
+				grid.DataSource = table;
+				form.Show();
+				grid.CurrentCell = grid[0, 0];
+
+				Assert.True(grid.BeginEdit(false));
+				Assert.Null(((WorkUpDown)grid.EditingControl).Value);
 			}
 		}
 	}

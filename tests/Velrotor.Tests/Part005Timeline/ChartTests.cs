@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using Velrotor.Data;
 using Velrotor.Forms.Controls.Grids.Hierarchy;
+using Velrotor.PM.Controls;
 using Velrotor.PM.Controls.ResourceUsage;
 using Velrotor.PM.Controls.Timeline;
 using Velrotor.PM.Model;
@@ -125,6 +127,44 @@ namespace Velrotor.Tests.Part005Timeline
 					Assert.False(Contains(bitmap, friday12, (oneUnit + 248) / 2, utilized));
 				}
 			}
+		}
+
+		[Fact]
+		public void InfoCellsLayOutTheIconsOfTheAskedRow()
+		{
+			using (Form form = new Form())
+			using (Bitmap image = new Bitmap(16, 16))
+			{
+				DataGridView grid = new DataGridView();
+				grid.Columns.Add(new InfoColumn());
+				grid.Rows.Add(2);
+				form.Controls.Add(grid);
+				form.Show();
+				InfoCell first = (InfoCell)grid.Rows[0].Cells[0];
+				InfoCell second = (InfoCell)grid.Rows[1].Cells[0];
+				first.Items.Add(new InfoIcon("Note", "no image", null));
+				first.Items.Add(new InfoIcon("Warning", "first", image));
+				second.Items.Add(new InfoIcon("Warning", "second", image));
+				MethodInfo iconRectangle = typeof(InfoCell).GetMethod("GetIconRectangle", BindingFlags.Instance | BindingFlags.NonPublic);
+
+				Rectangle own = (Rectangle)iconRectangle.Invoke(second, new object[] { 1, 0 });
+				Assert.Equal(new Size(16, 16), own.Size);
+				Assert.Equal(own, iconRectangle.Invoke(first, new object[] { 1, 0 }));
+				// the icon without an image takes no room
+				Assert.Equal(new Size(16, 16), ((Rectangle)iconRectangle.Invoke(first, new object[] { 0, 1 })).Size);
+
+				// a cell not yet in a grid takes icons too
+				InfoCell loose = new InfoCell();
+				loose.Items.Add(new InfoIcon("Warning", "loose", image));
+				Assert.Single(loose.Items);
+			}
+		}
+
+		[Fact]
+		public void RateTextThatDoesNotParseIsAFormatError()
+		{
+			RateCell cell = new RateCell();
+			Assert.Throws<FormatException>(() => cell.ParseFormattedValue("abc", new DataGridViewCellStyle(), null, null));
 		}
 
 		private static bool Contains(Bitmap bitmap, int x, int y, Color color)

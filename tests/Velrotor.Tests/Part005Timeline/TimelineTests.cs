@@ -96,6 +96,10 @@ namespace Velrotor.Tests.Part005Timeline
 				Assert.Equal(math.GridRectangle.X + (int)Math.Round(5 * timeline.ColumnWidth), x);
 				Assert.Equal(date, math.GetDateFromGrid(math.GetGridXFromClient(x)));
 				Assert.Equal(timeline.HeaderHeight, math.GridRectangle.Y);
+				// Half a row above the grid (a run that does not end in time fails).
+				System.Threading.Tasks.Task<int> above = System.Threading.Tasks.Task.Run(() => math.GetClientYFromGrid(-0.5));
+				Assert.True(above.Wait(5000));
+				Assert.Equal(math.GridRectangle.Y - (int)Math.Round(0.5 * math.GetRowHeight(-1)), above.Result);
 
 				int clicks = 0;
 				timeline.HeaderClick += delegate { clicks++; };
@@ -116,6 +120,23 @@ namespace Velrotor.Tests.Part005Timeline
 				Assert.Equal(1, clicks);
 				Assert.Equal(start.AddDays(3), timeline.StartDate);
 			}
+		}
+
+		[Fact]
+		public void ACellWithoutItsOwnPaddingKeepsTheDefault()
+		{
+			TimelineCellStyle style = new TimelineCell().GetInheritedStyle(TimelineCellStyle.Default);
+			Assert.Equal(new Padding(2), style.Padding);
+		}
+
+		[Fact]
+		public void ALoneQuarterOrHalfYearCodeGivesItsNumber()
+		{
+			TimelineDateTimeFormatter formatter = new TimelineDateTimeFormatter();
+			DateTime may = new DateTime(2024, 5, 1);
+			Assert.Equal("2", formatter.Format("Q", may, null));
+			Assert.Equal("1", formatter.Format("H", may, null));
+			Assert.Equal("Q2 2024", formatter.Format("\\QQ yyyy", may, null));
 		}
 	}
 }

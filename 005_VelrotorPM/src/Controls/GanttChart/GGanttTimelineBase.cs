@@ -90,6 +90,18 @@ namespace Velrotor.PM.Controls.GanttChart
 			if ( disposing && components != null ) {
 				components.Dispose();
 			}
+			// The list outlives the chart, so the handler leaves it; the timer and the tooltips
+			// are the chart's own.
+			if ( disposing ) {
+				if ( DataSource != null ) {
+					DataSource.ListChanged -= this.listChanged;
+				}
+				this.dragTimer.Dispose();
+				this.tooltip.Dispose();
+				if ( this.dragTooltip != null ) {
+					this.dragTooltip.Dispose();
+				}
+			}
 			base.Dispose( disposing );
 		}
 		#endregion
@@ -1350,9 +1362,9 @@ namespace Velrotor.PM.Controls.GanttChart
 				Screen s = Screen.FromControl( this );
 				// keep it within the width of the screen...
 				Point screenLoc = PointToScreen(clientLoc);
-				// Caps X at 30 pixels short of the screen width, so the tooltip is not placed off
-				// the right side.
-				screenLoc.X = Math.Min( screenLoc.X, s.Bounds.Width - 30);
+				// Caps X at 30 pixels short of the screen's right edge, so the tooltip is not placed
+				// off the right side.
+				screenLoc.X = Math.Min( screenLoc.X, s.Bounds.Right - 30);
 				clientLoc = PointToClient(screenLoc);
 				this.dragTooltip.MoveTo( clientLoc, allowRight );
 				this.dragTooltip.SetTooltip( e );
@@ -1596,6 +1608,10 @@ namespace Velrotor.PM.Controls.GanttChart
 		{
 			GanttBarStyle barStyle;
 			Rectangle rect = GetTaskDragRectangle( out barStyle );
+			// Without a style for the dragged anchors there is no frame to draw.
+			if ( barStyle == null ) {
+				return;
+			}
 
 			// Bars with a middle, and link drags, are shown as an inverted frame. Bars made only
 			// of end shapes fall through to drawing the end shape itself.

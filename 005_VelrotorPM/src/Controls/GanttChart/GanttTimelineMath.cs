@@ -125,8 +125,13 @@ namespace Velrotor.PM.Controls.GanttChart
                 progressWidth = x - x1;
             }
 
-            // A task whose start and finish map to the same pixel gives a width of 0; the double
-            // division then gives infinity or NaN before the decimal conversion.
+            // A task whose start and finish map to the same pixel gives a width of 0, so there the
+            // progress is 1 right of that pixel and 0 elsewhere.
+            if (width == 0)
+            {
+                return progressWidth > 0 ? 1M : 0M;
+            }
+
             return Convert.ToDecimal(1.0 * progressWidth / width);
         }
 
@@ -256,7 +261,7 @@ namespace Velrotor.PM.Controls.GanttChart
                     y += (row.Height - this.timeline.GanttStyle.BarHeight) / 2;
                     break;
                 case VerticalAlignment.Bottom:
-                    y += row.Height - this.timeline.GanttStyle.BarHeight;
+                    y += row.Height - this.timeline.GanttStyle.BarHeight - this.timeline.GanttStyle.BarPadding;
                     break;
             }
 

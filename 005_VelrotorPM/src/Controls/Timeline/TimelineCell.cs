@@ -88,9 +88,8 @@ namespace Velrotor.PM.Controls.Timeline
                 style.ForeColor = this.style.ForeColor;
             }
 
-            // Padding is taken only when the value is a boxed Padding, so an unset value keeps the
-            // default.
-            if (this.style.Padding is Padding)
+            // Padding is a value type, so an unset padding is Padding.Empty and keeps the default.
+            if (this.style.Padding != Padding.Empty)
             {
                 style.Padding = this.style.Padding;
             }

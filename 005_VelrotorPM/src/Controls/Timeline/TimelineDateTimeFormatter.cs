@@ -9,7 +9,7 @@ namespace Velrotor.PM.Controls.Timeline
 	{
 		public static DateTime GetLongestDate()
 		{
-			return DateTime.ParseExact(Velrotor.PM.Properties.Resources.Timescale_LabelFormat_LongestDate, "yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.CurrentCulture);
+			return DateTime.ParseExact(Velrotor.PM.Properties.Resources.Timescale_LabelFormat_LongestDate, "yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		#region IFormatProvider Members
@@ -121,8 +121,9 @@ namespace Velrotor.PM.Controls.Timeline
 						break;
 
 					case 'H':
-						// Half of the year: January-June gives 1, July-December gives 2.
-						result += (((argDate.Month - 1) / 6) + 1).ToString();
+						// Half of the year: January-June gives 1, July-December gives 2. The digit
+						// is escaped, so a lone code is not read as a standard format.
+						result += "\\" + (((argDate.Month - 1) / 6) + 1).ToString();
 						i++;
 						break;
 					case 'h':
@@ -132,8 +133,8 @@ namespace Velrotor.PM.Controls.Timeline
 
 					case 'Q':
 					case 'q':
-						// Quarter: e.g. May gives (4/3)+1 = 2.
-						result += (((argDate.Month - 1) / 3) + 1).ToString();
+						// Quarter: e.g. May gives (4/3)+1 = 2, escaped like the half year.
+						result += "\\" + (((argDate.Month - 1) / 3) + 1).ToString();
 						i++;
 						break;
 

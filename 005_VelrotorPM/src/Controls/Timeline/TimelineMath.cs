@@ -292,7 +292,8 @@ namespace Velrotor.PM.Controls.Timeline
             {
                 int rowHeight = this.GetRowHeight(index - 1);
 
-                if (i - 1 >= gridY)
+                // The row above spans i - 1 to i, so the walk stops in the row holding gridY.
+                if (i - 1 <= gridY)
                 {
                     return clientY - (int)Math.Round((i - gridY) * rowHeight);
                 }

@@ -101,8 +101,12 @@ namespace Velrotor.PM.Controls.Timeline
 			TimelineDateTimeFormatter formatter = new TimelineDateTimeFormatter();
 			string format = "{0:" + this.textFormat + "}";
 			string longestDate = String.Format(formatter, format, TimelineDateTimeFormatter.GetLongestDate());
-			Graphics g = Graphics.FromImage(new Bitmap(1, 1));
-			SizeF textSize = g.MeasureString(longestDate, InheritedStyle.Font);
+			SizeF textSize;
+			using (Bitmap bitmap = new Bitmap(1, 1))
+			using (Graphics g = Graphics.FromImage(bitmap))
+			{
+				textSize = g.MeasureString(longestDate, InheritedStyle.Font);
+			}
 			int width = (int)Math.Max(Math.Ceiling(textSize.Width + 5), MINIMUM_CELL_WIDTH);
 			int height = (int)Math.Ceiling(textSize.Height);
 			return new Size(width, height);

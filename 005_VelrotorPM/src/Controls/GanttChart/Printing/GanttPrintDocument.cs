@@ -45,16 +45,17 @@ namespace Velrotor.PM.Controls.GanttChart.Printing
         }
 
         /// <summary>
-        /// The strip from the bottom of the summary band down to the bottom margin, where the page
-        /// number goes.
+        /// The strip from the bottom of the summary band, or of the body when no summary is shown,
+        /// down to the bottom margin, where the page number goes.
         /// </summary>
         private Rectangle GetStatusRectangle()
         {
             Rectangle r = GetSummaryRectangle();
+            int top = Style.ShowSummary ? r.Bottom : r.Top;
             return new Rectangle(
                 r.X,
-                r.Bottom,
-                r.Width, ScaledMarginBounds.Bottom - r.Bottom);
+                top,
+                r.Width, ScaledMarginBounds.Bottom - top);
         }
 
         /// <summary>
@@ -115,8 +116,8 @@ namespace Velrotor.PM.Controls.GanttChart.Printing
             g.SetClip(ScaledPageBounds);
 
             var r = GetSummaryRectangle();
-            // The status strip is computed from the summary rectangle even when no summary is
-            // drawn, so the page number position does not depend on ShowSummary.
+            // The status strip lies below the summary band when one is drawn, and right below
+            // the body otherwise.
             var s = GetStatusRectangle();
 
             if (Style.ShowSummary)

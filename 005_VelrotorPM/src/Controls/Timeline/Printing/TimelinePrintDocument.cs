@@ -99,9 +99,10 @@ namespace Velrotor.PM.Controls.Timeline.Printing
 				return (int)pages;
 			}
 			// Without fitting, cells keep their on-screen width and any leftover space at the
-			// right of each page stays empty.
-			cellsPerPage = (int)(timelineRect.Width / cellWidth);
-			return (int)Math.Ceiling(timeBetween * cellWidth / timelineRect.Width);
+			// right of each page stays empty, so the pages are counted in whole cells (at least
+			// one a page).
+			cellsPerPage = Math.Max(1, (int)(timelineRect.Width / cellWidth));
+			return (int)Math.Ceiling(1d * timeBetween / cellsPerPage);
 		}
 
 		private bool TryCreatePages(out TimelinePrintPageCollection result)

@@ -97,9 +97,11 @@ namespace Velrotor.Tests.Part005Timeline
 				Assert.Equal(date, math.GetDateFromGrid(math.GetGridXFromClient(x)));
 				Assert.Equal(timeline.HeaderHeight, math.GridRectangle.Y);
 				// Half a row above the grid (a run that does not end in time fails).
-				System.Threading.Tasks.Task<int> above = System.Threading.Tasks.Task.Run(() => math.GetClientYFromGrid(-0.5));
-				Assert.True(above.Wait(5000));
-				Assert.Equal(math.GridRectangle.Y - (int)Math.Round(0.5 * math.GetRowHeight(-1)), above.Result);
+				int above = 0;
+				System.Threading.Thread walk = new System.Threading.Thread(() => above = math.GetClientYFromGrid(-0.5)) { IsBackground = true };
+				walk.Start();
+				Assert.True(walk.Join(5000));
+				Assert.Equal(math.GridRectangle.Y - (int)Math.Round(0.5 * math.GetRowHeight(-1)), above);
 
 				int clicks = 0;
 				timeline.HeaderClick += delegate { clicks++; };

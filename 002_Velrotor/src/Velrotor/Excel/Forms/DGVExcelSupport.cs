@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
-using WindowsApplication1;
 
 namespace Velrotor.Excel.Forms
 {

@@ -5,7 +5,7 @@ using System.Xml.Xsl;
 using System.Reflection;
 using System.IO;
     
-namespace WindowsApplication1
+namespace Velrotor.Excel
 {
     public class ExcelXml
     {

@@ -25,7 +25,6 @@ namespace Velrotor.Excel
 
             // Works on a copy, so the caller's DataSet and its column types are left unchanged.
             DataSet newDs = CreateNormalDataSet(ds);
-            newDs.GetXml();
 
             XmlTextReader rdr = new XmlTextReader(new StringReader(newDs.GetXml()));
 

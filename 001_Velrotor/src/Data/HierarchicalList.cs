@@ -202,7 +202,7 @@ namespace Velrotor.Data
             if(previous == null)
                 previous = item;
 
-            IHierarchicalItem before = (IHierarchicalItem)this[item.Index - 1];
+            IHierarchicalItem before = this[item.Index - 1];
 
             // On move the list items before the new index!
             this.Items.Remove(before as T);
@@ -245,7 +245,7 @@ namespace Velrotor.Data
                 return;
 
             // The row just after this item's subtree. It is moved to just above the item.
-            IHierarchicalItem after = (IHierarchicalItem)this[next.Index + 1];
+            IHierarchicalItem after = this[next.Index + 1];
 
             // On move the list items before the new index!
             this.Items.Remove(after as T);
@@ -385,9 +385,9 @@ namespace Velrotor.Data
         {
             int i = item.Index - 1;
             // Stops at the first filled row or at the top of the list.
-            while(i >= 0 && ((HierarchicalItem)this[i]).IsEmpty)
+            while(i >= 0 && this[i].IsEmpty)
             {
-                ChangeParent((IHierarchicalItem)this[i], newParent);
+                ChangeParent(this[i], newParent);
                 i--;
             }
         }
@@ -446,7 +446,7 @@ namespace Velrotor.Data
             // Searching Next and Previous
             while(i >= 0 && i <= (this.Count -1))
             {
-                IHierarchicalItem temp = (IHierarchicalItem)this[i];
+                IHierarchicalItem temp = this[i];
                 i = i + increment;
 
                 // High level or sibling not requested!
@@ -578,7 +578,7 @@ namespace Velrotor.Data
 
         protected override void RemoveItem(int index)
         {
-            HierarchicalItem item = (HierarchicalItem)this[index];
+            HierarchicalItem item = this[index];
             
             IHierarchicalItem parent = item.Parent;
 

@@ -151,7 +151,7 @@ namespace Velrotor.Forms.Printing
 		/// Re-layout and repaint happen only on an actual change. The flag picks which fixed sheet
 		/// size the preview uses.
 		/// </summary>
-		public bool Landscale
+		public bool Landscape
 		{
 			get { return landscape; }
 			set

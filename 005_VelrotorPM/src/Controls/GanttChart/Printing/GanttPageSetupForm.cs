@@ -312,7 +312,7 @@ namespace Velrotor.PM.Controls.GanttChart.Printing
             // 
             // pageMargins
             // 
-            this.pageMargins.Landscale = false;
+            this.pageMargins.Landscape = false;
             this.pageMargins.Location = new System.Drawing.Point(10, 10);
             this.pageMargins.Margins = new System.Drawing.Printing.Margins(100, 100, 100, 100);
             this.pageMargins.MaximumMargins = new System.Drawing.Printing.Margins(500, 500, 500, 500);
@@ -475,7 +475,7 @@ namespace Velrotor.PM.Controls.GanttChart.Printing
             this.pageMargins.Margins = this.document.DefaultPageSettings.Margins;
             // This is read after the orientation is loaded above, so the margins control follows
             // the same landscape state.
-            this.pageMargins.Landscale = this.paperOrientation.Landscape;
+            this.pageMargins.Landscape = this.paperOrientation.Landscape;
         }
 
         /// <summary>
@@ -515,7 +515,7 @@ namespace Velrotor.PM.Controls.GanttChart.Printing
         private void paperOrientation_LandscapeChanged(object sender, System.EventArgs e)
         {
             // Keeps the margins control in step with the orientation while the dialog is open.
-            this.pageMargins.Landscale = this.paperOrientation.Landscape;
+            this.pageMargins.Landscape = this.paperOrientation.Landscape;
         }
 
         private void buttonHelp_Click(object sender, System.EventArgs e)

@@ -87,7 +87,7 @@ namespace Velrotor.Forms
 
 				// Top rows add nothing because top alignment is the zero default.
 				default:
-					flags |= flags;
+					flags |= TextFormatFlags.Top;
 					break;
 			}
 

@@ -13,7 +13,7 @@ namespace Velrotor.Forms.Controls.Grids.Hierarchy
     {
         #region Variables
 
-        int[] identPaddingIncrements;
+        int[] indentPaddingIncrements;
         int lineSpacing;
         Bitmap collapsedIcon;
         Bitmap expandedIcon;
@@ -40,7 +40,7 @@ namespace Velrotor.Forms.Controls.Grids.Hierarchy
 
             // Indent per level: level 0 gets 20, level 3 gets 20+20+20+16 = 76, and each level
             // past 5 adds the last value, 8.
-            identPaddingIncrements = new int[] { 20, 20, 20, 16, 12, 8 };
+            indentPaddingIncrements = new int[] { 20, 20, 20, 16, 12, 8 };
             lineSpacing = 13;
 
             textBoxCellRenderer = new DGVTextBoxCellRenderer();
@@ -337,9 +337,9 @@ namespace Velrotor.Forms.Controls.Grids.Hierarchy
             for (int i = 0; i <= level; i++)
             {
 
-                int inc = i >= this.identPaddingIncrements.Length
-                    ? this.identPaddingIncrements[this.identPaddingIncrements.Length - 1]
-                    : this.identPaddingIncrements[i];
+                int inc = i >= this.indentPaddingIncrements.Length
+                    ? this.indentPaddingIncrements[this.indentPaddingIncrements.Length - 1]
+                    : this.indentPaddingIncrements[i];
 
                 padding += inc;
             }

@@ -74,7 +74,7 @@ namespace Velrotor.PM.Model.Resources
             UtilizationList res = new UtilizationList();
 
             DateTime s = start;
-            DateTime f = s;
+            DateTime periodStart = s;
             DateTime nextStart;
             decimal newPeriodUnits = 0;
             decimal prevPeriodUnits = 0;
@@ -100,18 +100,18 @@ namespace Velrotor.PM.Model.Resources
                 {
                     if ((prevPeriodUnits > 0) || (res.Count > 0))
                     {
-                        res.Add(new Utilization(f, s, prevPeriodUnits));
+                        res.Add(new Utilization(periodStart, s, prevPeriodUnits));
                     }
 
                     prevPeriodUnits = newPeriodUnits;
-                    f = s;
+                    periodStart = s;
                 }
             }
 
             // The last open period is added only when its load is nonzero.
             if (newPeriodUnits > 0)
             {
-                res.Add(new Utilization(f, s, newPeriodUnits));
+                res.Add(new Utilization(periodStart, s, newPeriodUnits));
             }
 
             return res;

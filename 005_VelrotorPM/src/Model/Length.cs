@@ -292,7 +292,7 @@ namespace Velrotor.PM.Model
                 int valueInt = (int)value;
                 // Takes only the final character of the integer's text. The cast to int truncates
                 // toward zero and overflows for values outside the int range.
-                string numberSt = valueInt.ToString().Substring(((int)value).ToString().Length - 1);
+                string numberSt = valueInt.ToString().Substring(valueInt.ToString().Length - 1);
                 int number = int.Parse(numberSt);
 
                 switch (unit)

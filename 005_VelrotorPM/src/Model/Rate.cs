@@ -163,8 +163,7 @@ namespace Velrotor.PM.Model
             {
                 return false;
             }
-            var r1 = obj1 as Rate;
-            return r1.Equals(obj2);
+            return (obj1 as Rate).Equals(obj2);
         }
 
         /// <summary>

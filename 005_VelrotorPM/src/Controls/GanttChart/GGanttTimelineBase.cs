@@ -870,9 +870,6 @@ namespace Velrotor.PM.Controls.GanttChart
 		{
 			if(DataSource == null) { return null; }
 
-			int row1 = this.math.GetGridYFromClient(p.Y);
-			int rowOffset = RowScrollOffset;
-
 			// we don't want to stay looping through all of the data source's items
 			// if they are off-screen...
 			int maxRow = this.math.GetGridYFromClient( ClientRectangle.Bottom ) + RowScrollOffset + 1;

@@ -102,7 +102,6 @@ namespace Velrotor.PM.Controls.GanttChart
             float x, float y, float height, Brush fill, Pen frame)
         {
             float h2 = height / 2;
-            PointF[] pts;
 
             if (fill != null)
             {
@@ -132,8 +131,7 @@ namespace Velrotor.PM.Controls.GanttChart
                                     new PointF(x - h2 + d, y + h2),
                                     new PointF(x, y + d),
                                     new PointF(x + h2 - d, y + h2) };
-                pts = pts_frame;
-                g.DrawLines(frame, pts);
+                g.DrawLines(frame, pts_frame);
             }
         }
 
@@ -143,7 +141,6 @@ namespace Velrotor.PM.Controls.GanttChart
             // The gauge has a flat top with vertical sides down to half height, then it narrows to
             // a point at the bottom center.
             float h2 = height / 2;
-            PointF[] pts;
 
             if (fill != null)
             {
@@ -173,8 +170,7 @@ namespace Velrotor.PM.Controls.GanttChart
                                     new PointF(x - h2 + d, y + h2 - SIN_FROM_225 * d), 
                                     new PointF(x - h2 + d, y + d), 
                                     new PointF(x + h2 - d, y + d) };
-                pts = pts_frame;
-                g.DrawLines(frame, pts);
+                g.DrawLines(frame, pts_frame);
             }
         }
 
@@ -186,7 +182,6 @@ namespace Velrotor.PM.Controls.GanttChart
             float x, float y, float height, Brush fill, Pen frame)
         {
             float h2 = height / 2;
-            PointF[] pts;
 
             if (fill != null)
             {
@@ -214,8 +209,7 @@ namespace Velrotor.PM.Controls.GanttChart
                                     new PointF(x - h2 + d, y + h2 - SIN_FROM_225 * d), 
                                     new PointF(x - h2 + d, y + d),
                                     new PointF(x - d, y + d) };
-                pts = pts_frame;
-                g.DrawLines(frame, pts);
+                g.DrawLines(frame, pts_frame);
             }
         }
 
@@ -226,7 +220,6 @@ namespace Velrotor.PM.Controls.GanttChart
             float x, float y, float height, Brush fill, Pen frame)
         {
             float h2 = height / 2;
-            PointF[] pts;
 
             if (fill != null)
             {
@@ -254,8 +247,7 @@ namespace Velrotor.PM.Controls.GanttChart
                                     new PointF(x + d, y + height - COS_FROM_225 * d), 
                                     new PointF(x + d, y + d),
                                     new PointF(x + h2 - d, y + d) };
-                pts = pts_frame;
-                g.DrawLines(frame, pts);
+                g.DrawLines(frame, pts_frame);
             }
         }
 

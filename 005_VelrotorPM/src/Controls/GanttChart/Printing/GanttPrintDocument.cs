@@ -115,7 +115,6 @@ namespace Velrotor.PM.Controls.GanttChart.Printing
             // Reset the clip so the footer, which lies below the body bounds, is not cut off.
             g.SetClip(ScaledPageBounds);
 
-            var r = GetSummaryRectangle();
             // The status strip lies below the summary band when one is drawn, and right below
             // the body otherwise.
             var s = GetStatusRectangle();

@@ -1343,14 +1343,14 @@ namespace Velrotor.PM.Controls.GanttChart
 			if ( this.dragTooltip == null ) {
 				this.dragTooltip = new GanttTaskDragTooltip( this );
 				Point clientLoc;
-				bool allowRight = false;
+				bool alwaysAbove = false;
 				if ( e.Task != null ) {
 					// The tooltip is anchored at the task's finish. For an empty row with no
 					// finish date, the pointer's X is used.
 					int x = e.Task.Finish == DateTime.MinValue ? this.lastMouse.X : this.math.GetClientXFromDate( e.Task.Finish );
 					clientLoc = new Point( x, this.lastMouse.Y );
 					if ( e.Drag == GanttTaskDrag.Link ) {
-						allowRight = true;
+						alwaysAbove = true;
 					}
 				}
 				else {
@@ -1363,7 +1363,7 @@ namespace Velrotor.PM.Controls.GanttChart
 				// off the right side.
 				screenLoc.X = Math.Min( screenLoc.X, s.Bounds.Right - 30);
 				clientLoc = PointToClient(screenLoc);
-				this.dragTooltip.MoveTo( clientLoc, allowRight );
+				this.dragTooltip.MoveTo( clientLoc, alwaysAbove );
 				this.dragTooltip.SetTooltip( e );
 				this.dragTooltip.Visible = true;
 				// Mono gives the shown tooltip the keyboard focus, whatever ShowWithoutActivation

@@ -340,17 +340,17 @@ namespace Velrotor.PM.Controls.GanttChart
                 }
                 else
                 {
-                    using (Region path = MeasureBarMiddleRegion(shape,
+                    using (Region region = MeasureBarMiddleRegion(shape,
                         rect1.Width, rect1.Height))
                     {
-                        path.Translate(rect1.X, rect1.Y);
+                        region.Translate(rect1.X, rect1.Y);
                         if (fill is LinearGradientBrush)
                         {
-                            GradientDraw.FillRegion(g, path, fill as LinearGradientBrush);
+                            GradientDraw.FillRegion(g, region, fill as LinearGradientBrush);
                         }
                         else
                         {
-                            g.FillRegion(fill, path);
+                            g.FillRegion(fill, region);
                         }
                     }
                 }

@@ -74,15 +74,15 @@ namespace Velrotor.PM.Controls.GanttChart
         public static void DrawArrow(Graphics g, PointF[] path, GanttLinkType type, float size, Brush fill, bool forPrint)
         {
             float x2 = path[path.Length - 1].X;
-            float c3 = path[path.Length - 2].X;
+            float x1 = path[path.Length - 2].X;
             float y2 = path[path.Length - 1].Y;
-            float c4 = path[path.Length - 2].Y;
+            float y1 = path[path.Length - 2].Y;
 
 
             // The last segment is horizontal when the end X differs from the point before it;
             // GetLinkPath ends that way for every case except the short finish-to-start route,
             // which drops vertically onto the bar.
-            bool straight = (x2 != c3);
+            bool straight = (x2 != x1);
             bool above = y2 < path[0].Y;
 
             // Screen-only size and offset tweaks for each route so the arrowhead lines up with the
@@ -143,7 +143,7 @@ namespace Velrotor.PM.Controls.GanttChart
                         // The arrow points the way the last segment travels: down onto the bar's
                         // top when the previous point lies above the end, up onto its bottom
                         // otherwise.
-                        if (c4 < y2)
+                        if (y1 < y2)
                              arrow = new PointF[]{new PointF(x2 - size, y2 - size), 
                                 new PointF(x2 + size, y2 - size), 
                                 new PointF(x2, y2)};
@@ -164,12 +164,12 @@ namespace Velrotor.PM.Controls.GanttChart
         public static void DrawLine(Graphics g, PointF[] path, GanttLinkType type, Pen line, bool forPrint)
         {
             float x2 = path[path.Length - 1].X;
-            float c3 = path[path.Length - 2].X;
+            float x1 = path[path.Length - 2].X;
             float y2 = path[path.Length - 1].Y;
 
             if (!forPrint)
             {
-                bool straight = (x2 != c3);
+                bool straight = (x2 != x1);
                 bool above = y2 < path[0].Y;
 
                 // A finish-to-start line dropping onto the bar's top stops one pixel short on

@@ -107,7 +107,7 @@ namespace Velrotor.PM.Controls.Timeline
 			{
 				textSize = g.MeasureString(longestDate, InheritedStyle.Font);
 			}
-			int width = (int)Math.Max(Math.Ceiling(textSize.Width + 5), MINIMUM_CELL_WIDTH);
+			int width = (int)Math.Max(Math.Ceiling(textSize.Width + MINIMUM_TEXT_PADDING), MINIMUM_CELL_WIDTH);
 			int height = (int)Math.Ceiling(textSize.Height);
 			return new Size(width, height);
 		}

@@ -47,7 +47,7 @@ namespace Velrotor.PM.Controls.ResourceUsage
 
             // Example: with zero at 200, top at 40 and a maximum of 2, one unit maps to 200 - 160
             // * 1 / 2 = 120.
-            return (int)Math.Round((decimal)(zero - ((zero - top) * units)/ maxUnits));
+            return (int)Math.Round(zero - ((zero - top) * units)/ maxUnits);
         }
 
         public void SetParameters(Rectangle clientRect,

@@ -225,7 +225,7 @@ namespace Velrotor.PM.Controls.Timeline.Printing
 
 			// Scale is set before base.OnBeginPrint and before pages are built, since
 			// ScaledBodyBounds and all page rectangles depend on it.
-			base.Scale = (float)this.style.Scale;
+			base.Scale = this.style.Scale;
 			this.timescaleSize = this.chart.Timeline.TimescaleSize;
 			base.OnBeginPrint(e);
 

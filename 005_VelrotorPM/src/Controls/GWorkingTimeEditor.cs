@@ -140,7 +140,7 @@ namespace Velrotor.PM.Controls
 		{
 			// The width excludes the scrollbar, so painting and the clip test ignore the area
 			// under it.
-			get { Rectangle r = this.ClientRectangle; return new Rectangle(r.X, ClientRectangle.Y, ClientRectangle.Width - this.verticalScrollBar.Width, ClientRectangle.Height); }
+			get { return new Rectangle(ClientRectangle.X, ClientRectangle.Y, ClientRectangle.Width - this.verticalScrollBar.Width, ClientRectangle.Height); }
 		}
 
 		/// <summary>
@@ -316,9 +316,7 @@ namespace Velrotor.PM.Controls
 			int x = this.editorStyle.Border + column * (this.editorStyle.CellWidth + this.editorStyle.CellSpacing);
 			int y = this.editorStyle.MonthStyle.Height + this.editorStyle.Border + editorStyle.DayOfWeekStyle.Height + this.editorStyle.CellSpacing + row * (this.editorStyle.CellHeight + this.editorStyle.CellSpacing);
 
-			Rectangle result = new Rectangle(x, y, editorStyle.CellWidth, editorStyle.CellHeight);
-
-			return result;
+			return new Rectangle(x, y, editorStyle.CellWidth, editorStyle.CellHeight);
 		}
 
 		/// <summary>
@@ -888,8 +886,7 @@ namespace Velrotor.PM.Controls
 			// Value 0 maps to the minimum month and 599 to December 2049. Because
 			// minimumScrollableMonth is the first of a month, currentMonth stays on day 1, which
 			// GetFirstCellDate depends on.
-			DateTime newCurrentMonth = minimumScrollableMonth.AddMonths(e.NewValue);
-			currentMonth = newCurrentMonth;
+			currentMonth = minimumScrollableMonth.AddMonths(e.NewValue);
 			Invalidate();
 		}
 		#endregion

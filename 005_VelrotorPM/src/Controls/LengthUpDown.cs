@@ -140,8 +140,7 @@ namespace Velrotor.PM.Controls
             set
             {
                 // A null string is treated as empty, which clears the stored value.
-                string text = value == null ? "" : value.ToString();
-                base.Text = text;
+                base.Text = value == null ? "" : value.ToString();
                 if (Text == string.Empty)
                     this.value = null;
                 else

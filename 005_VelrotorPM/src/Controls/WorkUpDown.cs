@@ -119,8 +119,7 @@ namespace Velrotor.PM.Controls
             get { return base.Text; }
             set
             {
-                var s = value == null ? "" : value.ToString();
-                base.Text = s;
+                base.Text = value == null ? "" : value.ToString();
 
                 if (Text == string.Empty)
                 {

@@ -190,10 +190,7 @@ namespace Velrotor.PM.Controls.Timeline.Printing
 
 			Rectangle rTimeline = this.GetTimelineRect(sheetRect);
 
-			TimelinePrintPage page =
-				new TimelinePrintPage(pageIndex, startRowIndex, start, cellWidth, rowCount, rTimeline, sheetRect);
-
-			return page;
+			return new TimelinePrintPage(pageIndex, startRowIndex, start, cellWidth, rowCount, rTimeline, sheetRect);
 		}
 
 		private Rectangle GetTimelineRect(Rectangle sheetRect)

@@ -369,7 +369,7 @@ namespace Velrotor.PM.Controls.Timeline
             double csize;
             // With weekly cells wider than 2 the walk steps a seventh of a cell, one day at a
             // time, so weekends inside a week can be shaded.
-            if (this.bottomTier.Unit == TimeUnit.Week && this.bottomTier.Size > 2 && this.bottomTier.Size > 2)
+            if (this.bottomTier.Unit == TimeUnit.Week && this.bottomTier.Size > 2)
             {
                 csize = 1.0 / 7;
             }

@@ -14,7 +14,7 @@ namespace Velrotor.PM.Controls.Timeline
 		private TimelineCellCollection cells;
 		private int height;
 		private bool visible;
-		private GTimeline timescale;
+		private GTimeline timeline;
 
 		#endregion
 
@@ -60,12 +60,12 @@ namespace Velrotor.PM.Controls.Timeline
 		/// <summary>
 		/// Attaching the row attaches its cells, so their inherited styles can be read.
 		/// </summary>
-		internal GTimeline Timescale
+		internal GTimeline Timeline
 		{
-			get { return this.timescale; }
+			get { return this.timeline; }
 			set
 			{
-				this.timescale = value;
+				this.timeline = value;
 				foreach (TimelineCell cell in this.cells)
 				{
 					cell.Timeline = value;
@@ -75,15 +75,15 @@ namespace Velrotor.PM.Controls.Timeline
 
 		private void InvalidateTimeline()
 		{
-			if (this.timescale != null)
+			if (this.timeline != null)
 			{
-				this.timescale.Invalidate();
+				this.timeline.Invalidate();
 			}
 		}
 
 		private void cells_ItemAdded(object sender, CollectionChangeEventArgs e)
 		{
-			((TimelineCell)e.Element).Timeline = this.timescale;
+			((TimelineCell)e.Element).Timeline = this.timeline;
 		}
 	}
 }

@@ -10,18 +10,18 @@ namespace Velrotor.PM.Controls.Timeline
 	/// </summary>
 	public class TimelineRowCollection : CollectionBase<TimelineRow>
 	{
-		private GTimeline timescale;
+		private GTimeline timeline;
 
 		public event TimelineRowDeleteEventHandler RowRemoved;
 
-		public TimelineRowCollection(GTimeline timescale)
+		public TimelineRowCollection(GTimeline timeline)
 		{
-			this.timescale = timescale;
+			this.timeline = timeline;
 		}
 
 		private void CheckNotBound()
 		{
-			if (timescale.DataSource != null)
+			if (timeline.DataSource != null)
 			{
 				throw new InvalidOperationException();
 			}
@@ -41,15 +41,15 @@ namespace Velrotor.PM.Controls.Timeline
 		/// </summary>
 		protected override void InsertItem(int index, TimelineRow item)
 		{
-			while (item.Cells.Count < timescale.Columns.Count)
+			while (item.Cells.Count < timeline.Columns.Count)
 			{
 				item.Cells.Add(new TimelineCell());
 			}
 			if (item.Height == 0)
 			{
-				item.Height = timescale.TimelineStyle.DefaultRowHeight;
+				item.Height = timeline.TimelineStyle.DefaultRowHeight;
 			}
-			item.Timescale = timescale;
+			item.Timeline = timeline;
 			base.InsertItem(index, item);
 		}
 
@@ -60,7 +60,7 @@ namespace Velrotor.PM.Controls.Timeline
 		protected override void RemoveItem(int index)
 		{
 			TimelineRow item = this[index];
-			item.Timescale = null;
+			item.Timeline = null;
 			base.RemoveItem(index);
 			OnRowRemoved(new TimelineRowDeleteEventArgs(index, item));
 		}

@@ -12,7 +12,7 @@ namespace Velrotor.PM.Controls.Timeline
         /// tiers.
         /// </summary>
         public const int DEFAULT_ZOOM_INDEX = 3;
-        private const int MINIMUM_MINUTE_COUNT = 10;
+        private const int YEARS_PER_DECADE = 10;
 
         private TiersZoomSettingCollection oneTierSetting;
         private TiersZoomSettingCollection threeTierSetting;
@@ -134,9 +134,7 @@ namespace Velrotor.PM.Controls.Timeline
             newSetting.BottomTier.Unit = TimeUnit.Half;
             newSetting.MiddleTier.LabelFormat = LabelFormatHelper.GetLabelFormat(3, 9, 1);
             newSetting.MiddleTier.Unit = TimeUnit.Year;
-            // Despite the constant's name, this sets a ten-year top tier; changing
-            // MINIMUM_MINUTE_COUNT also changes this level.
-            newSetting.TopTier.Count = MINIMUM_MINUTE_COUNT;
+            newSetting.TopTier.Count = YEARS_PER_DECADE;
             newSetting.TopTier.LabelFormat = LabelFormatHelper.GetLabelFormat(3, 9, 2);
             newSetting.TopTier.Unit = TimeUnit.Year;
 

@@ -469,16 +469,15 @@ namespace Velrotor.PM.Controls
 		/// <param name="pe"></param>
 		private void PaintRows(PaintEventArgs pe)
 		{
-			int y = this.editorStyle.Border;
-			// In this method y holds the horizontal start of a row and x the vertical position of
-			// the current row.
-			int x = this.editorStyle.MonthStyle.Height + this.editorStyle.Border + this.editorStyle.DayOfWeekStyle.Height + this.editorStyle.CellSpacing;
+			int x = this.editorStyle.Border;
+			// x is the horizontal start of a row and y the vertical position of the current row.
+			int y = this.editorStyle.MonthStyle.Height + this.editorStyle.Border + this.editorStyle.DayOfWeekStyle.Height + this.editorStyle.CellSpacing;
 			DateTime date = this.GetFirstCellDate();
 
-			for (int Iy = 0; Iy < 6; Iy++)
+			for (int row = 0; row < 6; row++)
 			{
 
-				for (int Ix = 0; Ix < 7; Ix++)
+				for (int column = 0; column < 7; column++)
 				{
 					Rectangle rect = this.GetGridCellRectangle(date);
 
@@ -507,10 +506,10 @@ namespace Velrotor.PM.Controls
 				}
 
 				// Last of row.
-				Rectangle filler = new Rectangle(y, x - editorStyle.CellSpacing, GetTableWidth() - editorStyle.Border * 2, editorStyle.CellSpacing);
+				Rectangle filler = new Rectangle(x, y - editorStyle.CellSpacing, GetTableWidth() - editorStyle.Border * 2, editorStyle.CellSpacing);
 				pe.Graphics.FillRectangle(editorStyle.BackColor, filler);
 
-				x += (editorStyle.CellHeight + editorStyle.CellSpacing);
+				y += (editorStyle.CellHeight + editorStyle.CellSpacing);
 			}
 		}
 

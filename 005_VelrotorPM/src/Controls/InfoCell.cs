@@ -73,7 +73,7 @@ namespace Velrotor.PM.Controls
             }
             item = icons[itemIndex];
 
-            int sumHeight = 0;
+            int maxHeight = 0;
             int width = (icons.Count - 1) * this.itemSpacing;
             foreach (InfoIcon i in icons)
             {
@@ -81,8 +81,8 @@ namespace Velrotor.PM.Controls
                 if (i.Image == null)
                     continue;
                 width += i.Image.Width;
-                if (sumHeight < i.Image.Height)
-                    sumHeight = i.Image.Height;
+                if (maxHeight < i.Image.Height)
+                    maxHeight = i.Image.Height;
             }
 
             DataGridViewCellStyle style = this.InheritedStyle;
@@ -110,7 +110,7 @@ namespace Velrotor.PM.Controls
             {
                 // Every alignment that is not a top one is centred in the row height, bottom
                 // alignments included.
-                top = this.DataGridView.Rows[rowIndex].Height / 2 - sumHeight / 2;
+                top = this.DataGridView.Rows[rowIndex].Height / 2 - maxHeight / 2;
             }
 
             foreach (InfoIcon i in icons)

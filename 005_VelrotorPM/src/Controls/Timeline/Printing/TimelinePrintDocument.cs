@@ -124,12 +124,12 @@ namespace Velrotor.PM.Controls.Timeline.Printing
 			Rectangle timelineRect = GetTimelineRect(sheetRect);
 
 			DateTime start = this.timeline.Calendar.GetStart(this.timeline.ProjectStart, this.bottomTier.Unit, this.bottomTier.Count);
-			int cachedStart = this.timeline.TimelineMath.GetClientXFromDate(start);
-			int clientX = this.timeline.TimelineMath.GetClientXFromDate(this.timeline.ProjectStart);
+			int leftX = this.timeline.TimelineMath.GetClientXFromDate(start);
+			int rightX = this.timeline.TimelineMath.GetClientXFromDate(this.timeline.ProjectStart);
 
 			// If the project start lies within marginLeft pixels of its cell's left edge, one more
 			// cell is added before it so the first bar is not drawn against the page edge.
-			if (clientX - cachedStart < marginLeft)
+			if (rightX - leftX < marginLeft)
 			{
 				start = this.timeline.Calendar.AddTime(start, bottomTier.Unit, -bottomTier.Count);
 			}
@@ -139,11 +139,11 @@ namespace Velrotor.PM.Controls.Timeline.Printing
 			DateTime finish = this.timeline.Calendar.AddTime(
 				this.timeline.Calendar.GetStart(this.timeline.ProjectFinish, bottomTier.Unit, bottomTier.Count), bottomTier.Unit, bottomTier.Count);
 
-			cachedStart = this.timeline.TimelineMath.GetClientXFromDate(this.timeline.ProjectFinish);
-			clientX = this.timeline.TimelineMath.GetClientXFromDate(finish);
+			leftX = this.timeline.TimelineMath.GetClientXFromDate(this.timeline.ProjectFinish);
+			rightX = this.timeline.TimelineMath.GetClientXFromDate(finish);
 			// Likewise one more cell is added when the project finish lies within marginRight
 			// pixels of the end.
-			if (clientX - cachedStart < marginRight)
+			if (rightX - leftX < marginRight)
 			{
 				finish = this.timeline.Calendar.AddTime(finish, bottomTier.Unit, bottomTier.Count);
 			}

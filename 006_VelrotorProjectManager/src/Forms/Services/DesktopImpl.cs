@@ -47,13 +47,13 @@ namespace Velrotor.ProjectManager.Forms.Services
 			this.menuStrip = new MenuStripImpl(this, menuStrip);
 			this.actions = new ActionCollectionImpl();
 
-			// Top-level menus must exist before the tool strip manager is built, and InitMenu2
+			// Top-level menus must exist before the tool strip manager is built, and InitActions
 			// needs both, so these four steps keep this order.
 			InitMenu();
-			// InitMenu2 reads toolStripManager through the ToolStripManager property, so it must
+			// InitActions reads toolStripManager through the ToolStripManager property, so it must
 			// be assigned before that call or the toolbar setup hits a null reference.
 			this.toolStripManager = new ToolStripManagerImpl(this, this.toolStripContainer, menuStrip);
-			InitMenu2();
+			InitActions();
 			this.viewManager = new ViewManagerImpl(this, this.contentPanel, menuStrip);
 			this.themeManager = new ThemeManagerImpl();
 		}
@@ -85,7 +85,7 @@ namespace Velrotor.ProjectManager.Forms.Services
 		/// Creates every command action and places it in menus and toolbars. Actions passed false
 		/// start disabled, so their menu items and buttons start disabled too.
 		/// </summary>
-		private void InitMenu2()
+		private void InitActions()
 		{
 			IAction actionFileNew = CreateAction("New", StandardCommandTexts.New, StandardImages.New);
 			IAction actionFileOpen = CreateAction("Open", StandardCommandTexts.Open, StandardImages.Open);
@@ -126,11 +126,11 @@ namespace Velrotor.ProjectManager.Forms.Services
 
 			// The Export submenu takes its children only after it has been added to the File menu;
 			// all three export actions hang under it.
-			IToolStripMenuItem actionFileExport = menuStrip.CreateMenuItem("Export", StandardCommandTexts.Export);
-			fileMenuItem.Items.Add(actionFileExport);
-			actionFileExport.Items.Add(menuStrip.CreateMenuItem(actionFileExportToExcel));
-			actionFileExport.Items.Add(menuStrip.CreateMenuItem(actionFileExportToWord));
-			actionFileExport.Items.Add(menuStrip.CreateMenuItem(actionFileExportToPDF));
+			IToolStripMenuItem exportMenuItem = menuStrip.CreateMenuItem("Export", StandardCommandTexts.Export);
+			fileMenuItem.Items.Add(exportMenuItem);
+			exportMenuItem.Items.Add(menuStrip.CreateMenuItem(actionFileExportToExcel));
+			exportMenuItem.Items.Add(menuStrip.CreateMenuItem(actionFileExportToWord));
+			exportMenuItem.Items.Add(menuStrip.CreateMenuItem(actionFileExportToPDF));
 
 			fileMenuItem.Items.Add(menuStrip.CreateSeparator());
 			fileMenuItem.Items.Add(menuStrip.CreateMenuItem(actionFilePageSetup));

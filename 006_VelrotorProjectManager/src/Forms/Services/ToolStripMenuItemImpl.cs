@@ -21,7 +21,7 @@ namespace Velrotor.ProjectManager.Forms.Services
         private ToolStripItemCollectionImpl items;
 
         internal ToolStripMenuItemImpl(DesktopImpl desktop, ToolStripMenuItem menuItem, ActionImpl action)
-            : base((DesktopImpl)desktop, menuItem, action)
+            : base(desktop, menuItem, action)
         {
             this.desktop = desktop;
             this.menuItem = menuItem;

@@ -1,4 +1,5 @@
 using System;
+using Velrotor.ProjectManager.Forms.Themes;
 
 namespace Velrotor.ProjectManager.Documents
 {
@@ -25,7 +26,7 @@ namespace Velrotor.ProjectManager.Documents
             // Starts one day before today at midnight, so today is not the chart's first column;
             // e.g. opened on the 10th, the scale begins on the 9th.
             this.timescaleStartDate = DateTime.Now.Date.AddDays(-1);
-			this.themeName = "Blue1";
+			this.themeName = ThemeNames.Blue1;
         }
 
         #endregion

@@ -32,18 +32,18 @@ namespace Velrotor.ProjectManager.Forms.Themes
 			
 			if (currentTheme == null)
 			{
-				SetTheme("Blue1");
+				SetTheme(ThemeNames.Blue1);
 			}
 		}
 		
 		private void CreateThemes()
 		{
-			themes.Add(new Blue1Theme("Blue1"));
-			themes.Add(new Blue2Theme("Blue2"));
+			themes.Add(new Blue1Theme(ThemeNames.Blue1));
+			themes.Add(new Blue2Theme(ThemeNames.Blue2));
 			// The display names are the lookup keys. Green1Theme is registered as "Green", so
 			// saved settings must use "Green".
-			themes.Add(new Green1Theme("Green"));
-			themes.Add(new SystemTheme("System"));
+			themes.Add(new Green1Theme(ThemeNames.Green1));
+			themes.Add(new SystemTheme(ThemeNames.System));
 		}
 		
 		private void OnThemeChanged()

@@ -87,33 +87,33 @@ namespace Velrotor.ProjectManager.Forms.Services
 		/// </summary>
 		private void InitActions()
 		{
-			IAction actionFileNew = CreateAction("New", StandardCommandTexts.New, StandardImages.New);
-			IAction actionFileOpen = CreateAction("Open", StandardCommandTexts.Open, StandardImages.Open);
-			IAction actionFileSave = CreateAction("Save", StandardCommandTexts.Save, StandardImages.Save);
+			IAction actionFileNew = CreateAction(ActionNames.New, StandardCommandTexts.New, StandardImages.New);
+			IAction actionFileOpen = CreateAction(ActionNames.Open, StandardCommandTexts.Open, StandardImages.Open);
+			IAction actionFileSave = CreateAction(ActionNames.Save, StandardCommandTexts.Save, StandardImages.Save);
 			// The trailing "..." follows the menu convention that the command opens a dialog
 			// before acting.
-			IAction actionFileSaveAs = CreateAction("SaveAs", StandardCommandTexts.SaveAs + "...", null);
-			IAction actionFileExportToPDF = CreateAction("ExportToPDF", Resources.Text_ExportToPDF, StandardImages.PDFIcon);
-			IAction actionFileExportToWord = CreateAction("ExportToWord", Resources.Text_ExportToWord, StandardImages.WordIcon);
-			IAction actionFileExportToExcel = CreateAction("ExportToExcel", Resources.Text_ExportToExcel, StandardImages.ExcelIcon);
-			IAction actionFileClose = CreateAction("Close", StandardCommandTexts.Close, null);
-			IAction actionFileExit = CreateAction("Exit", StandardCommandTexts.Exit, null);
-			IAction actionFilePrintPreview = CreateAction("PrintPreview", StandardCommandTexts.PrintPreview, StandardImages.PrintPreview, false);
-			IAction actionFilePrint = CreateAction("Print", StandardCommandTexts.Print, StandardImages.Print, false);
-			IAction actionFilePageSetup = CreateAction("PageSetup", StandardCommandTexts.PageSetup + "...", null);
-			IAction actionEditCut = CreateAction("Cut", StandardCommandTexts.Cut, StandardImages.Cut, false);
-			IAction actionEditCopy = CreateAction("Copy", StandardCommandTexts.Copy, StandardImages.Copy, false);
-			IAction actionEditPaste = CreateAction("Paste", StandardCommandTexts.Paste, StandardImages.Paste, false);
-			IAction actionProjectProperties = CreateAction("ProjectProperties", StandardCommandTexts.Properties + "...", null);
-			IAction actionProjectMoveProject = CreateAction("MoveProject", Resources.Text_MoveProject + "...", MakeTransparent(Resources.Image_MonthlyView));
-			IAction actionToolsOptions = CreateAction("Options", StandardCommandTexts.Options + "...", null);
-			IAction actionHelpContents = CreateAction("HelpContents", StandardCommandTexts.Contents, StandardImages.Help);
-			IAction actionHelpAbout = CreateAction("HelpAbout", StandardCommandTexts.About + " " + Application.ProductName, null);
+			IAction actionFileSaveAs = CreateAction(ActionNames.SaveAs, StandardCommandTexts.SaveAs + "...", null);
+			IAction actionFileExportToPDF = CreateAction(ActionNames.ExportToPDF, Resources.Text_ExportToPDF, StandardImages.PDFIcon);
+			IAction actionFileExportToWord = CreateAction(ActionNames.ExportToWord, Resources.Text_ExportToWord, StandardImages.WordIcon);
+			IAction actionFileExportToExcel = CreateAction(ActionNames.ExportToExcel, Resources.Text_ExportToExcel, StandardImages.ExcelIcon);
+			IAction actionFileClose = CreateAction(ActionNames.Close, StandardCommandTexts.Close, null);
+			IAction actionFileExit = CreateAction(ActionNames.Exit, StandardCommandTexts.Exit, null);
+			IAction actionFilePrintPreview = CreateAction(ActionNames.PrintPreview, StandardCommandTexts.PrintPreview, StandardImages.PrintPreview, false);
+			IAction actionFilePrint = CreateAction(ActionNames.Print, StandardCommandTexts.Print, StandardImages.Print, false);
+			IAction actionFilePageSetup = CreateAction(ActionNames.PageSetup, StandardCommandTexts.PageSetup + "...", null);
+			IAction actionEditCut = CreateAction(ActionNames.Cut, StandardCommandTexts.Cut, StandardImages.Cut, false);
+			IAction actionEditCopy = CreateAction(ActionNames.Copy, StandardCommandTexts.Copy, StandardImages.Copy, false);
+			IAction actionEditPaste = CreateAction(ActionNames.Paste, StandardCommandTexts.Paste, StandardImages.Paste, false);
+			IAction actionProjectProperties = CreateAction(ActionNames.ProjectProperties, StandardCommandTexts.Properties + "...", null);
+			IAction actionProjectMoveProject = CreateAction(ActionNames.MoveProject, Resources.Text_MoveProject + "...", MakeTransparent(Resources.Image_MonthlyView));
+			IAction actionToolsOptions = CreateAction(ActionNames.Options, StandardCommandTexts.Options + "...", null);
+			IAction actionHelpContents = CreateAction(ActionNames.HelpContents, StandardCommandTexts.Contents, StandardImages.Help);
+			IAction actionHelpAbout = CreateAction(ActionNames.HelpAbout, StandardCommandTexts.About + " " + Application.ProductName, null);
 			IAction actionRegisterProduct = CreateAction("RegisterProduct", Resources.Text_RegisterProduct + "...", null);
 
 			// Tasks and Resources appear only as toolbar buttons, not in any menu.
-			IAction actionTasks       = CreateAction("Tasks", Resources.Text_Tasks, MakeTransparent(Resources.Image_Calendar));
-			IAction actionResources   = CreateAction("Resources", Resources.Text_Resources, MakeTransparent(Resources.Image_BookAddress));
+			IAction actionTasks       = CreateAction(ActionNames.Tasks, Resources.Text_Tasks, MakeTransparent(Resources.Image_Calendar));
+			IAction actionResources   = CreateAction(ActionNames.Resources, Resources.Text_Resources, MakeTransparent(Resources.Image_BookAddress));
 
 			// Each item wraps an action; adding it here registers that action in Actions, so the
 			// same action used in a menu and a toolbar is added more than once.
@@ -156,12 +156,12 @@ namespace Velrotor.ProjectManager.Forms.Services
 
 			// Tool strips are added first and then fetched by the same name, so the names here and
 			// in the lookups below must match.
-			ToolStripManager.ToolStrips.Add(ToolStripManager.CreateToolStrip("Standard", Resources.Text_Standard));
-			ToolStripManager.ToolStrips.Add(ToolStripManager.CreateToolStrip("GanttChart", Resources.Text_GanttChart));
+			ToolStripManager.ToolStrips.Add(ToolStripManager.CreateToolStrip(ToolStripNames.Standard, Resources.Text_Standard));
+			ToolStripManager.ToolStrips.Add(ToolStripManager.CreateToolStrip(ToolStripNames.GanttChart, Resources.Text_GanttChart));
 
 			// A name lookup returns null when nothing matches, so a name mismatch fails on the
 			// following line.
-			IToolStrip toolStripStandard = ToolStripManager.ToolStrips["Standard"];
+			IToolStrip toolStripStandard = ToolStripManager.ToolStrips[ToolStripNames.Standard];
 			toolStripStandard.Visible = true;
 			toolStripStandard.Items.Add(toolStripStandard.CreateButton(actionFileOpen));
 			toolStripStandard.Items.Add(toolStripStandard.CreateButton(actionFileSave));
@@ -183,17 +183,17 @@ namespace Velrotor.ProjectManager.Forms.Services
 			toolStripStandard.Items.Add(toolStripStandard.CreateSeparator());
 			toolStripStandard.Items.Add(toolStripStandard.CreateButton(actionHelpContents));
 
-			IToolStrip toolStripGanttChart = ToolStripManager.ToolStrips["GanttChart"];
+			IToolStrip toolStripGanttChart = ToolStripManager.ToolStrips[ToolStripNames.GanttChart];
 			toolStripGanttChart.Visible = true;
 
 			// These Gantt chart actions are created only after the Standard toolbar is filled, and
 			// they start disabled.
-			IAction actionTasksUnindentTask = CreateAction("UnindentTask", Resources.Text_OutdentTask, StandardImages.ArrowLeft3, false);
-			IAction actionTasksIndentTask = CreateAction("IndentTask", Resources.Text_IndentTask, StandardImages.ArrowRight3, false);
-			IAction actionTasksMoveUpTask = CreateAction("MoveUpTask", Resources.Text_MoveUpTask, StandardImages.ArrowUp3, false);
-			IAction actionTasksMoveDownTask = CreateAction("MoveDownTask", Resources.Text_MoveDownTask, StandardImages.ArrowDown3, false);
-			IAction actionViewZoomIn = CreateAction("ZoomIn", StandardCommandTexts.ZoomIn, StandardImages.ZoomIn, false);
-			IAction actionViewZoomOut = CreateAction("ZoomOut", StandardCommandTexts.ZoomOut, StandardImages.ZoomOut, false);
+			IAction actionTasksUnindentTask = CreateAction(ActionNames.UnindentTask, Resources.Text_OutdentTask, StandardImages.ArrowLeft3, false);
+			IAction actionTasksIndentTask = CreateAction(ActionNames.IndentTask, Resources.Text_IndentTask, StandardImages.ArrowRight3, false);
+			IAction actionTasksMoveUpTask = CreateAction(ActionNames.MoveUpTask, Resources.Text_MoveUpTask, StandardImages.ArrowUp3, false);
+			IAction actionTasksMoveDownTask = CreateAction(ActionNames.MoveDownTask, Resources.Text_MoveDownTask, StandardImages.ArrowDown3, false);
+			IAction actionViewZoomIn = CreateAction(ActionNames.ZoomIn, StandardCommandTexts.ZoomIn, StandardImages.ZoomIn, false);
+			IAction actionViewZoomOut = CreateAction(ActionNames.ZoomOut, StandardCommandTexts.ZoomOut, StandardImages.ZoomOut, false);
 
 			toolStripGanttChart.Items.Add(toolStripGanttChart.CreateButton(actionTasksUnindentTask));
 			toolStripGanttChart.Items.Add(toolStripGanttChart.CreateButton(actionTasksIndentTask));
@@ -205,7 +205,7 @@ namespace Velrotor.ProjectManager.Forms.Services
 			toolStripGanttChart.Items.Add(toolStripGanttChart.CreateSeparator());
 			toolStripGanttChart.Items.Add(toolStripGanttChart.CreateLabel(Resources.Text_Theme + ":"));
 			// The combo box is named "Theme" so other code can find it by name.
-			toolStripGanttChart.Items.Add(toolStripGanttChart.CreateComboBox("Theme"));
+			toolStripGanttChart.Items.Add(toolStripGanttChart.CreateComboBox(ActionNames.Theme));
 		}
 
 		/// <summary>

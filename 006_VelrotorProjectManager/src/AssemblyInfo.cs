@@ -15,4 +15,4 @@ using System.Runtime.CompilerServices;
 
 // The assembly version has the format "{Major}.{Minor}.{Build}.{Revision}".
 
-[assembly: AssemblyVersion("2.2.0.0")]
+[assembly: AssemblyVersion(AssemblyInfo.Version)]

@@ -116,7 +116,7 @@ namespace Velrotor.ProjectManager.Forms.Controls
 		/// </summary>
 		private void UpdateItemIcons(int index, Task task)
 		{						
-			InfoCell cell = dataGridView.Rows[(int)index].Cells[infoColumn.Index] as InfoCell;			
+			InfoCell cell = dataGridView.Rows[index].Cells[infoColumn.Index] as InfoCell;			
 			// Icons are always rebuilt from scratch so stale warnings disappear.
 			while (cell.Items.Count > 0) 
 			{

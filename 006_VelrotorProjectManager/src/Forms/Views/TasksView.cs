@@ -382,14 +382,14 @@ namespace Velrotor.ProjectManager.Forms.Views {
             {
                 return;
             }
-            GGanttTimeline timeline = ( GGanttTimeline )ganttChart.Timeline;
+            GGanttTimeline timeline = ganttChart.Timeline;
             // A higher TimescaleZoom value shows a coarser scale, so adding 1 zooms out.
             timeline.TimescaleZoom = timeline.TimescaleZoom + 1;
         }
 
         private void zoomInAction_Execute(object sender, EventArgs e)
         {
-            GGanttTimeline timeline = ( GGanttTimeline )ganttChart.Timeline;
+            GGanttTimeline timeline = ganttChart.Timeline;
             timeline.TimescaleZoom = timeline.TimescaleZoom - 1;
         }
 

@@ -16,8 +16,7 @@ namespace Velrotor.ProjectManager.Forms
 		internal static void ShowHelp(Control control, string keyword)
 		{
 			// CHM file is located in the same directory as executable
-			string codeBase = control.GetType().Assembly.Location;
-			System.IO.FileInfo info = new System.IO.FileInfo(codeBase);
+			System.IO.FileInfo info = new System.IO.FileInfo(control.GetType().Assembly.Location);
 			string chmPath = System.IO.Path.Combine(info.DirectoryName, "ProjectManager.chm");
 			if (keyword == null)
 			{

@@ -460,8 +460,7 @@ namespace Velrotor.ProjectManager.Forms.Views {
             // printer settings before printing.
             printDocument.ProjectName = project.Name;
             previewForm.Document = printDocument;
-            System.Windows.Forms.DialogResult dlgResult = previewForm.PrintDialog.ShowDialog();
-            if (dlgResult == System.Windows.Forms.DialogResult.OK)
+            if (previewForm.PrintDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 printDocument.Print();
             }
@@ -544,8 +543,7 @@ namespace Velrotor.ProjectManager.Forms.Views {
 
 
         void ThemeManager_ThemeChanged(object sender, EventArgs e) {
-            ITheme theme = desktop.ThemeManager.CurrentTheme;
-            ApplyTheme(theme.Name);
+            ApplyTheme(desktop.ThemeManager.CurrentTheme.Name);
         }
 
         void Default_SettingsSaving(object sender, System.ComponentModel.CancelEventArgs e)

@@ -683,9 +683,9 @@ namespace Velrotor.ProjectManager.Forms.Views
             // route through it.
             this.support.Enabled = false;
 
-            IAction cutAction = ClientContext.Desktop.Actions["Cut"];
-            IAction copyAction = ClientContext.Desktop.Actions["Copy"];
-            IAction pasteAction = ClientContext.Desktop.Actions["Paste"];
+            IAction cutAction = ClientContext.Desktop.Actions[ActionNames.Cut];
+            IAction copyAction = ClientContext.Desktop.Actions[ActionNames.Copy];
+            IAction pasteAction = ClientContext.Desktop.Actions[ActionNames.Paste];
             cutAction.Execute += new System.EventHandler(cutAction_Execute);
             copyAction.Execute += new System.EventHandler(copyAction_Execute);
             pasteAction.Execute += new System.EventHandler(pasteAction_Execute);

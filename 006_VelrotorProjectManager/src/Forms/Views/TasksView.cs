@@ -267,21 +267,21 @@ namespace Velrotor.ProjectManager.Forms.Views {
         /// </summary>
         private void InitializeToolStrip()
         {
-            unindentAction = desktop.Actions["UnindentTask"];
-            indentAction = desktop.Actions["IndentTask"];
-            moveUpAction = desktop.Actions["MoveUpTask"];
-            moveDownAction = desktop.Actions["MoveDownTask"];
-            zoomInAction = desktop.Actions["ZoomIn"];
-            zoomOutAction = desktop.Actions["ZoomOut"];
-            exportToPDFAction = desktop.Actions["ExportToPDF"];
-            exportToWordAction = desktop.Actions["ExportToWord"];
-            exportToExcelAction = desktop.Actions["ExportToExcel"];
+            unindentAction = desktop.Actions[ActionNames.UnindentTask];
+            indentAction = desktop.Actions[ActionNames.IndentTask];
+            moveUpAction = desktop.Actions[ActionNames.MoveUpTask];
+            moveDownAction = desktop.Actions[ActionNames.MoveDownTask];
+            zoomInAction = desktop.Actions[ActionNames.ZoomIn];
+            zoomOutAction = desktop.Actions[ActionNames.ZoomOut];
+            exportToPDFAction = desktop.Actions[ActionNames.ExportToPDF];
+            exportToWordAction = desktop.Actions[ActionNames.ExportToWord];
+            exportToExcelAction = desktop.Actions[ActionNames.ExportToExcel];
 
 
             IAction cutAction, copyAction, pasteAction;
-            cutAction = desktop.Actions["Cut"];
-            copyAction = desktop.Actions["Copy"];
-            pasteAction = desktop.Actions["Paste"];
+            cutAction = desktop.Actions[ActionNames.Cut];
+            copyAction = desktop.Actions[ActionNames.Copy];
+            pasteAction = desktop.Actions[ActionNames.Paste];
 
             cutAction.Execute += new EventHandler(cutAction_Execute);
             copyAction.Execute += new EventHandler(copyAction_Execute);
@@ -302,7 +302,7 @@ namespace Velrotor.ProjectManager.Forms.Views {
             StandardActions.PageSetup.Execute += new EventHandler(pageSetup_Execute);
 
 
-            IToolStrip toolStrip = desktop.ToolStripManager.ToolStrips["GanttChart"];
+            IToolStrip toolStrip = desktop.ToolStripManager.ToolStrips[ToolStripNames.GanttChart];
             themeCombo = toolStrip.Items["Theme"] as IToolStripComboBox;
 
             foreach (ITheme theme in desktop.ThemeManager.Themes)
@@ -360,7 +360,7 @@ namespace Velrotor.ProjectManager.Forms.Views {
             undoService.CurrentManager = undoManager;
             this.support.Enabled = true;
             this.timelineMenuSupport.Enabled = true;
-            desktop.ToolStripManager.ToolStrips["GanttChart"].Enabled = true;
+            desktop.ToolStripManager.ToolStrips[ToolStripNames.GanttChart].Enabled = true;
         }
 
         protected override void OnViewHide(EventArgs e)
@@ -369,7 +369,7 @@ namespace Velrotor.ProjectManager.Forms.Views {
             support.Enabled = false;
             timelineMenuSupport.Enabled = false;
             undoService.CurrentManager = null;
-            desktop.ToolStripManager.ToolStrips["GanttChart"].Enabled = false;
+            desktop.ToolStripManager.ToolStrips[ToolStripNames.GanttChart].Enabled = false;
         }
 
 

@@ -185,7 +185,7 @@ namespace Velrotor.ProjectManager.Forms.Dialogs
             this.checkNonworking.TabIndex = 3;
             this.checkNonworking.Text = "Make this day a nonworking day";
             this.checkNonworking.UseVisualStyleBackColor = true;
-            this.checkNonworking.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.checkNonworking.CheckedChanged += new System.EventHandler(this.checkNonworking_CheckedChanged);
             // 
             // editWorkingTime
             // 

@@ -146,8 +146,8 @@ namespace Velrotor.ProjectManager.Forms.Dialogs
 
             editWorkingTime.Time = worktime;
 
-            // Stops checkBox1_CheckedChanged from replacing the loaded hours with empty or default
-            // time while the box is set from code.
+            // Stops checkNonworking_CheckedChanged from replacing the loaded hours with empty or
+            // default time while the box is set from code.
             ignoreCheckbox = true;
             checkNonworking.Checked = (worktime.TotalHours == 0);
             ignoreCheckbox = false;
@@ -333,7 +333,7 @@ namespace Velrotor.ProjectManager.Forms.Dialogs
             UpdateCalendar();
         }
 
-        private void checkBox1_CheckedChanged(object sender, EventArgs e)
+        private void checkNonworking_CheckedChanged(object sender, EventArgs e)
         {
             if (ignoreCheckbox)
             {

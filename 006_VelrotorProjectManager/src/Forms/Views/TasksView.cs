@@ -93,7 +93,7 @@ namespace Velrotor.ProjectManager.Forms.Views {
             InitializeComponent();
             // Kept in a field so SetProject can unsubscribe the same delegate instance it
             // subscribed.
-            nationalSettingsChanged = new EventHandler(this.project_NationalSettingsChanged);
+            nationalSettingsChanged = new EventHandler(this.document_NationalSettingsChanged);
 
             // The designer host has no ClientContext, so nothing past the designer layout may run
             // there. DesignMode is not set yet in a constructor, so the usage mode tells.
@@ -529,7 +529,7 @@ namespace Velrotor.ProjectManager.Forms.Views {
             exportToExcelAction.Enabled = false;
         }
 
-        private void project_NationalSettingsChanged( object sender, EventArgs e )
+        private void document_NationalSettingsChanged( object sender, EventArgs e )
         {
             UpdateNationalSettings();
         }

@@ -7,7 +7,6 @@ using Velrotor.Forms.Controls.Grids.Hierarchy;
 using Velrotor.PM.Model;
 using Velrotor.ProjectManager.Properties;
 using Globalization = Velrotor.Globalization;
-using ExGlobalization = Velrotor.ProjectManager.Properties.Resources;
 
 namespace Velrotor.ProjectManager.Forms.Controls
 {

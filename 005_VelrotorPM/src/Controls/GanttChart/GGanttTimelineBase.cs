@@ -1107,7 +1107,7 @@ namespace Velrotor.PM.Controls.GanttChart
 			// Where hit areas overlap, the earlier one wins.
 			int y  = this.math.GetBarY( task.Index );
 
-			// see if they're positioned right on top of the resize drag handle...
+			// see if they're positioned right on top of the progress drag handle...
 			if ( (task.AllowedDrag & GanttTaskDrag.Progress) == GanttTaskDrag.Progress ) {
 				int x = this.math.GetXFromProgress( task );
 				// The handle is a zero-size rectangle at the bar's vertical centre, inflated by 3

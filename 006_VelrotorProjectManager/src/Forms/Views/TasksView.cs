@@ -303,7 +303,7 @@ namespace Velrotor.ProjectManager.Forms.Views {
 
 
             IToolStrip toolStrip = desktop.ToolStripManager.ToolStrips[ToolStripNames.GanttChart];
-            themeCombo = toolStrip.Items["Theme"] as IToolStripComboBox;
+            themeCombo = toolStrip.Items[ActionNames.Theme] as IToolStripComboBox;
 
             foreach (ITheme theme in desktop.ThemeManager.Themes)
             {
